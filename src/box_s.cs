@@ -1,0 +1,16 @@
+[System.Serializable]
+public class box_s : UnityEngine.MonoBehaviour {
+    public box_s() {
+    }
+    public virtual void Start() {
+    }
+    public virtual void Update() {
+    }
+    /// <summary>
+    /// Disabling stops Update; play re-enables it.
+    /// </summary>
+    public virtual void pause() => enabled = false;
+    public virtual void play() => enabled = true;
+    public virtual void Main() {
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+ 
+public class fat_shell_exp_s : MonoBehaviour {
+	
+	public GameObject my_camera;
+	float r;
+	float grave;
+	float up;
+	float angle;
+	float sp;
+
+	void Start () {
+	r=Random.value;
+	// Adds the same random 0..1 to each axis, so the shape stays uniform only when the base scale
+	// is uniform.
+	transform.localScale=transform.localScale+new Vector3(r,r,r);
+	up=0.1f+Random.value*0.1f;
+	sp=0.02f+Random.value*0.01f;
+	// Mathf.Cos/Sin take radians, so this 0..360 value is used as radians.
+	angle=Random.value*360;
+	}
+	
+	void FixedUpdate () {
+	
+	float x=transform.position.x+Mathf.Cos(angle)*sp;
+	Vector3 pos=transform.position;
+	pos.x=x;
+	transform.position=pos;
+	
+	float z=transform.position.z+Mathf.Sin(angle)*sp;
+	pos=transform.position;
+	pos.z=z;
+	transform.position=pos;
+	
+	grave+=0.01f;
+	
+	// Net rise is up minus the accumulated fall, so each fragment arcs up and then falls until it
+	// drops below y=-1.
+	float y=transform.position.y-grave;
+	pos=transform.position;
+	pos.y=y;
+	transform.position=pos;
+	
+	float up_y=transform.position.y+up;
+	pos=transform.position;
+	pos.y=up_y;
+	transform.position=pos;
+	
+	// Copying the camera rotation keeps the fragment facing the view.
+	transform.rotation=my_camera.transform.rotation;
+
+	
+	if (transform.position.y<-1) Destroy(gameObject);
+	}
+
+
+
+
+}
