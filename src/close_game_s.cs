@@ -16,6 +16,7 @@ public class close_game_s : MonoBehaviour {
 		 
 		// The "music" preference is stored as a string in the range 0 to 1, written by the options
 		// panel.
+		audio.Play();
 		audio.volume 	= UnityBuiltins.parseFloat(PlayerPrefs.GetString("music"));
 		}
 	

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang;
 
 [Serializable]
 public class weapon_anim_s : MonoBehaviour {

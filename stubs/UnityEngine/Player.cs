@@ -1,0 +1,242 @@
+// A stand-in for the Unity engine, not Unity's code: the player loop. The host registers its level
+// builders and prefabs here and runs frames; the scripts get their messages from it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Player
+	{
+		public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		public static bool quit;
+
+		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
+		internal static List<KeyValuePair<MonoBehaviour, KeyValuePair<string, double>>> invokes = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, double>>>();
+		internal static string pendingLevel;
+		static int fixedSteps;
+		static List<MonoBehaviour> waiting;
+		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+		static Dictionary<Tuple<Type, string>, MethodInfo[]> methods = new Dictionary<Tuple<Type, string>, MethodInfo[]>();
+
+		// A GameObject that is not in the scene: a prefab asset.
+		public static GameObject Prefab(string name)
+		{
+			GameObject g = new GameObject(name);
+			g.prefab = true;
+			return g;
+		}
+
+		public static void Reset()
+		{
+			scenes.Clear(); objects.Clear(); behaviours.Clear(); destroys.Clear(); invokes.Clear(); touching.Clear();
+			pendingLevel = null; quit = false; fixedSteps = 0; waiting = null;
+			Time.now = 0; Time.timeScale = 1;
+			Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); Input.axes.Clear(); Input.touches.Clear(); Input.mousePosition = Vector3.zero;
+			Screen.width = 1280; Screen.height = 720; Screen.lockCursor = false;
+			PlayerPrefs.path = null;
+			GUI.drawn.Clear(); GUI.color = Color.white; GUI.matrix = Matrix4x4.identity; GUI.depth = 0;
+			Debug.errors.Clear(); Physics.ignored.Clear();
+			Application.loadedLevelName = "";
+			Random.source = new System.Random(1);
+		}
+
+		public static void LoadLevel(string name)
+		{
+			Action build;
+			if (!scenes.TryGetValue(name, out build)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it is not in the level list"); return; }
+			foreach (GameObject g in objects.ToList()) if (g.InScene && g.transform.parent == null) g.Kill();
+			waiting = new List<MonoBehaviour>();
+			try { build(); }
+			finally
+			{
+				List<MonoBehaviour> built = waiting;
+				waiting = null;
+				foreach (MonoBehaviour b in built) Wake(b);
+			}
+			Application.loadedLevelName = name;
+		}
+
+		public static void Frame()
+		{
+			foreach (MonoBehaviour b in Live()) if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
+			Time.now += 0.02 * Time.timeScale;
+			while ((fixedSteps + 1) * 0.02 <= Time.now + 1e-6)
+			{
+				fixedSteps++;
+				Each("FixedUpdate");
+				PhysicsStep();
+			}
+			Each("Update");
+			foreach (var i in invokes.Where(i => i.Value.Value <= Time.now + 1e-6).ToList())
+			{
+				invokes.Remove(i);
+				if (!i.Key.destroyed) Call(i.Key, i.Value.Key, null);
+			}
+			foreach (GameObject g in objects.ToList())
+				if (g.InScene) foreach (Animation a in g.components.OfType<Animation>().ToList()) if (a.enabled) a.Advance(Time.deltaTime);
+			GUI.drawn.Clear();
+			foreach (MonoBehaviour b in Live())
+				if (b.started && b.enabled && !b.destroyed) { GUI.color = Color.white; GUI.matrix = Matrix4x4.identity; Call(b, "OnGUI", null); }
+			foreach (var d in destroys.Where(d => d.Value <= Time.now + 1e-6).ToList()) { destroys.Remove(d); d.Key.Kill(); }
+			objects.RemoveAll(g => g.destroyed);
+			behaviours.RemoveAll(b => b.destroyed);
+			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadLevel(level); }
+			Input.down.Clear(); Input.up.Clear();
+		}
+
+		static List<MonoBehaviour> Live() { return behaviours.Where(b => !b.destroyed && b.go.InScene).ToList(); }
+
+		static void Each(string message)
+		{
+			foreach (MonoBehaviour b in Live()) if (b.started && b.enabled && !b.destroyed) Call(b, message, null);
+		}
+
+		internal static IEnumerable<BoxCollider> Colliders()
+		{
+			foreach (GameObject g in objects.ToList())
+				if (g.InScene) foreach (Component c in g.components) if (c is BoxCollider && !c.destroyed && ((BoxCollider)c).enabled) yield return (BoxCollider)c;
+		}
+
+		static void PhysicsStep()
+		{
+			List<BoxCollider> boxes = Colliders().ToList();
+			foreach (GameObject g in objects.ToList())
+				if (g.InScene) foreach (Rigidbody r in g.components.OfType<Rigidbody>()) g.transform.position = g.transform.position + r.velocity * 0.02f;
+			var now = new HashSet<Tuple<Collider, Collider>>();
+			foreach (BoxCollider a in boxes)
+			{
+				if (a.destroyed || a.GetComponent<Rigidbody>() == null) continue;
+				Vector3 amin, amax;
+				a.Bounds(out amin, out amax);
+				foreach (BoxCollider b in boxes)
+				{
+					if (b.destroyed || a.go == b.go || Physics.ignored.Contains(Tuple.Create((Collider)a, (Collider)b))) continue;
+					Vector3 bmin, bmax;
+					b.Bounds(out bmin, out bmax);
+					if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
+					var pair = a.id < b.id ? Tuple.Create((Collider)a, (Collider)b) : Tuple.Create((Collider)b, (Collider)a);
+					if (!now.Add(pair) || touching.Contains(pair)) continue;
+					Hit(a, b);
+					Hit(b, a);
+				}
+			}
+			touching = now;
+		}
+
+		static void Hit(Collider self, Collider other)
+		{
+			if (self.destroyed || other.destroyed) return;
+			Collision c = new Collision { gameObject = other.go, collider = other };
+			foreach (MonoBehaviour b in self.go.components.OfType<MonoBehaviour>().ToList())
+				if (b.enabled && !b.destroyed) Call(b, "OnCollisionEnter", c);
+		}
+
+		// A new script: Awake then Main, at once, or after the level builder that made it.
+		internal static void Woken(MonoBehaviour b)
+		{
+			behaviours.Add(b);
+			if (!b.go.InScene) return;
+			if (waiting != null) waiting.Add(b);
+			else Wake(b);
+		}
+
+		static void Wake(MonoBehaviour b)
+		{
+			if (b.destroyed) return;
+			Call(b, "Awake", null);
+			Call(b, "Main", null);
+		}
+
+		static MethodInfo[] Find(Type type, string name)
+		{
+			var key = Tuple.Create(type, name);
+			MethodInfo[] found;
+			if (!methods.TryGetValue(key, out found))
+			{
+				var list = new List<MethodInfo>();
+				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					list.AddRange(t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+						.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !list.Any(l => l.GetBaseDefinition() == m.GetBaseDefinition())));
+				methods[key] = found = list.ToArray();
+			}
+			return found;
+		}
+
+		// Calls a message on one script; true when it has one. An exception is logged and the frame goes on.
+		static bool Call(MonoBehaviour b, string name, object value)
+		{
+			MethodInfo[] found = Find(b.GetType(), name);
+			if (found.Length == 0) return false;
+			MethodInfo m = found.FirstOrDefault(f => f.GetParameters().Length == (value == null ? 0 : 1)) ?? found[0];
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Length == 0 ? null : new[] { value == null ? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null)
+				: value is IConvertible && ps[0].ParameterType.IsPrimitive ? Convert.ChangeType(value, ps[0].ParameterType) : value };
+			try { m.Invoke(b, args); }
+			catch (TargetInvocationException e) { Debug.LogError(b.GetType().Name + "." + name + ": " + e.InnerException); }
+			return true;
+		}
+
+		internal static void Send(GameObject g, string name, object value)
+		{
+			bool any = false;
+			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
+				if (!b.destroyed) any |= Call(b, name, value);
+			if (!any) Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+
+		internal static Object Copy(Object original, Vector3? position, Quaternion? rotation)
+		{
+			GameObject root = original is GameObject ? (GameObject)original : ((Component)original).gameObject;
+			var map = new Dictionary<object, object>();
+			var pairs = new List<KeyValuePair<Component, Component>>();
+			GameObject copy = CopyTree(root, null, map, pairs);
+			copy.name = root.name + "(Clone)";
+			Func<object, object> remap = null;
+			remap = v =>
+			{
+				object m;
+				if (v != null && !(v is ValueType) && map.TryGetValue(v, out m)) return m;
+				Array a = v as Array;
+				if (a == null) return v;
+				Array c = (Array)a.Clone();
+				if (!a.GetType().GetElementType().IsValueType) for (int i = 0; i < c.Length; i++) c.SetValue(remap(c.GetValue(i)), i);
+				return c;
+			};
+			foreach (var p in pairs)
+			{
+				p.Key.CopyTo(p.Value, remap);
+				for (Type t = p.Key.GetType(); t.Assembly != typeof(Player).Assembly; t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+						if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true)) f.SetValue(p.Value, remap(f.GetValue(p.Key)));
+			}
+			copy.transform.position = position ?? root.transform.position;
+			copy.transform.rotation = rotation ?? root.transform.rotation;
+			copy.transform.localScale = root.transform.localScale;
+			foreach (var p in pairs) if (p.Value is MonoBehaviour) Woken((MonoBehaviour)p.Value);
+			return (Object)map[original];
+		}
+
+		static GameObject CopyTree(GameObject g, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
+		{
+			GameObject c = new GameObject(g.name) { tag = g.tag, layer = g.layer };
+			map[g] = c;
+			map[g.transform] = c.transform;
+			g.transform.CopyTo(c.transform, null);
+			if (parent != null) { c.transform.parentT = parent; parent.children.Add(c.transform); }
+			foreach (Component k in g.components.ToList())
+			{
+				if (k is Transform || k.destroyed) continue;
+				Component n = (Component)Activator.CreateInstance(k.GetType());
+				c.Attach(n);
+				map[k] = n;
+				pairs.Add(new KeyValuePair<Component, Component>(k, n));
+			}
+			foreach (Transform t in g.transform.children.ToList()) CopyTree(t.gameObject, c.transform, map, pairs);
+			return c;
+		}
+	}
+}
