@@ -13,6 +13,11 @@ public static partial class Scenes
 		LayerMask.names[10] = "weapons";
 		Register("menu", Menu);
 		Register("end_scene", EndScene);
+		for (int i = 1; i <= 3; i++)
+		{
+			int cemetery = i;
+			Register("scene" + i, () => Level(cemetery));
+		}
 	}
 
 	static void Register(string name, Action build)

@@ -42,6 +42,7 @@ frames = 0;
     
 
 public void OnGUI(){
+GUI.Label(new Rect(0, 0, Screen.width, Screen.height), fps_text, current_font);
 }
 public void Main () {
 Application.targetFrameRate = 60;

@@ -127,7 +127,7 @@ namespace UnityEngine
 			return Math.Round(x0) + " " + Math.Round(y0) + " " + Math.Round(x1 - x0) + " " + Math.Round(y1 - y0);
 		}
 
-		public static void Label(Rect position, string text, GUIStyle style) { drawn.Add("label \"" + text.Replace("\n", "\\n") + "\" " + Place(position)); }
+		public static void Label(Rect position, string text, GUIStyle style) { drawn.Add("label \"" + (text ?? "").Replace("\n", "\\n") + "\" " + Place(position)); }
 		public static void Label(Rect position, string text) { Label(position, text, null); }
 		public static void DrawTexture(Rect position, Texture2D image)
 		{

@@ -1,0 +1,175 @@
+// The host's part: the game levels scene1, scene2 and scene3 (one builder, cemetery 1, 2 and 3).
+// The way runs along +z at x 70: the start "wall_set1" (z 35..50), the first room "wall_set2"
+// (z 50..80) and the boss room (z 80..135, around (70, 0, 113)).
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static readonly string[] bossRooms = { "", "wall_set7", "wall_set8", "wall_set6" };
+
+	// A box: scaled to size, with a BoxCollider of size 1 and a Renderer.
+	public static GameObject Block(string name, GameObject parent, float x, float y, float z, float sx, float sy, float sz)
+	{
+		GameObject g = Obj(name, parent, x, y, z);
+		g.transform.localScale = new Vector3(sx, sy, sz);
+		Add<BoxCollider>(g);
+		Add<Renderer>(g);
+		return g;
+	}
+
+	static GameObject Wall(string name, GameObject parent, float x, float y, float z, float sx, float sy, float sz)
+	{
+		GameObject g = Block(name, parent, x, y, z, sx, sy, sz);
+		g.tag = "wall";
+		g.layer = 8;
+		return g;
+	}
+
+	// A prefab with one script (or none) and a Renderer.
+	static GameObject Prefab<T>(string name) where T : Component
+	{
+		GameObject g = Player.Prefab(name);
+		Add<Renderer>(g);
+		if (typeof(T) != typeof(Renderer)) Add<T>(g);
+		return g;
+	}
+
+	// An effect that goes after a second.
+	static GameObject Effect(string name)
+	{
+		GameObject g = Prefab<Renderer>(name);
+		Add<TimedObjectDestructor>(g).timeOut = 1;
+		return g;
+	}
+
+	static GameObject Sound(string name)
+	{
+		GameObject g = Player.Prefab(name);
+		Add<AudioSource>(g);
+		return g;
+	}
+
+	static GameObject Mesh(GameObject parent, string name = "mesh")
+	{
+		GameObject g = Obj(name, parent);
+		Add<Renderer>(g);
+		return g;
+	}
+
+	static Animation Animated(GameObject g, params string[] clips)
+	{
+		Animation a = Add<Animation>(g);
+		a.clip = new AnimationClip { name = clips[0] };
+		foreach (string c in clips) a.AddClip(new AnimationClip { name = c }, c);
+		return a;
+	}
+
+	static void Level(int cemetery)
+	{
+		// The player, the camera and the weapon box with its four weapons.
+		GameObject gg = Obj("gg", null, 70, 0.5f, 40);
+		gg_s player = Add<gg_s>(gg);
+		Add<Rigidbody>(gg);
+		Add<BoxCollider>(gg).size = new Vector3(1, 1.8f, 1);
+		player.curr_cemetery = cemetery;
+		player.sound_enabled = 1;
+		player.rot_x = 0;
+		GameObject camera = Obj("camera", null, 70, 1.5f, 40);
+		Add<Camera>(camera);
+		Add<Camera>(Obj("camera2", null, 70, 1.5f, 40));
+		GameObject box = Obj("weapon_box", camera, 0, -0.2f, 0);
+		weapon_anim_s anim = Add<weapon_anim_s>(box);
+		GameObject weapon1 = Obj("weapon1", box), weapon2 = Obj("weapon2", box), weapon3 = Obj("weapon3", box), weapon4 = Obj("weapon4", box);
+		anim.hand = Obj("hand", weapon1, 0.3f, 0, 0.5f);
+		anim.hand_mesh = Mesh(anim.hand, "hand_mesh");
+		Animated(anim.hand_mesh, "whip");
+		anim.machinegun = Obj("machinegun", weapon2, 0.3f, 0, 0.5f);
+		anim.machinegun_mesh = Mesh(anim.machinegun, "machinegun_mesh");
+		Mesh(anim.machinegun, "muzzle");
+		anim.shotgun = Obj("shotgun", weapon3, 0.3f, 0, 0.5f);
+		anim.shotgun_mesh = Mesh(anim.shotgun, "shotgun_mesh");
+		anim.cannon = Obj("cannon", weapon4, 0.3f, 0, 0.5f);
+		anim.cannon_mesh = Mesh(anim.cannon, "cannon_mesh");
+		foreach (string point in new[] { "machinegun_point", "weapon2_point", "weapon3_point1", "weapon3_point2", "weapon4_point", "shotgun_point" })
+			Obj(point, box, 0.3f, 0, 1.2f);
+
+		player.blood_ef = Effect("blood_ef");
+		player.gun_smoke = Effect("gun_smoke");
+		player.gun_smoke2 = Effect("gun_smoke2");
+		player.flare_gun = Prefab<flare_gun_s>("flare_gun");
+		player.launcher_flare = Prefab<beryl_flare_s>("launcher_flare");
+		player.launcher_flare2 = Prefab<flare_gun_s>("launcher_flare2");
+		GameObject hole = Prefab<hole1_s>("hole1");
+		hole.GetComponent<hole1_s>().smoke_up = Effect("smoke_up");
+		player.hole1 = hole;
+		GameObject rocket = Prefab<rocket_s>("rocket");
+		rocket_s rocketScript = rocket.GetComponent<rocket_s>();
+		rocketScript.rocket_flare = Prefab<flare_gun_s>("rocket_flare");
+		rocketScript.exp = Effect("explosions");
+		rocketScript.sound_exp = Sound("sound_exp");
+		player.rocket = rocket;
+		player.sound_bullet2 = Sound("sound_bullet2");
+		player.sound_ammo = Sound("sound_ammo");
+		player.sound_rocket = Sound("sound_rocket");
+		player.sound_shotgun = Sound("sound_shotgun");
+		player.sound_chain = Sound("sound_chain");
+		player.sound_step = Sound("sound_step");
+
+		// The HUD.
+		GameObject gui = Obj("gui_drawer");
+		gui_drawer_s drawer = Add<gui_drawer_s>(gui);
+		Add<AudioSource>(gui);
+		drawer.to_scene = cemetery + 1;
+		GameObject music = Obj("background_music");
+		Add<AudioSource>(music);
+		drawer.background_music = music;
+		Add<fps_s>(Obj("fps"));
+
+		// The floor under every room, and the start with its pickups.
+		Block("Plane", null, 70, -0.5f, 85, 20, 1, 100);
+		GameObject start = Room("wall_set1", 35, 50);
+		Wall("wall", start, 0, 2, -7.5f, 10, 4, 0.5f);
+		for (int i = 2; i <= 4; i++)
+		{
+			GameObject weapon = Block("weapon" + i + "_for_earned", start, 0, 0.5f, 2 * i - 2.5f, 1, 1, 1);
+			weapon_for_earned_s pickup = Add<weapon_for_earned_s>(weapon);
+			pickup.aura1 = Mesh(weapon, "aura1");
+			pickup.aura2 = Mesh(weapon, "aura2");
+			pickup.mesh = Mesh(weapon);
+			GameObject ammo = Block("weap" + i + "_ammo", start, 0, 0.5f, 2 * i - 1.5f, 1, 1, 1);
+			Add<ammo_s>(ammo).aura = Mesh(ammo, "aura");
+		}
+		if (cemetery == 1)
+		{
+			GameObject portal = Block("portal", null, 61.5f, 1, 40, 2, 2, 0.5f);
+			GameObject portalLight = Obj("portal_light", portal);
+			Add<Light>(portalLight);
+			Add<portal_s>(portal).my_light = portalLight;
+			GameObject torch = Obj("torch", null, 62, 2, 45);
+			GameObject torchLight = Obj("torch_light", torch);
+			Add<Light>(torchLight);
+			Add<torch_s>(torch).my_light = torchLight;
+			Add<blazing_s>(Block("fire", null, 62, 0.5f, 48, 0.5f, 1, 0.5f));
+			Add<box_s>(Block("box", null, 62, 0.5f, 52, 1, 1, 1));
+			Add<ignore_collider_s>(Block("grass", null, 70, 0.5f, 38, 1, 1, 1));
+			GameObject banner = Obj("banner", null, 62, 3, 38);
+			Animated(banner, "wave");
+			Add<ani_s>(banner);
+		}
+
+		GameObject first = Room("wall_set2", 50, 80);
+		Add<wall_set_s>(first);
+		GameObject boss = Room(bossRooms[cemetery], 80, 135);
+		Add<wall_set_s>(boss);
+		Wall("wall", boss, 0, 2, 27.5f, 20, 4, 0.5f);
+	}
+
+	// A room along the way, from z0 to z1 between two side walls; its parts are placed relative to it.
+	static GameObject Room(string name, float z0, float z1)
+	{
+		GameObject room = Obj(name, null, 70, 0, (z0 + z1) / 2);
+		Wall("wall", room, -5.5f, 2, 0, 0.5f, 4, z1 - z0);
+		Wall("wall", room, 5.5f, 2, 0, 0.5f, 4, z1 - z0);
+		return room;
+	}
+}
