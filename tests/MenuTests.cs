@@ -91,8 +91,8 @@ public class MenuTests
 		Play.Frames(2);
 		new_game_s button = Play.Script<new_game_s>("base_buttons");
 		ClickOn(button.x, button.y, button.width, button.height);
-		Assert.Contains(Debug.errors, e => e.Contains("'scene1'"));
-		Assert.Equal("", PlayerPrefs.GetString("now_loading"));
+		Assert.Equal("scene1", Application.loadedLevelName);
+		Assert.Equal(new[] { 0, 1, 0, 0, 0 }, Play.Script<gg_s>("gg").all_weapons_earned);
 	}
 
 	[Fact]
@@ -105,10 +105,23 @@ public class MenuTests
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.Empty(Debug.errors);
 
-		PlayerPrefs.SetString("cemetery", "3");
+		// A save from scene3's boss room, as its control point writes it.
+		string[] save = { "x", "72", "y", "0.5", "z", "100", "room", "wall_set6", "cemetery", "3", "to_weapon", "4", "rot_x", "90",
+			"weap1_earned", "1", "weap2_earned", "1", "weap3_earned", "0", "weap4_earned", "1", "ammo1", "0", "ammo2", "50", "ammo3", "0", "ammo4", "2" };
+		for (int i = 0; i < save.Length; i += 2) PlayerPrefs.SetString(save[i], save[i + 1]);
 		ClickOn(button.x, button.y, button.width, button.height);
-		Assert.Equal("1", PlayerPrefs.GetString("now_loading"));
-		Assert.Contains(Debug.errors, e => e.Contains("scene3"));
+		Assert.Equal("scene3", Application.loadedLevelName);
+		gg_s player = Play.Script<gg_s>("gg");
+		Play.Frames(10);
+		Assert.Equal("0", PlayerPrefs.GetString("now_loading"));
+		Assert.Equal(new Vector3(72, 0.5f, 100), player.transform.position);
+		Assert.Equal(new[] { 0, 1, 1, 0, 1 }, player.all_weapons_earned);
+		Assert.Equal(new[] { 0, 0, 50, 0, 2 }, player.all_ammo);
+		Assert.Equal(4, player.to_weapon);
+		Assert.Equal(90, player.rot_x);
+		Assert.Null(GameObject.Find("wall_set1"));
+		Assert.Null(GameObject.Find("wall_set2"));
+		Assert.NotNull(GameObject.Find("wall_set6"));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Test helpers: a fresh engine with the example's levels, frames, and the mouse on a script's rect.
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +17,24 @@ public static class Play
 	{
 		Fresh();
 		Player.LoadLevel(level);
+	}
+
+	// A game level as the menu leaves it: the default settings saved.
+	public static gg_s Level(int cemetery)
+	{
+		Fresh();
+		PlayerPrefs.SetString("music", "1");
+		PlayerPrefs.SetString("sound", "0.7");
+		PlayerPrefs.SetString("mouse", "0.5");
+		Player.LoadLevel("scene" + cemetery);
+		return Script<gg_s>("gg");
+	}
+
+	public static int Count(string name)
+	{
+		int n = 0;
+		foreach (GameObject g in Object.FindObjectsOfType(typeof(GameObject))) if (g.name == name) n++;
+		return n;
 	}
 
 	public static void Frames(int n)

@@ -124,7 +124,7 @@ namespace UnityEngine
 			Vector3 c = matrix.MultiplyPoint(new Vector3(r.x + r.width, r.y, 0)), d = matrix.MultiplyPoint(new Vector3(r.x, r.y + r.height, 0));
 			float x0 = Math.Min(Math.Min(a.x, b.x), Math.Min(c.x, d.x)), x1 = Math.Max(Math.Max(a.x, b.x), Math.Max(c.x, d.x));
 			float y0 = Math.Min(Math.Min(a.y, b.y), Math.Min(c.y, d.y)), y1 = Math.Max(Math.Max(a.y, b.y), Math.Max(c.y, d.y));
-			return Math.Round(x0) + " " + Math.Round(y0) + " " + Math.Round(x1 - x0) + " " + Math.Round(y1 - y0);
+			return (int)Math.Round(x0) + " " + (int)Math.Round(y0) + " " + (int)Math.Round(x1 - x0) + " " + (int)Math.Round(y1 - y0);
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style) { drawn.Add("label \"" + (text ?? "").Replace("\n", "\\n") + "\" " + Place(position)); }

@@ -1,0 +1,168 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests
+{
+	[Fact]
+	public void J7_keys_walk_the_mouse_turns_space_jumps_and_steps_sound()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(5);
+		Input.SetKey("w", true);
+		Play.Frames(22);
+		Assert.InRange(player.transform.position.z, 42.6f, 42.7f);
+		Assert.Equal(1, Play.Count("sound_step(Clone)"));
+		Input.SetKey("d", true);
+		Vector3 before = player.transform.position;
+		Play.Frames(10);
+		Assert.InRange(player.transform.position.x - before.x, 0.79f, 0.81f);
+		Assert.InRange(player.transform.position.z - before.z, 0.79f, 0.81f);
+		Input.SetAxis("Mouse X", 2);
+		Play.Frames(1);
+		Assert.InRange(player.transform.eulerAngles.y, 9.9f, 10.1f);
+		Input.SetAxis("Mouse X", 0);
+		Input.SetKey("space", true);
+		Play.Frames(10);
+		Assert.True(player.transform.position.y > 0.8f);
+	}
+
+	[Fact]
+	public void J7_pitch_stays_within_60_and_the_player_is_put_back_below_5()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(5);
+		Input.SetAxis("Mouse Y", -100);
+		Play.Frames(1);
+		Assert.Equal(60, player.rot_y);
+		Input.SetAxis("Mouse Y", 100);
+		Play.Frames(1);
+		Assert.Equal(-60, player.rot_y);
+		player.transform.position = new Vector3(70, 8, 45);
+		Play.Frames(1);
+		Assert.InRange(player.transform.position.y, 2.9f, 5);
+	}
+
+	[Fact]
+	public void J7_J17_without_ground_the_player_falls_and_below_minus_1_loses_5_hp_a_step()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(5);
+		player.transform.position = new Vector3(90, 0.5f, 40);
+		Play.Frames(20);
+		Assert.True(player.transform.position.y < 0);
+		Assert.Equal(100, player.hp);
+		while (player.transform.position.y >= -1) Play.Frames(1);
+		Play.Frames(1);
+		Assert.Equal(95, player.hp);
+		Play.Frames(2);
+		Assert.Equal(85, player.hp);
+	}
+
+	[Fact]
+	public void J13_walking_over_pickups_earns_weapons_and_ammo()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(5);
+		Transform aura = Play.Script<weapon_for_earned_s>("weapon2_for_earned").aura1.transform;
+		Quaternion turned = aura.localRotation;
+		Play.Frames(1);
+		Assert.NotEqual(turned, aura.localRotation);
+		Input.SetKey("w", true);
+		Play.Frames(30);
+		Assert.Equal(1, player.all_weapons_earned[2]);
+		Assert.Equal(0, player.all_weapons_earned[3]);
+		Assert.Equal(2, player.to_weapon);
+		Assert.Null(GameObject.Find("weapon2_for_earned"));
+		Assert.Equal(1, Play.Count("sound_ammo(Clone)"));
+		Play.Frames(50);
+		Assert.Equal(new[] { 0, 1, 1, 1, 1 }, player.all_weapons_earned);
+		Assert.Equal(new[] { 0, 0, 100, 10, 3 }, player.all_ammo);
+		Assert.Equal(4, player.to_weapon);
+		Assert.Null(GameObject.Find("weap4_ammo"));
+	}
+
+	[Fact]
+	public void J14_eleven_j_presses_give_god_mode()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(2);
+		for (int i = 0; i < 10; i++) Play.Tap("j");
+		player.hp = 50;
+		Play.Frames(1);
+		Assert.Equal(50, player.hp);
+		Play.Tap("j");
+		Assert.Equal(100, player.hp);
+		Assert.Equal(new[] { 0, 1, 1, 1, 1 }, player.all_weapons_earned);
+		Assert.Equal(new[] { 0, 666, 666, 666, 666 }, player.all_ammo);
+	}
+
+	[Fact]
+	public void J16_escape_pauses_and_asks_n_goes_on_y_goes_to_the_menu()
+	{
+		Play.Level(1);
+		Play.Frames(2);
+		Play.Tap("escape");
+		Assert.Equal(0, Time.timeScale);
+		Play.Frames(1);
+		Assert.Contains("label \"RETURN TO MENU? \\n y/n\" 0 0 1280 720", GUI.drawn);
+		Play.Tap("n");
+		Assert.Equal(1, Time.timeScale);
+		Play.Tap("escape");
+		Play.Tap("escape");
+		Assert.Equal(1, Time.timeScale);
+		Play.Tap("escape");
+		Play.Tap("y");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal("menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J17_death_shows_dead_then_the_prompt_and_r_restarts()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(2);
+		player.hp = 0;
+		Play.Frames(2);
+		Assert.Equal(1, player.dead);
+		Assert.Contains(GUI.drawn, l => l.StartsWith("label \"dead\""));
+		Play.Frames(98);
+		Assert.DoesNotContain(GUI.drawn, l => l.StartsWith("label \"YOU ARE DEAD"));
+		Play.Frames(1);
+		Assert.Contains(GUI.drawn, l => l.StartsWith("label \"YOU ARE DEAD\\n\\n\\n press Enter"));
+		Play.Tap("r");
+		Assert.Equal("scene1", Application.loadedLevelName);
+		Assert.Equal(100, Play.Script<gg_s>("gg").hp);
+		Assert.Equal("", PlayerPrefs.GetString("now_loading"));
+	}
+
+	[Fact]
+	public void J17_escape_when_dead_goes_to_the_menu()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(2);
+		player.hp = 0;
+		Play.Frames(2);
+		Play.Tap("escape");
+		Assert.Equal("menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J30_the_portal_freezes_the_player_and_completes_the_level()
+	{
+		gg_s player = Play.Level(1);
+		Play.Frames(5);
+		Input.SetKey("a", true);
+		int steps = 0;
+		while (player.freeze == 0 && steps++ < 100) Play.Frames(1);
+		Assert.Equal(1, player.freeze);
+		Assert.InRange(player.transform.position.x, 62.5f, 63.6f);
+		Play.Frames(1);
+		Assert.Contains(GUI.drawn, l => l.StartsWith("label \"LEVEL COMPLETE\" 0 0"));
+		Play.Frames(250);
+		Assert.Contains(GUI.drawn, l => l.StartsWith("texture black_image 0 0 1280 720 a=0.5"));
+		Assert.Equal("scene1", Application.loadedLevelName);
+		Play.Frames(60);
+		Assert.Equal("scene2", Application.loadedLevelName);
+		Assert.Equal(2, Play.Script<gg_s>("gg").curr_cemetery);
+	}
+}
