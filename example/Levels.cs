@@ -1,6 +1,7 @@
 // The host's part: the game levels scene1, scene2 and scene3 (one builder, cemetery 1, 2 and 3).
 // The way runs along +z at x 70: the start "wall_set1" (z 35..50), the first room "wall_set2"
 // (z 50..80) and the boss room (z 80..135, around (70, 0, 113)).
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -90,8 +91,8 @@ public static partial class Scenes
 		anim.shotgun_mesh = Mesh(anim.shotgun, "shotgun_mesh");
 		anim.cannon = Obj("cannon", weapon4, 0.3f, 0, 0.5f);
 		anim.cannon_mesh = Mesh(anim.cannon, "cannon_mesh");
-		foreach (string point in new[] { "machinegun_point", "weapon2_point", "weapon3_point1", "weapon3_point2", "weapon4_point", "shotgun_point" })
-			Obj(point, box, 0.3f, 0, 1.2f);
+		foreach (string name in new[] { "machinegun_point", "weapon2_point", "weapon3_point1", "weapon3_point2", "weapon4_point", "shotgun_point" })
+			Obj(name, box, 0.3f, 0, 1.2f);
 
 		player.blood_ef = Effect("blood_ef");
 		player.gun_smoke = Effect("gun_smoke");
@@ -127,7 +128,7 @@ public static partial class Scenes
 
 		// The floor under every room, and the start with its pickups.
 		Block("Plane", null, 70, -0.5f, 85, 20, 1, 100);
-		GameObject start = Room("wall_set1", 35, 50);
+		GameObject start = Room("wall_set1", 35, 50, false);
 		Wall("wall", start, 0, 2, -7.5f, 10, 4, 0.5f);
 		for (int i = 2; i <= 4; i++)
 		{
@@ -157,17 +158,116 @@ public static partial class Scenes
 			Add<ani_s>(banner);
 		}
 
-		GameObject first = Room("wall_set2", 50, 80);
+		// The monsters, one slot a kind, and the rooms they guard.
+		GameObject[] enemies = new GameObject[7];
+		enemies[0] = Enemy<clown_s>("clown", Doll<clown_doll_s>("clown_doll", null));
+		GameObject first = Room("wall_set2", 50, 80, false);
 		Add<wall_set_s>(first);
-		GameObject boss = Room(bossRooms[cemetery], 80, 135);
-		Add<wall_set_s>(boss);
-		Wall("wall", boss, 0, 2, 27.5f, 20, 4, 0.5f);
+		control_point_s point = ControlPoint(first, cemetery, enemies, "wall_set1", BossRoom(cemetery, true, enemies));
+		for (int i = 0; i < 7; i++)
+		{
+			point.enemy_need[i] = 3;
+			point.enemy_max[i] = 2;
+		}
+		ResPoint(first, -3, 12);
+		ResPoint(first, 3, 12);
+		Block("bridge", first, 0, 0.05f, -12, 2, 0.1f, 4).tag = "bridge";
+		Block("grave", first, 4, 0.5f, 5, 1, 1, 0.3f).tag = "ignore_doll";
+		BossRoom(cemetery, false, enemies);
+	}
+
+	// The boss room: in the level, and as the prefab that the first room's control point brings.
+	static GameObject BossRoom(int cemetery, bool prefab, GameObject[] enemies)
+	{
+		GameObject room = Room(bossRooms[cemetery], 80, 135, prefab);
+		Add<wall_set_s>(room);
+		control_point_s point = ControlPoint(room, cemetery, enemies, "wall_set2", null);
+		point.transform.localPosition = new Vector3(-4.5f, 0.3f, -20);
+		point.next_gate = Wall("back_gate", room, 0, 2, 27.5f, 10, 4, 0.5f);
+		ResPoint(room, 0, 20);
+		return room;
+	}
+
+	static control_point_s ControlPoint(GameObject room, int cemetery, GameObject[] enemies, string preRoom, GameObject nextRoom)
+	{
+		// Its forward rays run across the room, a tripwire the player walks through.
+		GameObject cp = Obj("control_point", room, -4.5f, 0.3f, 0);
+		cp.transform.localRotation = Quaternion.Euler(0, 90, 0);
+		control_point_s point = Add<control_point_s>(cp);
+		point.lower_ef = Obj("lower_ef", cp);
+		point.lower_ef2 = Obj("lower_ef2", cp);
+		point.cross = Obj("cross", cp);
+		point.particle = Obj("particle", cp);
+		point.create_ef = Effect("create_ef");
+		point.sound_create = Sound("sound_create");
+		point.sound_growl = Sound("sound_growl");
+		float half = room.name == "wall_set2" ? 15 : 27.5f;
+		point.pre_gate = Wall("pre_gate", room, 0, -3, 0.5f - half, 10, 4, 0.5f);
+		point.gate_close = 2;
+		point.next_gate = Wall("next_gate", room, 0, 2, half - 0.5f, 10, 4, 0.5f);
+		point.gate_open = -3;
+		point.pre_room = preRoom;
+		point.next_room = nextRoom;
+		point.enemy_prefabs = enemies;
+		point.enemy_need = new int[7];
+		point.enemy_max = new int[7];
+		point.enemy_created = new int[7];
+		point.enemy_number = new int[7];
+		point.monster_active_min = 1;
+		point.monster_active_max = 1;
+		point.awaiting_time = 50;
+		point.need_rel = 30;
+		return point;
+	}
+
+	static void ResPoint(GameObject room, float x, float z)
+	{
+		GameObject point = Obj("res_point", room, x, 0.5f, z);
+		point.tag = "res_point";
+		Add<res_point_s>(point).arrow = Mesh(point, "arrow");
+	}
+
+	static void Set(object script, string field, object value)
+	{
+		FieldInfo f = script.GetType().GetField(field);
+		if (f != null) f.SetValue(script, value);
+	}
+
+	// A monster: tag "enemy", a body box, a sound source and an animated mesh.
+	static GameObject Enemy<T>(string name, GameObject doll) where T : MonoBehaviour
+	{
+		GameObject g = Player.Prefab(name);
+		g.tag = "enemy";
+		Add<Rigidbody>(g);
+		Add<BoxCollider>(g).size = new Vector3(1, 2, 1);
+		Add<AudioSource>(g);
+		GameObject mesh = Mesh(g);
+		Animated(mesh, "anim_run", "anim_attack", "anim_idle");
+		T script = Add<T>(g);
+		Set(script, "mesh", mesh);
+		Set(script, "doll", doll);
+		Set(script, "sound_end1", Sound(name + "_end1"));
+		Set(script, "sound_end2", Sound(name + "_end2"));
+		return g;
+	}
+
+	// A monster's doll: body parts with boxes, and a Rigidbody on the part its script pushes (the root when none is named).
+	static GameObject Doll<T>(string name, string pushed) where T : MonoBehaviour
+	{
+		GameObject g = Player.Prefab(name);
+		GameObject part = pushed == null ? g : Block(pushed, g, 0, 0.5f, 0, 0.6f, 0.6f, 0.6f);
+		if (pushed == null) { Add<Renderer>(g); Add<BoxCollider>(g); }
+		Add<Rigidbody>(part);
+		Block("head", g, 0, 1.2f, 0, 0.4f, 0.4f, 0.4f);
+		Add<T>(g);
+		return g;
 	}
 
 	// A room along the way, from z0 to z1 between two side walls; its parts are placed relative to it.
-	static GameObject Room(string name, float z0, float z1)
+	static GameObject Room(string name, float z0, float z1, bool prefab)
 	{
-		GameObject room = Obj(name, null, 70, 0, (z0 + z1) / 2);
+		GameObject room = prefab ? Player.Prefab(name) : Obj(name);
+		room.transform.position = new Vector3(70, 0, (z0 + z1) / 2);
 		Wall("wall", room, -5.5f, 2, 0, 0.5f, 4, z1 - z0);
 		Wall("wall", room, 5.5f, 2, 0, 0.5f, 4, z1 - z0);
 		return room;
