@@ -42,18 +42,21 @@ public class RoomTests
 		Assert.Equal(2, point.all_res_points.Length);
 		Assert.Equal(0, Play.Count("clown"));
 		Play.Frames(70);
-		Assert.Equal(1, Play.Count("clown"));
+		Assert.Equal(1, Play.Count("clown") + Play.Count("obor"));
 		Assert.Equal(1, Play.Count("sound_create(Clone)"));
 		Assert.Equal(1, Play.Count("create_ef(Clone)"));
-		for (int i = 0; i < 400 && point.enemy_created[0] < 3; i++)
+		for (int i = 0; i < 800 && point.enemy_created[0] + point.enemy_created[1] < 6; i++)
 		{
 			Play.Frames(1);
 			Assert.InRange(point.enemy_number[0], 0, 2);
-			if (point.enemy_number[0] == 2) KillAll("clown");
+			Assert.InRange(point.enemy_number[1], 0, 2);
+			if (point.enemy_number[0] == 2 || point.enemy_number[1] == 2) { KillAll("clown"); KillAll("obor"); }
 		}
-		Assert.Equal(3, point.enemy_created[0]);
+		Assert.Equal(new[] { 3, 3, 0, 0, 0, 0, 0 }, point.enemy_created);
 		Assert.Null(GameObject.Find("wall_set7"));
+		Play.Frames(1);
 		KillAll("clown");
+		KillAll("obor");
 		Play.Frames(2);
 		Assert.Contains("label \"ROOM CLEAR\" 0 0 1280 720", GUI.drawn);
 		Play.Frames(1);
@@ -61,6 +64,7 @@ public class RoomTests
 		Play.Frames(55);
 		Assert.InRange(point.next_gate.transform.localPosition.y, -3.1f, -2.95f);
 		Assert.Equal(3, point.enemy_created[0]);
+		Assert.Equal(0, point.enemy_number[0] + point.enemy_number[1]);
 	}
 
 	[Fact]
