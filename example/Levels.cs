@@ -198,6 +198,52 @@ public static partial class Scenes
 		Block("bridge", first, 0, 0.05f, -12, 2, 0.1f, 4).tag = "bridge";
 		Block("grave", first, 4, 0.5f, 5, 1, 1, 0.3f).tag = "ignore_doll";
 		BossRoom(cemetery, false, enemies);
+		if (cemetery == 1) Boss1();
+		if (cemetery == 3)
+		{
+			Obj("boss3_bullet_point", null, 70, 3, 122);
+			for (int i = 1; i <= 12; i++) Obj("exp_point" + i, null, 64 + i, 2, 128);
+			for (int i = 1; i <= 3; i++) Mesh(null, "fire" + i).transform.position = new Vector3(62 + 4 * i, 0.5f, 132);
+			Add<boss3_eart_ef_s>(Obj("earth_ef", null, 70, 0.5f, 125));
+		}
+	}
+
+	// Boss 1: a platform that turns, rises and fires shells, hurt through its two colliders.
+	static void Boss1()
+	{
+		GameObject root = Obj("boss1_platform", null, 70, 0, 125);
+		boss1_s boss = Add<boss1_s>(root);
+		boss.platform = Obj("platform", root, 0, -0.5f, 0);
+		Mesh(boss.platform, "boss1_head").transform.localPosition = new Vector3(0, 3, 0);
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject part = Block("boss1_collider" + i, boss.platform, i == 1 ? -1 : 1, 1.5f, 0, 2, 3, 2);
+			part.tag = "enemy";
+			Add<boss1_collider_s>(part);
+		}
+		boss.end = Prefab<boss1_end_s>("boss1_end");
+		boss.end.transform.position = new Vector3(70, 3, 125);
+		Add<Rigidbody>(boss.end);
+		boss.end.GetComponent<boss1_end_s>().exp = Effect("explosions");
+		boss.shell = Prefab<boss1_shell_s>("boss1_shell");
+		boss.sound_exp = Sound("sound_exp");
+	}
+
+	// Boss 2 and boss 3, which their boss room's control point brings.
+	static void Bosses(control_point_s point, int cemetery)
+	{
+		if (cemetery == 2) point.boss2 = Enemy<boss2_s>("boss2", Prefab<boss2_doll_s>("boss2_doll"));
+		if (cemetery == 3)
+		{
+			point.boss3 = Prefab<boss3_s>("boss3");
+			point.boss3.tag = "enemy";
+			point.boss3.transform.position = new Vector3(70, 0, 125);
+			Add<BoxCollider>(point.boss3).size = new Vector3(6, 20, 6);
+			boss3_s boss = point.boss3.GetComponent<boss3_s>();
+			boss.bullet = Prefab<boss3_bullet_s>("boss3_bullet");
+			boss.exp = Effect("explosions");
+			boss.sound_exp = Sound("sound_exp");
+		}
 	}
 
 	// The boss room: in the level, and as the prefab that the first room's control point brings.
@@ -209,6 +255,12 @@ public static partial class Scenes
 		point.transform.localPosition = new Vector3(-4.5f, 0.3f, -20);
 		point.next_gate = Wall("back_gate", room, 0, 2, 27.5f, 10, 4, 0.5f);
 		ResPoint(room, 0, 20);
+		Bosses(point, cemetery);
+		if (cemetery == 2)
+		{
+			GameObject ammo = Block("weap4_ammo", room, 0.4f, 0.5f, 5.7f, 1, 1, 1);
+			Add<ammo_s>(ammo).aura = Mesh(ammo, "aura");
+		}
 		return room;
 	}
 
