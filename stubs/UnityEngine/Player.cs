@@ -211,7 +211,7 @@ namespace UnityEngine
 				p.Key.CopyTo(p.Value, remap);
 				for (Type t = p.Key.GetType(); t.Assembly != typeof(Player).Assembly; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-						if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true)) f.SetValue(p.Value, remap(f.GetValue(p.Key)));
+						if ((f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), true)) f.SetValue(p.Value, remap(f.GetValue(p.Key)));
 			}
 			copy.transform.position = position ?? root.transform.position;
 			copy.transform.rotation = rotation ?? root.transform.rotation;
