@@ -67,6 +67,7 @@ public class slider_s : MonoBehaviour
         }
         
         // The saved fraction places the knob between min_x and max_x - width.
+        if (PlayerPrefs.GetString("sens_value") == string.Empty) PlayerPrefs.SetString("sens_value", "0.5");
         x = min_x + (max_x - width - min_x) * (float.Parse
                         (PlayerPrefs.GetString("sens_value")));
     }
