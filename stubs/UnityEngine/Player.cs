@@ -130,7 +130,7 @@ namespace UnityEngine
 		static void Hit(Collider self, Collider other)
 		{
 			if (self.destroyed || other.destroyed) return;
-			Collision c = new Collision { gameObject = other.go, collider = other };
+			Collision c = new Collision { gameObject = other.go };
 			foreach (MonoBehaviour b in self.go.components.OfType<MonoBehaviour>().ToList())
 				if (b.enabled && !b.destroyed) Call(b, "OnCollisionEnter", c);
 		}

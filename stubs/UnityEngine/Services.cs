@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return 0.02f * timeScale; } }
-		public static float time { get { return (float)now; } }
 	}
 
 	public enum KeyCode { None, LeftControl }
@@ -49,7 +48,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return GetKey(Name(key)); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
-		public static bool GetKeyUp(string name) { return up.Contains(name); }
 		public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse " + button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains("mouse " + button); }
@@ -159,8 +157,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct LayerMask
