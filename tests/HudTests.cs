@@ -136,4 +136,28 @@ public class EffectTests
 		Assert.True(Play.Script<gg_s>("gg").transform.position.z < 38);
 		Assert.Equal(0, grassHits.hits);
 	}
+
+	[Fact]
+	public void J32_fat_shell_fragments_and_worm_rocks_arc_up_then_fall_away()
+	{
+		Play.Level(1);
+		Play.Frames(1);
+		control_point_s point = Play.Script<control_point_s>("control_point");
+		GameObject exp = point.enemy_prefabs[6].GetComponent<fat_s>().shell.GetComponent<fat_shell_s>().exp;
+		GameObject rock = point.enemy_prefabs[2].GetComponent<worm_s>().rock;
+		foreach (GameObject prefab in new[] { exp, rock })
+		{
+			GameObject piece = (GameObject)Object.Instantiate(prefab, new Vector3(70, 1, 60), Quaternion.identity);
+			if (prefab == exp) piece.GetComponent<fat_shell_exp_s>().my_camera = GameObject.Find("camera");
+			float top = 1;
+			int frames = 0;
+			while (piece != null && frames++ < 300)
+			{
+				Play.Frames(1);
+				if (piece != null) top = System.Math.Max(top, piece.transform.position.y);
+			}
+			Assert.True(top > 1.5f);
+			Assert.True(piece == null);
+		}
+	}
 }
