@@ -53,7 +53,7 @@ namespace UnityEngine
 		// The ray in the box's own space (scale taken out), and the box's half size there.
 		internal void Local(Vector3 origin, Vector3 dir, out Vector3 o, out Vector3 d, out Vector3 half)
 		{
-			Vector3 s = transform.worldScale;
+			Vector3 s = transform.lossyScale;
 			s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 			Quaternion inv = Quaternion.Inverse(transform.rotation);
 			Vector3 c = transform.position + transform.rotation * Vector3.Scale(s, center);

@@ -170,9 +170,8 @@ namespace UnityEngine
 				foreach (Transform t in c.Walk()) yield return t;
 		}
 
-		Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z); }
-		internal Vector3 worldScale { get { return lossyScale; } }
 
 		public Vector3 position
 		{

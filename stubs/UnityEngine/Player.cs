@@ -106,17 +106,21 @@ namespace UnityEngine
 			List<BoxCollider> boxes = Colliders().ToList();
 			foreach (GameObject g in objects.ToList())
 				if (g.InScene) foreach (Rigidbody r in g.components.OfType<Rigidbody>()) g.transform.position = g.transform.position + r.velocity * 0.02f;
+			// Each box's world bounds, taken once after the move.
+			var mins = new Vector3[boxes.Count];
+			var maxs = new Vector3[boxes.Count];
+			for (int i = 0; i < boxes.Count; i++) boxes[i].Bounds(out mins[i], out maxs[i]);
 			var now = new HashSet<Tuple<Collider, Collider>>();
-			foreach (BoxCollider a in boxes)
+			for (int i = 0; i < boxes.Count; i++)
 			{
+				BoxCollider a = boxes[i];
 				if (a.destroyed || a.GetComponent<Rigidbody>() == null) continue;
-				Vector3 amin, amax;
-				a.Bounds(out amin, out amax);
-				foreach (BoxCollider b in boxes)
+				Vector3 amin = mins[i], amax = maxs[i];
+				for (int j = 0; j < boxes.Count; j++)
 				{
+					BoxCollider b = boxes[j];
 					if (b.destroyed || a.go == b.go || Physics.ignored.Contains(Tuple.Create((Collider)a, (Collider)b))) continue;
-					Vector3 bmin, bmax;
-					b.Bounds(out bmin, out bmax);
+					Vector3 bmin = mins[j], bmax = maxs[j];
 					if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
 					var pair = a.id < b.id ? Tuple.Create((Collider)a, (Collider)b) : Tuple.Create((Collider)b, (Collider)a);
 					if (!now.Add(pair) || touching.Contains(pair)) continue;
