@@ -201,7 +201,7 @@ public static partial class Scenes
 		if (cemetery == 1) Boss1();
 		if (cemetery == 3)
 		{
-			Obj("boss3_bullet_point", null, 70, 3, 122);
+			Obj("boss3_bullet_point", null, 70, 1, 122);
 			for (int i = 1; i <= 12; i++) Obj("exp_point" + i, null, 64 + i, 2, 128);
 			for (int i = 1; i <= 3; i++) Mesh(null, "fire" + i).transform.position = new Vector3(62 + 4 * i, 0.5f, 132);
 			Add<boss3_eart_ef_s>(Obj("earth_ef", null, 70, 0.5f, 125));
@@ -213,11 +213,13 @@ public static partial class Scenes
 	{
 		GameObject root = Obj("boss1_platform", null, 70, 0, 125);
 		boss1_s boss = Add<boss1_s>(root);
+		// Placed in the platform's own frame, whose local z boss1_s pitches up: the head on top,
+		// the colliders standing on the floor once the platform has risen to 0.3.
 		boss.platform = Obj("platform", root, 0, -0.5f, 0);
-		Mesh(boss.platform, "boss1_head").transform.localPosition = new Vector3(0, 3, 0);
+		Mesh(boss.platform, "boss1_head").transform.localPosition = new Vector3(0, 0, 3.5f);
 		for (int i = 1; i <= 2; i++)
 		{
-			GameObject part = Block("boss1_collider" + i, boss.platform, i == 1 ? -1 : 1, 1.5f, 0, 2, 3, 2);
+			GameObject part = Block("boss1_collider" + i, boss.platform, i == 1 ? -1 : 1, 0, 1.2f, 2, 2, 3);
 			part.tag = "enemy";
 			Add<boss1_collider_s>(part);
 		}
@@ -236,7 +238,6 @@ public static partial class Scenes
 		if (cemetery == 3)
 		{
 			point.boss3 = Prefab<boss3_s>("boss3");
-			point.boss3.tag = "enemy";
 			point.boss3.transform.position = new Vector3(70, 0, 125);
 			Add<BoxCollider>(point.boss3).size = new Vector3(6, 20, 6);
 			boss3_s boss = point.boss3.GetComponent<boss3_s>();

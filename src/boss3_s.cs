@@ -163,7 +163,7 @@ public class boss3_s : MonoBehaviour
  				array = GameObject.FindGameObjectsWithTag("enemy");
  				for(int i = 0; i < array.Length; i++)
 				{ 
- 					if(array[i]!=gameObject)Destroy(array[i]);
+ 					Destroy(array[i]);
  				}
  				
  				Destroy(GameObject.Find("control_point"));

@@ -40,6 +40,9 @@ public class BossTests
 		float hp = player.hp;
 		Play.Frames(120);
 		Assert.True(player.hp < hp);
+		// Upright: the colliders stand on the floor, the head above them.
+		Assert.InRange(GameObject.Find("boss1_collider1").transform.position.y, 1.49f, 1.51f);
+		Assert.True(GameObject.Find("boss1_head").transform.position.y > 3);
 
 		GameObject.Find("boss1_collider1").SendMessage("hp_down", 5);
 		Play.Frames(1);
@@ -116,11 +119,17 @@ public class BossTests
 		player.transform.position = new Vector3(70, 0.5f, 116);
 		Play.Frames(3);
 		Assert.Equal(95, player.hp);
-		player.transform.position = new Vector3(70, 0.5f, 70);
+		player.transform.position = new Vector3(70, 0.5f, 100);
 		int[] volleys = new int[3];
 		for (int i = 0; i < 3; i++)
 		{
 			Till(() => Play.Count("boss3_bullet(Clone)") == 0, 200);
+			// The first bullet hits the player in its path for 20, or 40 when both its rays see it.
+			if (i == 1)
+			{
+				Assert.Contains(95 - player.hp, new[] { 20f, 40f });
+				player.transform.position = new Vector3(70, 0.5f, 70);
+			}
 			Till(() => Play.Count("boss3_bullet(Clone)") > 0, 300);
 			volleys[i] = Play.Count("boss3_bullet(Clone)");
 		}
@@ -144,17 +153,12 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J29_boss3_bullets_hit_for_20_and_the_earth_effect_keeps_its_height()
+	public void J32_the_earth_effect_keeps_its_height()
 	{
-		gg_s player = AtBoss(3);
+		AtBoss(3);
 		GameObject earth = GameObject.Find("earth_ef");
 		earth.transform.position = new Vector3(70, 3, 125);
 		Play.Frames(1);
 		Assert.Equal(0.5f, earth.transform.position.y);
-		player.transform.position = new Vector3(70, 0.5f, 100);
-		GameObject bullet = (GameObject)Object.Instantiate(Play.Script<boss3_s>("boss3").bullet, new Vector3(71, 1, 104), Quaternion.Euler(0, 180, 0));
-		Play.Frames(20);
-		Assert.True(bullet == null);
-		Assert.Equal(80, player.hp);
 	}
 }
