@@ -180,6 +180,7 @@ public static partial class Scenes
 		Obj("shot_point", enemies[6], 0, 1.5f, 0.6f);
 		enemies[4].GetComponent<thrower_s>().shell = Prefab<thrower_shell_s>("thrower_shell");
 		fat_s fat = enemies[6].GetComponent<fat_s>();
+		fat.anim_attack.wrapMode = WrapMode.Loop;
 		fat.fat_ef = Obj("fat_ef", enemies[6]);
 		Add<ParticleEmitter>(fat.fat_ef);
 		fat.shell = Prefab<fat_shell_s>("fat_shell");

@@ -173,7 +173,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_a_touch_drag_moves_a_slider()
+	public void J5_a_touch_drag_moves_a_slider_and_a_touch_closes_the_panel()
 	{
 		OpenOptions();
 		Play.Frames(1);
@@ -182,6 +182,14 @@ public class MenuTests
 		Input.touches.Add(new Touch { position = new Vector2(music.min_x + 15 + 270 * 0.2f, Screen.height - (music.y + 30)), phase = TouchPhase.Moved });
 		Play.Frames(1);
 		Assert.Equal(0.2f, music.value);
+		// A Began touch on the close button closes the panel; the Exit button that comes back under it stays unpressed.
+		options_close_s close = Play.Script<options_close_s>("options_set(Clone)");
+		Input.touches.Clear();
+		Input.touches.Add(new Touch { position = new Vector2(close.x + close.width / 2, Screen.height - (close.y + close.height / 2)), phase = TouchPhase.Began });
+		Play.Frames(3);
+		Assert.Null(GameObject.Find("options_set(Clone)"));
+		Assert.NotNull(GameObject.Find("base_buttons"));
+		Assert.False(Player.quit);
 	}
 
 	[Fact]

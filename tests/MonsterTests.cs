@@ -62,10 +62,14 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J26_the_fat_one_lobs_shells_for_16_that_burst()
+	public void J26_the_fat_one_lobs_shells_for_16_that_burst_again_and_again()
 	{
 		Assert.Equal(16, FirstBlow(6, 72, 400));
 		Assert.True(Play.Count("fat_shell_exp(Clone)") >= 20);
+		// Its attack clip loops, so it throws again while it sees the player.
+		gg_s player = Play.Script<gg_s>("gg");
+		for (int i = 0; i < 400 && player.hp == 84; i++) Play.Frames(1);
+		Assert.Equal(68, player.hp);
 		Kill(6, "fat", "fat_doll");
 	}
 

@@ -123,9 +123,12 @@ namespace UnityEngine
 		}
 	}
 
+	public enum WrapMode { Once = 1, Loop = 2 }
+
 	public class AnimationClip : Object
 	{
 		public float length = 1;
+		public WrapMode wrapMode = WrapMode.Once;
 	}
 
 	public class AnimationState
@@ -166,7 +169,7 @@ namespace UnityEngine
 				if (s.playing)
 				{
 					s.time += dt * s.speed;
-					if (s.time > s.length) { s.playing = false; s.time = 0; }
+					if (s.time > s.length && s.clip.wrapMode != WrapMode.Loop) { s.playing = false; s.time = 0; }
 				}
 		}
 

@@ -86,6 +86,10 @@ namespace UnityEngine
 			behaviours.RemoveAll(b => b.destroyed);
 			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadLevel(level); }
 			Input.down.Clear(); Input.up.Clear();
+			// A touch is Began for one frame, then Stationary; an Ended touch is gone.
+			Input.touches.RemoveAll(t => t.phase == TouchPhase.Ended);
+			for (int i = 0; i < Input.touches.Count; i++)
+				if (Input.touches[i].phase == TouchPhase.Began) Input.touches[i] = new Touch { position = Input.touches[i].position, phase = TouchPhase.Stationary };
 		}
 
 		static List<MonoBehaviour> Live() { return behaviours.Where(b => !b.destroyed && b.go.InScene).ToList(); }
