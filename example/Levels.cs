@@ -71,7 +71,9 @@ public static partial class Scenes
 		GameObject gg = Obj("gg", null, 70, 0.5f, 40);
 		gg_s player = Add<gg_s>(gg);
 		Add<Rigidbody>(gg);
-		Add<BoxCollider>(gg).size = new Vector3(1, 1.8f, 1);
+		BoxCollider body = Add<BoxCollider>(gg);
+		body.size = new Vector3(1, 2, 1);
+		body.center = new Vector3(0, 0.5f, 0);
 		player.curr_cemetery = cemetery;
 		player.sound_enabled = 1;
 		player.rot_x = 0;
@@ -142,7 +144,7 @@ public static partial class Scenes
 		}
 		if (cemetery == 1)
 		{
-			GameObject portal = Block("portal", null, 61.5f, 1, 40, 2, 2, 0.5f);
+			GameObject portal = Block("portal", null, 66, 1, 40, 0.5f, 2, 2);
 			GameObject portalLight = Obj("portal_light", portal);
 			Add<Light>(portalLight);
 			Add<portal_s>(portal).my_light = portalLight;
@@ -196,7 +198,7 @@ public static partial class Scenes
 		}
 		ResPoint(first, -3, 12);
 		ResPoint(first, 3, 12);
-		Block("bridge", first, 0, 0.05f, -12, 2, 0.1f, 4).tag = "bridge";
+		Block("bridge", first, 0, -0.05f, -12, 2, 0.1f, 4).tag = "bridge";
 		Block("grave", first, 4, 0.5f, 5, 1, 1, 0.3f).tag = "ignore_doll";
 		BossRoom(cemetery, false, enemies);
 		if (cemetery == 1) Boss1();

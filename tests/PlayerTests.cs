@@ -4,7 +4,7 @@ using Xunit;
 public class PlayerTests
 {
 	[Fact]
-	public void J7_keys_walk_the_mouse_turns_space_jumps_and_steps_sound()
+	public void J7_keys_walk_the_player_stops_at_walls_and_after_letting_go_and_lands_after_a_jump()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -12,18 +12,34 @@ public class PlayerTests
 		Play.Frames(22);
 		Assert.InRange(player.transform.position.z, 42.6f, 42.7f);
 		Assert.Equal(1, Play.Count("sound_step(Clone)"));
+		Input.SetKey("w", false);
+		Input.SetKey("s", true);
 		Input.SetKey("d", true);
 		Vector3 before = player.transform.position;
 		Play.Frames(10);
 		Assert.InRange(player.transform.position.x - before.x, 0.79f, 0.81f);
-		Assert.InRange(player.transform.position.z - before.z, 0.79f, 0.81f);
+		Assert.InRange(before.z - player.transform.position.z, 0.79f, 0.81f);
+		Input.SetKey("s", false);
+		Input.SetKey("d", false);
+		Play.Frames(50);
+		before = player.transform.position;
+		Play.Frames(10);
+		Assert.Equal(before, player.transform.position);
+		Input.SetKey("d", true);
+		Play.Frames(100);
+		Assert.InRange(player.transform.position.x, 74.74f, 74.76f);
+		Input.SetKey("d", false);
+		Input.SetKey("space", true);
+		Play.Frames(3);
+		Input.SetKey("space", false);
+		Play.Frames(10);
+		Assert.True(player.transform.position.y > 0.8f);
+		Play.Frames(100);
+		Assert.InRange(player.transform.position.y, 0.499f, 0.501f);
+		Assert.Equal(100, player.hp);
 		Input.SetAxis("Mouse X", 2);
 		Play.Frames(1);
 		Assert.InRange(player.transform.eulerAngles.y, 9.9f, 10.1f);
-		Input.SetAxis("Mouse X", 0);
-		Input.SetKey("space", true);
-		Play.Frames(10);
-		Assert.True(player.transform.position.y > 0.8f);
 	}
 
 	[Fact]
@@ -155,7 +171,7 @@ public class PlayerTests
 		int steps = 0;
 		while (player.freeze == 0 && steps++ < 100) Play.Frames(1);
 		Assert.Equal(1, player.freeze);
-		Assert.InRange(player.transform.position.x, 62.5f, 63.6f);
+		Assert.InRange(player.transform.position.x, 66.74f, 66.76f);
 		Play.Frames(1);
 		Assert.Contains(GUI.drawn, l => l.StartsWith("label \"LEVEL COMPLETE\" 0 0"));
 		Play.Frames(250);

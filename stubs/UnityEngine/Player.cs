@@ -108,8 +108,14 @@ namespace UnityEngine
 		static void PhysicsStep()
 		{
 			List<BoxCollider> boxes = Colliders().ToList();
+			// Static boxes: on scene objects with no Rigidbody, taken before the moves.
+			List<BoxCollider> statics = boxes.Where(b => b.GetComponent<Rigidbody>() == null).ToList();
+			var smins = new Vector3[statics.Count];
+			var smaxs = new Vector3[statics.Count];
+			for (int i = 0; i < statics.Count; i++) statics[i].Bounds(out smins[i], out smaxs[i]);
+			var contacts = new List<Tuple<Collider, Collider>>();
 			foreach (GameObject g in objects.ToList())
-				if (g.InScene) foreach (Rigidbody r in g.components.OfType<Rigidbody>()) g.transform.position = g.transform.position + r.velocity * 0.02f;
+				if (g.InScene) foreach (Rigidbody r in g.components.OfType<Rigidbody>()) Move(r, statics, smins, smaxs, contacts);
 			// Each box's world bounds, taken once after the move.
 			var mins = new Vector3[boxes.Count];
 			var maxs = new Vector3[boxes.Count];
@@ -124,15 +130,71 @@ namespace UnityEngine
 				{
 					BoxCollider b = boxes[j];
 					if (b.destroyed || a.go == b.go || Physics.ignored.Contains(Tuple.Create((Collider)a, (Collider)b))) continue;
-					Vector3 bmin = mins[j], bmax = maxs[j];
-					if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
-					var pair = a.id < b.id ? Tuple.Create((Collider)a, (Collider)b) : Tuple.Create((Collider)b, (Collider)a);
-					if (!now.Add(pair) || touching.Contains(pair)) continue;
-					Hit(a, b);
-					Hit(b, a);
+					if (Overlap(amin, amax, mins[j], maxs[j], 0)) contacts.Add(Tuple.Create((Collider)a, (Collider)b));
 				}
 			}
+			// Boxes that overlap, or whose move a static box cut back, and did neither the step before.
+			foreach (var c in contacts)
+			{
+				var pair = c.Item1.id < c.Item2.id ? c : Tuple.Create(c.Item2, c.Item1);
+				if (!now.Add(pair) || touching.Contains(pair)) continue;
+				Hit(c.Item1, c.Item2);
+				Hit(c.Item2, c.Item1);
+			}
 			touching = now;
+		}
+
+		static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, float margin)
+		{
+			return amin.x < bmax.x - margin && bmin.x < amax.x - margin && amin.y < bmax.y - margin && bmin.y < amax.y - margin
+				&& amin.z < bmax.z - margin && bmin.z < amax.z - margin;
+		}
+
+		static float Axis(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
+
+		static Vector3 Along(Vector3 v, int axis, float value)
+		{
+			if (axis == 0) v.x = value; else if (axis == 1) v.y = value; else v.z = value;
+			return v;
+		}
+
+		// A rigidbody's move, one axis at a time: a static box that it newly enters cuts the move back
+		// to its face and stops that component; on top of a static box it loses 0.12 of horizontal speed.
+		static void Move(Rigidbody r, List<BoxCollider> statics, Vector3[] smins, Vector3[] smaxs, List<Tuple<Collider, Collider>> cut)
+		{
+			Transform t = r.transform;
+			BoxCollider box = r.go.components.OfType<BoxCollider>().FirstOrDefault(b => b.enabled && !b.destroyed);
+			if (box == null) { t.position = t.position + r.velocity * 0.02f; return; }
+			Vector3 v = r.velocity, amin, amax;
+			var free = Enumerable.Range(0, statics.Count).Where(i => statics[i].go != r.go && !statics[i].destroyed
+				&& !Physics.ignored.Contains(Tuple.Create((Collider)box, (Collider)statics[i]))).ToList();
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float d = Axis(v, axis) * 0.02f;
+				if (d == 0) continue;
+				box.Bounds(out amin, out amax);
+				Vector3 step = Along(Vector3.zero, axis, d);
+				BoxCollider by = null;
+				foreach (int i in free)
+				{
+					if (Overlap(amin, amax, smins[i], smaxs[i], 1e-4f) || !Overlap(amin + step, amax + step, smins[i], smaxs[i], 1e-4f)) continue;
+					float face = d > 0 ? Axis(smins[i], axis) - Axis(amax, axis) : Axis(smaxs[i], axis) - Axis(amin, axis);
+					if (Math.Abs(face) < Math.Abs(Axis(step, axis))) { step = Along(step, axis, face); by = statics[i]; }
+				}
+				t.position = t.position + step;
+				if (by == null) continue;
+				v = Along(v, axis, 0);
+				cut.Add(Tuple.Create((Collider)box, (Collider)by));
+			}
+			box.Bounds(out amin, out amax);
+			float speed = (float)Math.Sqrt(v.x * v.x + v.z * v.z);
+			if (speed > 0 && free.Any(i => Math.Abs(amin.y - smaxs[i].y) <= 0.01f
+				&& amin.x < smaxs[i].x && smins[i].x < amax.x && amin.z < smaxs[i].z && smins[i].z < amax.z))
+			{
+				float scale = Math.Max(0, speed - 0.12f) / speed;
+				v = new Vector3(v.x * scale, v.y, v.z * scale);
+			}
+			r.velocity = v;
 		}
 
 		static void Hit(Collider self, Collider other)
