@@ -17,6 +17,12 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		// One component by axis: 0 x, 1 y, 2 z.
+		internal float this[int axis]
+		{
+			get { return axis == 0 ? x : axis == 1 ? y : z; }
+			set { if (axis == 0) x = value; else if (axis == 1) y = value; else z = value; }
+		}
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }

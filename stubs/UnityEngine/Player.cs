@@ -150,14 +150,6 @@ namespace UnityEngine
 				&& amin.z < bmax.z - margin && bmin.z < amax.z - margin;
 		}
 
-		static float Axis(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }
-
-		static Vector3 Along(Vector3 v, int axis, float value)
-		{
-			if (axis == 0) v.x = value; else if (axis == 1) v.y = value; else v.z = value;
-			return v;
-		}
-
 		// A rigidbody's move, one axis at a time: a static box that it newly enters cuts the move back
 		// to its face and stops that component; on top of a static box it loses 0.12 of horizontal speed.
 		static void Move(Rigidbody r, List<BoxCollider> statics, Vector3[] smins, Vector3[] smaxs, List<Tuple<Collider, Collider>> cut)
@@ -170,20 +162,21 @@ namespace UnityEngine
 				&& !Physics.ignored.Contains(Tuple.Create((Collider)box, (Collider)statics[i]))).ToList();
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float d = Axis(v, axis) * 0.02f;
+				float d = v[axis] * 0.02f;
 				if (d == 0) continue;
 				box.Bounds(out amin, out amax);
-				Vector3 step = Along(Vector3.zero, axis, d);
+				Vector3 step = Vector3.zero;
+				step[axis] = d;
 				BoxCollider by = null;
 				foreach (int i in free)
 				{
 					if (Overlap(amin, amax, smins[i], smaxs[i], 1e-4f) || !Overlap(amin + step, amax + step, smins[i], smaxs[i], 1e-4f)) continue;
-					float face = d > 0 ? Axis(smins[i], axis) - Axis(amax, axis) : Axis(smaxs[i], axis) - Axis(amin, axis);
-					if (Math.Abs(face) < Math.Abs(Axis(step, axis))) { step = Along(step, axis, face); by = statics[i]; }
+					float face = d > 0 ? smins[i][axis] - amax[axis] : smaxs[i][axis] - amin[axis];
+					if (Math.Abs(face) < Math.Abs(step[axis])) { step[axis] = face; by = statics[i]; }
 				}
 				t.position = t.position + step;
 				if (by == null) continue;
-				v = Along(v, axis, 0);
+				v[axis] = 0;
 				cut.Add(Tuple.Create((Collider)box, (Collider)by));
 			}
 			box.Bounds(out amin, out amax);

@@ -195,7 +195,7 @@ namespace UnityEngine
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
 				{
-					float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z, hi = i == 0 ? half.x : i == 1 ? half.y : half.z;
+					float oi = o[i], di = d[i], hi = half[i];
 					if (Math.Abs(di) < 1e-9f) { if (Math.Abs(oi) > hi) miss = true; continue; }
 					float t1 = (-hi - oi) / di, t2 = (hi - oi) / di;
 					float near = Math.Min(t1, t2), far = Math.Max(t1, t2);
@@ -204,7 +204,8 @@ namespace UnityEngine
 				}
 				if (miss || enter > exit || enter < 0 || enter > distance || enter >= best) continue;
 				best = enter;
-				Vector3 n = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
+				Vector3 n = Vector3.zero;
+				n[axis] = sign;
 				hit = new RaycastHit { point = origin + dir * enter, normal = box.transform.rotation * n, distance = enter, collider = box };
 			}
 			return hit.collider != null;
