@@ -158,13 +158,13 @@ namespace UnityEngine
 			BoxCollider box = r.go.components.OfType<BoxCollider>().FirstOrDefault(b => b.enabled && !b.destroyed);
 			if (box == null) { t.position = t.position + r.velocity * 0.02f; return; }
 			Vector3 v = r.velocity, amin, amax;
+			box.Bounds(out amin, out amax);
 			var free = Enumerable.Range(0, statics.Count).Where(i => statics[i].go != r.go && !statics[i].destroyed
 				&& !Physics.ignored.Contains(Tuple.Create((Collider)box, (Collider)statics[i]))).ToList();
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float d = v[axis] * 0.02f;
 				if (d == 0) continue;
-				box.Bounds(out amin, out amax);
 				Vector3 step = Vector3.zero;
 				step[axis] = d;
 				BoxCollider by = null;
@@ -174,12 +174,14 @@ namespace UnityEngine
 					float face = d > 0 ? smins[i][axis] - amax[axis] : smaxs[i][axis] - amin[axis];
 					if (Math.Abs(face) < Math.Abs(step[axis])) { step[axis] = face; by = statics[i]; }
 				}
+				// A move only shifts the box: its bounds move with it.
 				t.position = t.position + step;
+				amin += step;
+				amax += step;
 				if (by == null) continue;
 				v[axis] = 0;
 				cut.Add(Tuple.Create((Collider)box, (Collider)by));
 			}
-			box.Bounds(out amin, out amax);
 			float speed = (float)Math.Sqrt(v.x * v.x + v.z * v.z);
 			if (speed > 0 && free.Any(i => Math.Abs(amin.y - smaxs[i].y) <= 0.01f
 				&& amin.x < smaxs[i].x && smins[i].x < amax.x && amin.z < smaxs[i].z && smins[i].z < amax.z))
