@@ -131,7 +131,7 @@ public static partial class Scenes
 		// The floor under every room, and the start with its pickups.
 		Block("Plane", null, 70, -0.5f, 85, 20, 1, 100);
 		GameObject start = Room("wall_set1", 35, 50, false);
-		Wall("wall", start, 0, 2, -7.5f, 10, 4, 0.5f);
+		Wall("wall", start, 0, 4, -7.5f, 10, 8, 0.5f);
 		for (int i = 2; i <= 4; i++)
 		{
 			GameObject weapon = Block("weapon" + i + "_for_earned", start, 0, 0.5f, 2 * i - 2.5f, 1, 1, 1);
@@ -166,6 +166,7 @@ public static partial class Scenes
 		enemies[1] = Enemy<obor_s>("obor", Doll<obor_doll_s>("obor_doll", "Bip01 Spine1"));
 		enemies[2] = Enemy<worm_s>("worm", null);
 		enemies[3] = Enemy<midget_s>("midget", Doll<midget_doll_s>("midget_doll", "Bone02"));
+		enemies[3].GetComponent<BoxCollider>().center = new Vector3(0, 0.3f, 0);
 		enemies[4] = Enemy<thrower_s>("thrower", Doll<thrower_doll_s>("thrower_doll", "Bone02"));
 		enemies[5] = Enemy<zombie_s>("zombie", Doll<zombie_doll_s>("zombie_doll", "Bone19"));
 		enemies[6] = Enemy<fat_s>("fat", Doll<fat_doll_s>("fat_doll", "Spine3"));
@@ -199,7 +200,7 @@ public static partial class Scenes
 		ResPoint(first, -3, 12);
 		ResPoint(first, 3, 12);
 		Block("bridge", first, 0, -0.05f, -12, 2, 0.1f, 4).tag = "bridge";
-		Block("grave", first, 4, 0.5f, 5, 1, 1, 0.3f).tag = "ignore_doll";
+		Block("grave", first, 4.75f, 0.5f, 5, 1, 1, 0.3f).tag = "ignore_doll";
 		BossRoom(cemetery, false, enemies);
 		if (cemetery == 1) Boss1();
 		if (cemetery == 3)
@@ -257,7 +258,7 @@ public static partial class Scenes
 		Add<wall_set_s>(room);
 		control_point_s point = ControlPoint(room, cemetery, enemies, "wall_set2", null);
 		point.transform.localPosition = new Vector3(-4.5f, 0.3f, -20);
-		point.next_gate = Wall("back_gate", room, 0, 2, 27.5f, 10, 4, 0.5f);
+		point.next_gate = Wall("back_gate", room, 0, 4, 27.5f, 10, 8, 0.5f);
 		ResPoint(room, 0, 20);
 		Bosses(point, cemetery);
 		if (cemetery == 2)
@@ -282,10 +283,10 @@ public static partial class Scenes
 		point.sound_create = Sound("sound_create");
 		point.sound_growl = Sound("sound_growl");
 		float half = room.name == "wall_set2" ? 15 : 27.5f;
-		point.pre_gate = Wall("pre_gate", room, 0, -3, 0.5f - half, 10, 4, 0.5f);
-		point.gate_close = 2;
-		point.next_gate = Wall("next_gate", room, 0, 2, half - 0.5f, 10, 4, 0.5f);
-		point.gate_open = -3;
+		point.pre_gate = Wall("pre_gate", room, 0, -4, 0.5f - half, 10, 8, 0.5f);
+		point.gate_close = 4;
+		point.next_gate = Wall("next_gate", room, 0, 4, half - 0.5f, 10, 8, 0.5f);
+		point.gate_open = -4;
 		point.pre_room = preRoom;
 		point.next_room = nextRoom;
 		point.enemy_prefabs = enemies;
@@ -331,14 +332,14 @@ public static partial class Scenes
 		return g;
 	}
 
-	// A monster's doll: body parts with boxes, and a Rigidbody on the part its script pushes (the root when none is named).
+	// A monster's doll: body parts with boxes, each with a Rigidbody (the pushed part is the root when none is named).
 	static GameObject Doll<T>(string name, string pushed) where T : MonoBehaviour
 	{
 		GameObject g = Player.Prefab(name);
 		GameObject part = pushed == null ? g : Block(pushed, g, 0, 0.5f, 0, 0.6f, 0.6f, 0.6f);
 		if (pushed == null) { Add<Renderer>(g); Add<BoxCollider>(g); }
 		Add<Rigidbody>(part);
-		Block("head", g, 0, 1.2f, 0, 0.4f, 0.4f, 0.4f);
+		Add<Rigidbody>(Block("head", g, 0, 1.2f, 0, 0.4f, 0.4f, 0.4f));
 		Add<T>(g);
 		return g;
 	}
@@ -348,8 +349,8 @@ public static partial class Scenes
 	{
 		GameObject room = prefab ? Player.Prefab(name) : Obj(name);
 		room.transform.position = new Vector3(70, 0, (z0 + z1) / 2);
-		Wall("wall", room, -5.5f, 2, 0, 0.5f, 4, z1 - z0);
-		Wall("wall", room, 5.5f, 2, 0, 0.5f, 4, z1 - z0);
+		Wall("wall", room, -5.5f, 4, 0, 0.5f, 8, z1 - z0);
+		Wall("wall", room, 5.5f, 4, 0, 0.5f, 8, z1 - z0);
 		return room;
 	}
 }

@@ -36,6 +36,10 @@ public class MonsterTests
 	public void J22_the_midget_leaps_and_bites_1()
 	{
 		Assert.Equal(1, FirstBlow(3, 68, 300));
+		// It comes down from its leaps onto the floor.
+		Transform midget = GameObject.Find("midget").transform;
+		for (int i = 0; i < 300 && midget.position.y > 0.75f; i++) Play.Frames(1);
+		Assert.InRange(midget.position.y, 0.69f, 0.71f);
 		Kill(3, "midget", "midget_doll");
 	}
 

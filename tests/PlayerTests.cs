@@ -40,6 +40,11 @@ public class PlayerTests
 		Input.SetAxis("Mouse X", 2);
 		Play.Frames(1);
 		Assert.InRange(player.transform.eulerAngles.y, 9.9f, 10.1f);
+		// Turned, its box reaches into the wall, which still holds it.
+		Input.SetAxis("Mouse X", 0);
+		Input.SetKey("d", true);
+		Play.Frames(30);
+		Assert.InRange(player.transform.position.x, 74.74f, 74.76f);
 	}
 
 	[Fact]

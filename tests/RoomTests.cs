@@ -37,7 +37,7 @@ public class RoomTests
 		Assert.Equal(1, Play.Count("sound_growl(Clone)"));
 		Assert.True(GameObject.Find("gui_drawer").audio.isPlaying);
 		Play.Frames(10);
-		Assert.Equal(2, point.pre_gate.transform.localPosition.y);
+		Assert.Equal(4, point.pre_gate.transform.localPosition.y);
 		Assert.Null(GameObject.Find("wall_set1"));
 		Assert.Equal(2, point.all_res_points.Length);
 		Assert.Equal(0, Play.Count("clown"));
@@ -61,8 +61,8 @@ public class RoomTests
 		Assert.Contains("label \"ROOM CLEAR\" 0 0 1280 720", GUI.drawn);
 		Play.Frames(1);
 		Assert.NotNull(GameObject.Find("wall_set7"));
-		Play.Frames(55);
-		Assert.InRange(point.next_gate.transform.localPosition.y, -3.1f, -2.95f);
+		Play.Frames(80);
+		Assert.InRange(point.next_gate.transform.localPosition.y, -4.1f, -3.95f);
 		Assert.Equal(3, point.enemy_created[0]);
 		Assert.Equal(0, point.enemy_number[0] + point.enemy_number[1]);
 	}
@@ -116,7 +116,7 @@ public class RoomTests
 		Assert.Equal("wall_set8", PlayerPrefs.GetString("room"));
 		Assert.Equal("2", PlayerPrefs.GetString("cemetery"));
 		Assert.Equal(0, Play.Count("clown"));
-		Assert.Equal(2, point.next_gate.transform.localPosition.y);
+		Assert.Equal(4, point.next_gate.transform.localPosition.y);
 		Assert.DoesNotContain(GUI.drawn, l => l.Contains("ROOM CLEAR"));
 	}
 

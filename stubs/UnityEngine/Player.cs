@@ -150,8 +150,17 @@ namespace UnityEngine
 				&& amin.z < bmax.z - margin && bmin.z < amax.z - margin;
 		}
 
+		static int Least(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
+		{
+			int least = 0;
+			for (int axis = 1; axis < 3; axis++)
+				if (Math.Min(amax[axis], bmax[axis]) - Math.Max(amin[axis], bmin[axis]) < Math.Min(amax[least], bmax[least]) - Math.Max(amin[least], bmin[least])) least = axis;
+			return least;
+		}
+
 		// A rigidbody's move, one axis at a time: a static box that it newly enters cuts the move back
-		// to its face and stops that component; on top of a static box it loses 0.12 of horizontal speed.
+		// to its face, one that it is already inside holds it from going deeper, and either stops that
+		// component; on top of a static box it loses 0.12 of horizontal speed.
 		static void Move(Rigidbody r, List<BoxCollider> statics, Vector3[] smins, Vector3[] smaxs, List<Tuple<Collider, Collider>> cut)
 		{
 			Transform t = r.transform;
@@ -170,7 +179,14 @@ namespace UnityEngine
 				BoxCollider by = null;
 				foreach (int i in free)
 				{
-					if (Overlap(amin, amax, smins[i], smaxs[i], 1e-4f) || !Overlap(amin + step, amax + step, smins[i], smaxs[i], 1e-4f)) continue;
+					if (Overlap(amin, amax, smins[i], smaxs[i], 1e-4f))
+					{
+						// Already inside: no deeper along the axis where the two overlap least.
+						if (Least(amin, amax, smins[i], smaxs[i]) == axis && d > 0 == amin[axis] + amax[axis] < smins[i][axis] + smaxs[i][axis])
+						{ step[axis] = 0; by = statics[i]; }
+						continue;
+					}
+					if (!Overlap(amin + step, amax + step, smins[i], smaxs[i], 1e-4f)) continue;
 					float face = d > 0 ? smins[i][axis] - amax[axis] : smaxs[i][axis] - amin[axis];
 					if (Math.Abs(face) < Math.Abs(step[axis])) { step[axis] = face; by = statics[i]; }
 				}
