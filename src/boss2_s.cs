@@ -36,6 +36,7 @@ public class boss2_s : MonoBehaviour {
 	int i;
 	void Start () {
 		speed += UnityEngine.Random.value*2;
+		pre_hp = hp;
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		to_x = gg_s.transform.position.x;
 		to_z = gg_s.transform.position.z;
@@ -226,6 +227,8 @@ public class boss2_s : MonoBehaviour {
 			GameObject doll_make = Instantiate(doll,transform.position,transform.rotation) as GameObject;
 			doll_make.transform.position = new Vector3(doll_make.transform.position.x,2.588432f,doll_make.transform.position.z);
 			Destroy(gameObject);
+			// Disabled, it gets no more physics steps of this frame to die again in.
+			enabled = false;
 			if(gg_s.sound_enabled == 1) {
 			if(UnityEngine.Random.value <= 0.5f)
 				Destroy(Instantiate(sound_end2,transform.position,transform.rotation),1);

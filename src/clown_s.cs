@@ -58,6 +58,7 @@ public class clown_s : MonoBehaviour
 	public void Start()
 	{
 		speed+=Random.value*2;
+		pre_hp=hp;
 		
 		this.gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		
@@ -300,8 +301,9 @@ public class clown_s : MonoBehaviour
 			x.transform.Rotate(-90, 90, 0);
 			
 			// Destroy is deferred to the end of the frame, so the sound below still uses this
-			// position.
+			// position; disabled, the clown gets no more physics steps of this frame to die again in.
 			Destroy(gameObject);
+			enabled=false;
 			
 			if(Random.value>0.5f)
 			{

@@ -53,6 +53,7 @@ public class fat_s : MonoBehaviour {
 	
 	void Start () {
 	speed+=Random.value*2;
+	pre_hp=hp;
 	gg=(gg_s)GameObject.Find("gg").GetComponent("gg_s");
 	to_x=gg.transform.position.x;
 	to_z=gg.transform.position.z;
@@ -257,7 +258,9 @@ if ((size>0.4f) && (size<0.5f))
 		GameObject doll_=(GameObject)Instantiate(doll,transform.position+new Vector3(0,0,0),transform.rotation);
 		doll_.transform.Rotate(-45,0,0);
 
-		Destroy(gameObject);}
+		Destroy(gameObject);
+		// Disabled, it gets no more physics steps of this frame to die again in.
+		enabled=false;}
 
 
 		// Any hp change replays the attack clip as a flinch, at most once per 10 steps and never

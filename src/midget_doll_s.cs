@@ -63,7 +63,7 @@ public class midget_doll_s : MonoBehaviour {
 	{
 	for (int i=0; i<comp.Length; i++)
 	{
-	comp[i].gameObject.renderer.material=trans_mat;
+	if(step==301)comp[i].gameObject.renderer.material=trans_mat;
 	comp[i].gameObject.renderer.material.SetColor("_Color", new Color(1,1,1,alpha));
 	}
 	

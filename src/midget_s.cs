@@ -12,6 +12,7 @@ public class midget_s : MonoBehaviour
 	private RaycastHit grave_ray;
 	private Vector3 dir;
 	private float speed = 3;
+	private float run_speed;
 	public AnimationClip anim_run; 
 	public AnimationClip anim_attack;
 	public AnimationClip anim_idle;
@@ -43,6 +44,8 @@ public class midget_s : MonoBehaviour
 	{
 		// Each instance gets a base speed between 3 and 5 so a group does not move in lockstep.
 		speed += Random.value * 2;
+		run_speed = speed;
+		pre_hp = hp;
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		to_x = gg_s.transform.position.x;
 		to_z = gg_s.transform.position.z;
@@ -243,14 +246,13 @@ public class midget_s : MonoBehaviour
 		    }
 		transform.rotation =  Quaternion.Lerp (transform.rotation, Quaternion.LookRotation(gg_s.transform.position - transform.position), 0.08f);		
 		attack_rel = 0;
-		// Leap speed is 7 and grounded speed resets to 5, replacing the random speed picked in
-		// Start after the first frame.
+		// Leap speed is 7; grounded, the speed returns to the one picked in Start.
 		speed = 7;
 		dir += transform.forward * speed;
 		rigidbody.velocity = dir;
 		}
 		else
-		speed = 5;
+		speed = run_speed;
 
 		dir -= new Vector3(0, grave, 0);
 		// Vertical velocity is jump_power minus accumulated fall, so a leap of 10 is cancelled
@@ -267,8 +269,10 @@ public class midget_s : MonoBehaviour
 		
 		GameObject clone = Instantiate (doll, transform.position + new Vector3 (0, 1, 0), transform.rotation) as GameObject;
 		clone.transform.Rotate (0, 90, 0);
-		// Destroy is deferred to end of frame, so the sound below still reads this transform.
+		// Destroy is deferred to end of frame, so the sound below still reads this transform;
+		// disabled, it gets no more physics steps of this frame to die again in.
 		Destroy(gameObject);
+		enabled = false;
 		
 		if (Random.value > 0.5f)
 		{

@@ -66,7 +66,7 @@ public class obor_doll_s : MonoBehaviour
 		int a = 0;
 		while (a < comp.Length)
 		{
-		comp[a].gameObject.renderer.material = trans_mat;
+		if (step == 301) comp[a].gameObject.renderer.material = trans_mat;
 		comp[a].gameObject.renderer.material.SetColor("_Color", new Color(1, 1, 1, alpha));
 		a++;
 		}

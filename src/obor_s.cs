@@ -47,6 +47,7 @@ public class obor_s : MonoBehaviour
 	{
 		// Each instance gets a base speed between 4 and 6.
 		speed += Random.value * 2;
+		pre_hp = hp;
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		to_x = gg_s.transform.position.x;
 		to_z = gg_s.transform.position.z;
@@ -272,8 +273,10 @@ public class obor_s : MonoBehaviour
 		GameObject clone = Instantiate (doll, transform.position, transform.rotation) as GameObject;
 		// The doll is pitched -90 so its rig lines up with this body.
 		clone.transform.Rotate (-90, 90, 0);
-		// Destroy is deferred to end of frame, so the sound below still reads this transform.
+		// Destroy is deferred to end of frame, so the sound below still reads this transform;
+		// disabled, it gets no more physics steps of this frame to die again in.
 		Destroy(gameObject);
+		enabled = false;
 		
 		if (Random.value > 0.5f)
 		{

@@ -44,7 +44,7 @@ public class thrower_doll_s : MonoBehaviour{
 		// 0.1 per tick, so the doll is gone about ten ticks later.
 		if(step>300){
 			for(int a=0;a<comp.Length;a++){
-			comp[a].gameObject.renderer.material= trans_mat;
+			if(step==301)comp[a].gameObject.renderer.material= trans_mat;
 			comp[a].gameObject.renderer.material.SetColor ("_Color", new Color(1,1,1,alpha));
 			}
 			alpha=alpha-0.1f;

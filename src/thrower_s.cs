@@ -22,6 +22,7 @@ public class thrower_s : MonoBehaviour{
 	public virtual void  Start (){
 		// Each thrower gets a speed between 3 and 5 so a group spreads out.
 		speed=speed+Random.value*2;
+		pre_hp=hp;
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		to_x=gg_s.transform.position.x;
 		to_z=gg_s.transform.position.z;
@@ -205,6 +206,8 @@ public class thrower_s : MonoBehaviour{
 			GameObject prefab_copy1 = (GameObject)Instantiate(doll,transform.position,transform.rotation);
 			prefab_copy1.transform.Rotate(0,0,-90);
 			Destroy(this.gameObject);
+			// Disabled, it gets no more physics steps of this frame to die again in.
+			enabled=false;
 		}
 		// A change in hp replays the attack clip as a 10-tick flinch unless an attack is already
 		// playing.

@@ -167,6 +167,9 @@ public class worm_s : MonoBehaviour{
 			// Slot 2 of the control point's enemy count belongs to worms.
 			my_control_point_s.enemy_number[2]=my_control_point_s.enemy_number[2]-1;
 			Destroy(this.gameObject);
+			Destroy(worm_box);
+			// Disabled, it gets no more physics steps of this frame to die again in.
+			enabled=false;
 			Instantiate(end,transform.position,transform.rotation);
 			if(my_ef!=null)Destroy(my_ef);
 		}

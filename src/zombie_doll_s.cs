@@ -61,7 +61,7 @@ public class zombie_doll_s : MonoBehaviour
         {
             for (int a = 0; a < comp.Length; a++)
             {
-                comp[a].gameObject.renderer.material = trans_mat;
+                if (step == 301) comp[a].gameObject.renderer.material = trans_mat;
                 comp[a].gameObject.renderer.material.SetColor("_Color", new Color(1, 1, 1, alpha));
             }
             alpha -= 0.1f;

@@ -45,6 +45,7 @@ public class zombie_s : MonoBehaviour
     public virtual void Start()
     {
         speed += UnityEngine.Random.value * 0.3f;
+        pre_hp = hp;
         gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
         to_x = gg_s.transform.position.x;
         to_z = gg_s.transform.position.z;
@@ -224,6 +225,8 @@ public class zombie_s : MonoBehaviour
             my_control_point_s.enemy_number[5] = my_control_point_s.enemy_number[5] - 1;
             GameObject a = Instantiate(doll, transform.position - new Vector3(0, 1, 0), transform.rotation) as GameObject;
             Destroy(gameObject);
+            // Disabled, it gets no more physics steps of this frame to die again in.
+            enabled = false;
             if (!(UnityEngine.Random.value <= 0.5f))
             {
                 if (!(gg_s.sound_volume <= 0))

@@ -67,9 +67,13 @@ public class EnemyTests
 		Assert.Equal(45, Hp(clown));
 		clown.SendMessage("hp_down", 45);
 		control_point_s point = Play.Script<control_point_s>("control_point");
+		// A slow frame of two physics steps: it dies once.
+		Time.timeScale = 2;
 		Play.Frames(1);
+		Time.timeScale = 1;
 		Assert.True(clown == null);
 		Assert.Equal(0, point.enemy_number[0]);
+		Assert.Equal(1, Play.Count("clown_doll(Clone)"));
 		GameObject doll = GameObject.Find("clown_doll(Clone)");
 		Play.Frames(1);
 		Assert.True(doll.rigidbody.velocity.z > 0);

@@ -12,14 +12,18 @@ public class MonsterTests
 		return 100 - player.hp;
 	}
 
-	// Kills the monster of a slot through its hp_down message and checks what it leaves.
+	// Kills the monster of a slot through its hp_down message in a slow frame of two physics steps
+	// and checks that it dies once and what it leaves.
 	static void Kill(int slot, string kind, string leaves)
 	{
 		control_point_s point = Play.Script<control_point_s>("control_point");
 		Assert.Equal(1, point.enemy_number[slot]);
 		GameObject monster = GameObject.Find(kind);
 		monster.SendMessage("hp_down", 200);
-		Play.Frames(2);
+		Time.timeScale = 2;
+		Play.Frames(1);
+		Time.timeScale = 1;
+		Play.Frames(1);
 		Assert.True(monster == null);
 		Assert.Equal(0, point.enemy_number[slot]);
 		Assert.Equal(1, Play.Count(leaves + "(Clone)"));
