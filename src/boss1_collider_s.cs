@@ -22,8 +22,7 @@ public class boss1_collider_s : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // Damage is stored by the hit methods and applied once per physics tick, then cleared.
-        // Several hits in one tick overwrite each other, so only the last counts.
+        // Damage is summed by the hit methods and applied once per physics tick, then cleared.
         platform.hp = platform.hp - hp;
         hp = 0;
     }
@@ -44,17 +43,17 @@ public class boss1_collider_s : MonoBehaviour
         // other weapons.
         if (gg_s.draw_weapon != 3)
         {
-            hp = value / 1000;
+            hp += value / 1000;
         }
 
         else {
-            hp = value / 300;
+            hp += value / 300;
         }
     }
 
     public virtual void hp_down_launcher(float value)
     {
-        hp = value / 500;
+        hp += value / 500;
     }
 
     public virtual void Main()

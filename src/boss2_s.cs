@@ -122,7 +122,7 @@ public class boss2_s : MonoBehaviour {
 						if(left_ray.collider == null) back_vec = transform.position - transform.right.normalized*3;
 						if(back_ray.collider == null) behind_vec = transform.position - transform.forward.normalized*1.3f;
 						if(forward_vec == Vector3.zero && right_vec == Vector3.zero) {
-							if(left_vec != Vector3.zero && back_vec != Vector4.zero ) {
+							if(left_vec != Vector3.zero && back_vec != Vector3.zero ) {
 								if(UnityEngine.Random.value > 0.5f) 
 									vec = left_vec;
 								else

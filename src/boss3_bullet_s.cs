@@ -16,14 +16,15 @@ public class boss3_bullet_s : MonoBehaviour {
 		// Lifetime is 100 ticks, about 30 units of travel at 0.3 per tick.
 		if(rel == 100) Destroy(gameObject);
 		transform.Translate(Vector3.forward*speed);
-		// Two diagonal probes cover both sides of the path; both checks can run in one tick, so a
-		// double hit is possible.
+		// Two diagonal probes cover both sides of the path; a hit by the first ends the tick, so a
+		// bullet hurts once.
 		ray1 = my_ray(transform.position,transform.forward-transform.right,2);
 		ray2 = my_ray(transform.position,transform.forward+transform.right,2);
 		if(ray1.collider != null) {
 			if(ray1.collider.gameObject.name == "gg") {
 				gg_s.hp -= 20;
 				Destroy(this.gameObject);
+				return;
 			}
 		}
 		if(ray2.collider != null) {

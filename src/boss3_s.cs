@@ -117,7 +117,7 @@ public class boss3_s : MonoBehaviour
 					x.transform.Rotate(0, 180, 180);
 				}
 			}
-			transform.rotation=Quaternion.Euler(346, 270+smooth_rotate(new Vector2(transform.position.x, transform.position.z), new Vector2(this.gg_s.transform.position.x, this.gg_s.transform.position.z), 16), -180);
+			transform.rotation=Quaternion.Euler(346, 270+rot, -180);
 			
 			if(laser_rel>500&&laser_rel<1000)
 			{

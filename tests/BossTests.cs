@@ -124,10 +124,10 @@ public class BossTests
 		for (int i = 0; i < 3; i++)
 		{
 			Till(() => Play.Count("boss3_bullet(Clone)") == 0, 200);
-			// The first bullet hits the player in its path for 20, or 40 when both its rays see it.
+			// The first bullet hits the player in its path for 20, once though both its rays see it.
 			if (i == 1)
 			{
-				Assert.Contains(95 - player.hp, new[] { 20f, 40f });
+				Assert.Equal(20, 95 - player.hp);
 				player.transform.position = new Vector3(70, 0.5f, 70);
 			}
 			Till(() => Play.Count("boss3_bullet(Clone)") > 0, 300);
