@@ -11,6 +11,8 @@ public class Triangles : MonoBehaviour {
 	//Information
 	[NonSerialized]
 	public static int currentTris;
+	[NonSerialized]
+	public static int currentWidth;
 	
 	public static bool HasMeshes() {
 		return meshes != null && Array.TrueForAll(meshes, x => null != x);
@@ -29,17 +31,19 @@ public class Triangles : MonoBehaviour {
 	}
 	
 	public static Mesh[] GetMeshes(int totalWidth, int totalHeight) {
-		// Cached meshes are reused whenever the triangle count matches, so 200x100 and 100x200
-		// share the same set.
-		if(HasMeshes() && currentTris == (totalWidth * totalHeight)) {
+		// Cached meshes are reused only for the same width and height, as their second UV set
+		// holds the grid position.
+		if(HasMeshes() && currentTris == (totalWidth * totalHeight) && currentWidth == totalWidth) {
 			return meshes;
 		}
+		Cleanup();
 		// 21666 triangles per mesh keeps each mesh at or under 65000 vertices, because every
 		// triangle has three vertices of its own.
 		int maxTrisPerMesh = (65000 / 3);
 		int totalTris = totalWidth * totalHeight;
 		
 		currentTris = totalTris;
+		currentWidth = totalWidth;
 		// For example, 50000 triangles gives ceil(50000 / 21666) = 3 meshes, and the last one
 		// holds 6668 triangles.
 		int totalMeshes = Mathf.CeilToInt(((float)totalTris / (float) maxTrisPerMesh));

@@ -21,12 +21,11 @@ public class base_button : MonoBehaviour {
 
 	/***************This is init function*****************/
 	public virtual void Start () {
-		// Here x and y are taken from width and height before those are assigned in this method.
-		x = Screen.width/2 - width/2;
-		y = Screen.height/2 - height/2;
 		// Integer division, so the size is truncated to whole pixels. Example: 1366 / 5 = 273.
 		width  = Screen.width / 5;
 		height = Screen.height / 8;
+		x = Screen.width/2 - width/2;
+		y = Screen.height/2 - height/2;
 		
 		mask_width  = width;
 		mask_height = height;

@@ -30,7 +30,9 @@ public class ComponentTests
 		Assert.Equal(3, meshes.Length);
 		Assert.Equal(21666 * 3, meshes[0].vertices.Length);
 		Assert.Equal((50000 - 2 * 21666) * 3, meshes[2].triangles.Length);
-		Assert.Same(meshes, Triangles.GetMeshes(200, 250));
+		Assert.Same(meshes, Triangles.GetMeshes(250, 200));
+		// The same count on another grid lays out other UVs.
+		Assert.NotSame(meshes, Triangles.GetMeshes(200, 250));
 		Assert.NotSame(meshes, Triangles.GetMeshes(10, 10));
 		Mesh[] small = Triangles.meshes;
 		Triangles.Cleanup();
@@ -56,6 +58,9 @@ public class ToolTests
 		Play.Fresh();
 		GameObject g = new GameObject("button");
 		Scenes.Add<base_button>(g);
+		// Its rect is centred on the screen: a click in the middle presses it.
+		Input.mousePosition = new Vector3(640, 360, 0);
+		Assert.Contains("!!!", Printed(Play.Click));
 		Input.SetKey("right", true);
 		Input.SetKey("down", true);
 		Play.Frames(50);
