@@ -12,7 +12,4 @@ public class ani_s : MonoBehaviour {
 	public virtual void Update() {
 	}
 
-	public virtual void Main() {
-	}
-
 }

@@ -3,9 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class base_buttons_s : MonoBehaviour
 {
-    public base_buttons_s()
-    {
-    }
     public virtual void Start()
     {
         Screen.lockCursor = false;

@@ -41,7 +41,4 @@ public class beryl_flare_s : MonoBehaviour {
 		enabled = true;
 	}
 
-	public virtual void Main() {
-	}
-
 }

@@ -1,7 +1,5 @@
 [System.Serializable]
 public class blazing_s : UnityEngine.MonoBehaviour {
-    public blazing_s() {
-    }
     public virtual void Start() {
     }
     /// <summary>
@@ -11,6 +9,4 @@ public class blazing_s : UnityEngine.MonoBehaviour {
     public virtual void FixedUpdate() => renderer.material.mainTextureOffset += new UnityEngine.Vector2(0.001f, 0);
     public virtual void pause() => enabled = false;
     public virtual void play() => enabled = true;
-    public virtual void Main() {
-    }
 }

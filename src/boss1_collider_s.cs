@@ -8,11 +8,6 @@ public class boss1_collider_s : MonoBehaviour
     boss1_s platform;
     gg_s gg_s;
 
-    public boss1_collider_s()
-    {
-
-    }
-
     public virtual void Start()
     {
         // Assumes objects named "boss1_platform" and "gg" exist when this starts.
@@ -54,9 +49,5 @@ public class boss1_collider_s : MonoBehaviour
     public virtual void hp_down_launcher(float value)
     {
         hp += value / 500;
-    }
-
-    public virtual void Main()
-    {
     }
 }

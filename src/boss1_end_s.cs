@@ -11,11 +11,6 @@ public class boss1_end_s : MonoBehaviour
     int rel;
     int next_level;
 
-    public boss1_end_s()
-    {
-
-    }
-
     public virtual void Start()
     {
         my_camera = GameObject.Find("camera");
@@ -64,9 +59,5 @@ public class boss1_end_s : MonoBehaviour
     public virtual void play()
     {
         enabled = true;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -223,8 +223,4 @@ public class boss1_s : MonoBehaviour
 
         return rot;
     }
-
-    public virtual void Main()
-    {
-    }
 }

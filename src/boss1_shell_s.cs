@@ -9,11 +9,6 @@ public class boss1_shell_s : MonoBehaviour
     RaycastHit ray;
     gg_s gg_s;
 
-    public boss1_shell_s()
-    {
-
-    }
-
     public virtual void Start()
     {
         gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
@@ -68,9 +63,5 @@ public class boss1_shell_s : MonoBehaviour
         // callers test.
         Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out hitRay, dist);
         return hitRay;
-    }
-
-    public virtual void Main()
-    {
     }
 }

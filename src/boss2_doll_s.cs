@@ -8,11 +8,6 @@ public class boss2_doll_s : MonoBehaviour
     int step;
     int next_level;
 
-    public boss2_doll_s()
-    {
-
-    }
-
     public virtual void Start()
     {
         my_gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
@@ -56,9 +51,5 @@ public class boss2_doll_s : MonoBehaviour
     public virtual void play()
     {
         enabled = true;
-    }
-
-    public virtual void Main()
-    {
     }
 }

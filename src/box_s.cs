@@ -1,7 +1,5 @@
 [System.Serializable]
 public class box_s : UnityEngine.MonoBehaviour {
-    public box_s() {
-    }
     public virtual void Start() {
     }
     public virtual void Update() {
@@ -11,6 +9,4 @@ public class box_s : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual void pause() => enabled = false;
     public virtual void play() => enabled = true;
-    public virtual void Main() {
-    }
 }

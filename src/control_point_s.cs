@@ -292,7 +292,4 @@ public class control_point_s : MonoBehaviour {
 		return hit;
 	}
 
-	public virtual void Main() {
-	}
-
 }

@@ -7,20 +7,11 @@ using UnityEngine;
 [Serializable]
 public class deds : MonoBehaviour
 {
-    public deds()
-    {
-
-    }
-
     public virtual void Start()
     {
     }
 
     public virtual void Update()
-    {
-    }
-
-    public virtual void Main()
     {
     }
 }

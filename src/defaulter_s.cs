@@ -4,9 +4,6 @@ public class defaulter_s : MonoBehaviour
 {
     public GUIStyle font;
     private int del_save;
-    public defaulter_s()
-    {
-    }
     /// <summary>
     /// Each setting is written only when it is empty, so choices the player saved survive a
     /// restart.

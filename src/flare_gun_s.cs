@@ -44,7 +44,4 @@ public class flare_gun_s : MonoBehaviour {
 		transform.localScale = transform.localScale+new Vector3(2, 2, 2);
 	}
 
-	public virtual void Main() {
-	}
-
 }

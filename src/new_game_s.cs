@@ -23,15 +23,11 @@ public class new_game_s : MonoBehaviour
     public float mask_x;
     [HideInInspector]
     public float mask_y;
-    private float scale;
+    private float scale = 1;
     private float test_x;
     private float test_y;
     private float test_width;
     private float test_height;
-    public new_game_s()
-    {
-        scale = 1;
-    }
     public virtual void Start()
     {
     }

@@ -35,7 +35,4 @@ public class portal_s : MonoBehaviour {
 		}
 	}
 
-	public virtual void Main() {
-	}
-
 }

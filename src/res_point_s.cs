@@ -22,7 +22,4 @@ public class res_point_s : MonoBehaviour {
 		enabled = true;
 	}
 
-	public virtual void Main() {
-	}
-
 }

@@ -11,18 +11,14 @@ public class thrower_doll_s : MonoBehaviour{
 	private Component[] comp2;
 	public Material trans_mat;
 	private int step;
-	private float alpha;
+	private float alpha=1;
 	private int i;
 	
-	private float in_shock;
+	private float in_shock=13;
  	private Vector3 dir;
 
 	
 	private gg_s gg_s;
-	public thrower_doll_s(){
-		alpha=1;
-		in_shock=13;
-	 }
 	public virtual void  Start (){
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		comp=this.gameObject.GetComponentsInChildren(typeof(Renderer));
@@ -33,7 +29,7 @@ public class thrower_doll_s : MonoBehaviour{
 		}
 		
 		// Shock length depends on the player's drawn weapon; any other weapon keeps the
-		// constructor default of 13 ticks.
+		// default of 13 ticks.
 		if(gg_s.draw_weapon==1)in_shock=10+Random.value*5;
 		if(gg_s.draw_weapon==2)in_shock=5+Random.value*5;
 		if(gg_s.draw_weapon==3 || gg_s.draw_weapon==4)in_shock=20+Random.value*10;

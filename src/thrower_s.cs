@@ -15,10 +15,6 @@ public class thrower_s : MonoBehaviour{
 	float pre_z;
 	RaycastHit grave_ray;
 	int pre_time;
-	public thrower_s(){
-		speed=3;
-		hp=100;
-	 }
 	public virtual void  Start (){
 		// Each thrower gets a speed between 3 and 5 so a group spreads out.
 		speed=speed+Random.value*2;
@@ -44,12 +40,12 @@ public class thrower_s : MonoBehaviour{
 		
 	} 
 	Vector3 dir;
-	float speed;
+	float speed=3;
 	private gg_s gg_s;
 	RaycastHit first_ray;
 	int attack_rel;
 	float start_attack;
-	public float hp;
+	public float hp=100;
 	public GameObject doll;
 	int pain_time;
 	float pre_hp;

@@ -2,10 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class thrower_shell_s : MonoBehaviour{
-	public thrower_shell_s(){
-		speed=0.5f;
-	 }
-	private float speed;
+	private float speed=0.5f;
 	private RaycastHit ray;
 	private int stop;
 	gg_s my_gg_s;

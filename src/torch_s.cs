@@ -3,8 +3,7 @@ public class torch_s : UnityEngine.MonoBehaviour {
     public UnityEngine.GameObject my_light;
     private int rel;
     private gg_s gg_s;
-    private float l;
-    public torch_s() => l = 3;
+    private float l = 3;
     public virtual void Start() {
         my_light.light.range = 15;
         // Without a "gg" object the default l of 3 is kept, giving a much brighter torch.
@@ -23,7 +22,5 @@ public class torch_s : UnityEngine.MonoBehaviour {
             // gives 0.9 to 1.1.
             my_light.light.intensity = l + UnityEngine.Random.value * 0.2f;
         }
-    }
-    public virtual void Main() {
     }
 }

@@ -38,7 +38,4 @@ public class wall_set_s : MonoBehaviour {
 		enabled = true;
 	}
 
-	public virtual void Main() {
-	}
-
 }

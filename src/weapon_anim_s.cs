@@ -387,6 +387,4 @@ public class weapon_anim_s : MonoBehaviour {
 		smooth_move_target(cannon_start_coord -new Vector3 (0,0.02f,0.03f),0.000005f,cannon);
 		shot_anim = "cannon";
 	}
-	public virtual void Main () {
-	}
 }

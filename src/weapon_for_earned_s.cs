@@ -29,7 +29,4 @@ public class weapon_for_earned_s : MonoBehaviour {
 	public virtual void play () {
 		enabled = true;
 	}
-
-	public virtual void Main () {
-	}
 }

@@ -6,11 +6,8 @@ public class worm_end_s : MonoBehaviour{
 	private Component[] comp;
 	public Material trans_mat;
 	private int step;
-	private float alpha;
+	private float alpha=1;
 	private int i;
-	public worm_end_s(){
-		alpha=1;
-	 }
 	public virtual void  Start (){
 		comp=this.gameObject.GetComponentsInChildren(typeof(Renderer));
 		mesh.animation["idle"].speed=3;

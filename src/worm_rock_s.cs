@@ -49,8 +49,4 @@ public class worm_rock_s : MonoBehaviour
     {
         enabled = true;
     }
-
-    public virtual void Main()
-    {
-    }
 }

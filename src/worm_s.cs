@@ -3,12 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class worm_s : MonoBehaviour{
 	public GameObject end;
-	public worm_s(){
-		speed=0.1f;
-		low_y=-1.2f;
-		jump_need=100;
-		hp=100;
-	 }
 	public virtual void  Start (){
 		this.gameObject.name="worm";
 		// worm_box is detached so it can follow position and yaw only, without the jump pitch.
@@ -21,12 +15,12 @@ public class worm_s : MonoBehaviour{
 	int coords_rel;
 	int coords_need_rel;
 	gg_s my_gg_s;
-	float speed;
+	float speed=0.1f;
 	int jump_rel;
 	float grave;
 	float jump_power;
 	RaycastHit grave_ray;
-	float low_y;
+	float low_y=-1.2f;
 	public GameObject mesh;
 	float jump_time;
 	
@@ -38,8 +32,8 @@ public class worm_s : MonoBehaviour{
 	public GameObject rock;
 	int i;
 	public GameObject worm_ef2;
-	int jump_need;
-	public float hp;
+	int jump_need=100;
+	public float hp=100;
 	control_point_s my_control_point_s;
 	public virtual void  FixedUpdate (){
 		my_ray(transform.position,new Vector3(0,1,0),1);

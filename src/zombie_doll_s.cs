@@ -9,19 +9,13 @@ public class zombie_doll_s : MonoBehaviour
     private Component[] comp2;
     public Material trans_mat;
     private int step;
-    private float alpha;
+    private float alpha = 1;
     private int i;
     private int i2;
-    private float in_shock;
+    private float in_shock = 13;
     private Vector3 dir;
     private gg_s gg_s;
     private GameObject[] colliders;
-
-    public zombie_doll_s()
-    {
-        alpha = 1;
-        in_shock = 13;
-    }
 
     public virtual void Start()
     {
@@ -45,7 +39,7 @@ public class zombie_doll_s : MonoBehaviour
             i++;
         }
         // The starting shock depends on the weapon drawn. Weapon 1 gives 14-19, weapon 2 gives
-        // 5-10, and weapons 3 or 4 give 20-30. Any other weapon keeps the constructor value of 13.
+        // 5-10, and weapons 3 or 4 give 20-30. Any other weapon keeps the default of 13.
         if (gg_s.draw_weapon == 1)
             in_shock = 14 + UnityEngine.Random.value * 5;
         if (gg_s.draw_weapon == 2)
@@ -90,9 +84,5 @@ public class zombie_doll_s : MonoBehaviour
     public virtual void play()
     {
         enabled = true;
-    }
-
-    public virtual void Main()
-    {
     }
 }

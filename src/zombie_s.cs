@@ -12,7 +12,7 @@ public class zombie_s : MonoBehaviour
     private float grave;
     private RaycastHit grave_ray;
     private Vector3 dir;
-    private float speed;
+    private float speed = 1;
     public AnimationClip anim_run;
     public AnimationClip anim_attack;
     public AnimationClip anim_idle;
@@ -23,7 +23,7 @@ public class zombie_s : MonoBehaviour
     private RaycastHit first_ray;
     private int attack_rel;
     private float start_attack;
-    public float hp;
+    public float hp = 100;
     public GameObject doll;
     private int pain_time;
     private float pre_hp;
@@ -35,12 +35,6 @@ public class zombie_s : MonoBehaviour
     public GameObject sound_end2;
     private int in_shock;
     private GameObject sound;
-
-    public zombie_s()
-    {
-        speed = 1;
-        hp = 100;
-    }
 
     public virtual void Start()
     {
@@ -320,9 +314,5 @@ public class zombie_s : MonoBehaviour
     public virtual void chain_shock()
     {
         in_shock = 8;
-    }
-
-    public virtual void Main()
-    {
     }
 }
