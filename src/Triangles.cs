@@ -46,7 +46,7 @@ public class Triangles : MonoBehaviour {
 		currentWidth = totalWidth;
 		// For example, 50000 triangles gives ceil(50000 / 21666) = 3 meshes, and the last one
 		// holds 6668 triangles.
-		int totalMeshes = Mathf.CeilToInt(((float)totalTris / (float) maxTrisPerMesh));
+		int totalMeshes = Mathf.CeilToInt((float)totalTris / maxTrisPerMesh);
 		meshes = new Mesh[totalMeshes];
 		for(int n = 0, mesh = 0; n < totalTris; n += maxTrisPerMesh, mesh++) {
 			int triCount = Mathf.FloorToInt(Mathf.Clamp(totalTris - n, 0, maxTrisPerMesh));

@@ -29,7 +29,7 @@ public class beryl_flare_s : MonoBehaviour {
 		// rate.
 		step++;
 		if (step>2) {
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

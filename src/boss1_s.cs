@@ -102,8 +102,8 @@ public class boss1_s : MonoBehaviour
 
                         else
                         {
-                            (Instantiate(shell, head.transform.position, Quaternion.LookRotation(gg_s.transform.position - head.transform.position)) as UnityEngine.GameObject).transform.Rotate(0, 15, 0);
-                            (Instantiate(shell, head.transform.position, Quaternion.LookRotation(gg_s.transform.position - head.transform.position)) as UnityEngine.GameObject).transform.Rotate(0, -15, 0);
+                            (Instantiate(shell, head.transform.position, Quaternion.LookRotation(gg_s.transform.position - head.transform.position)) as GameObject).transform.Rotate(0, 15, 0);
+                            (Instantiate(shell, head.transform.position, Quaternion.LookRotation(gg_s.transform.position - head.transform.position)) as GameObject).transform.Rotate(0, -15, 0);
                         }
 
                     }
@@ -116,13 +116,13 @@ public class boss1_s : MonoBehaviour
                     GameObject end_obj;
                     end_obj = Instantiate(end, end.transform.position, platform.transform.rotation) as GameObject;
                     end_obj.transform.Rotate(90, 0, 0);
-                    UnityEngine.GameObject.Destroy(platform.gameObject);
+                    Destroy(platform.gameObject);
                     GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
                     // The loop also destroys one "control_point" object per enemy, after each
                     // enemy.
-                    for (i = 0; i < enemies.Length; UnityEngine.GameObject.Destroy(UnityEngine.GameObject.Find("control_point")), i++)
+                    for (i = 0; i < enemies.Length; Destroy(GameObject.Find("control_point")), i++)
                     {
-                        UnityEngine.GameObject.Destroy(enemies[i]);
+                        Destroy(enemies[i]);
                     }
 
                     // Setting dead stops every later tick, so the death sequence runs once.
@@ -134,7 +134,7 @@ public class boss1_s : MonoBehaviour
                     {
                         sound = Instantiate(sound_exp, transform.position, transform.rotation) as GameObject;
                         sound.audio.volume = gg_s.sound_volume;
-                        UnityEngine.GameObject.Destroy(sound, 1);
+                        Destroy(sound, 1);
                     }
 
                 }

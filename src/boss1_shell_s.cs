@@ -20,7 +20,7 @@ public class boss1_shell_s : MonoBehaviour
         // Shells expire after 200 ticks, about 70 units of travel at 0.35 per tick.
         if (step == 200)
         {
-            GameObject.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
         // Rays are cast both forward and back, 4 units each, so a player inside that band takes

@@ -16,7 +16,7 @@ public class boss2_doll_s : MonoBehaviour
         int index;
         for (index = 0; index < enemies.Length; index++)
         {
-            UnityEngine.GameObject.Destroy(enemies[index]);
+            Destroy(enemies[index]);
         }
 
     }

@@ -60,9 +60,9 @@ public class control_point_s : MonoBehaviour {
 		my_gg_s = (gg_s) GameObject.Find("gg").GetComponent("gg_s");
 		my_gui_drawer_s = (gui_drawer_s) GameObject.Find("gui_drawer").GetComponent("gui_drawer_s");
 		my_camera = GameObject.Find("camera");
-		UnityEngine.Object.Destroy(lower_ef);
-		UnityEngine.Object.Destroy(lower_ef2);
-		UnityEngine.Object.Destroy(cross);
+		Destroy(lower_ef);
+		Destroy(lower_ef2);
+		Destroy(cross);
 	}
 
 	public virtual void FixedUpdate() {
@@ -137,15 +137,15 @@ public class control_point_s : MonoBehaviour {
 				PlayerPrefs.SetString("rot_x", my_gg_s.rot_x.ToString());
 				PlayerPrefs.SetString("cemetery", my_gg_s.curr_cemetery.ToString());
 				my_gg_s.hp = 100;
-				UnityEngine.Object.Destroy(lower_ef);
-				UnityEngine.Object.Destroy(lower_ef2);
-				UnityEngine.Object.Destroy(cross);
-				UnityEngine.Object.Destroy(particle);
+				Destroy(lower_ef);
+				Destroy(lower_ef2);
+				Destroy(cross);
+				Destroy(particle);
 				// The sound is made only when volume is above zero and is removed after 1 second.
 				if (my_gg_s.sound_volume>0) {
-					sound = (GameObject) UnityEngine.Object.Instantiate(sound_growl, transform.position, transform.rotation);
+					sound = (GameObject) Instantiate(sound_growl, transform.position, transform.rotation);
 					sound.audio.volume = my_gg_s.sound_volume+0.2f;
-					UnityEngine.Object.Destroy(sound, 1);
+					Destroy(sound, 1);
 				}
 				// A boss starts only at the matching room of each cemetery: 1 with wall_set7, 2
 				// with wall_set8, 3 with wall_set6.
@@ -155,10 +155,10 @@ public class control_point_s : MonoBehaviour {
 					boss1.activate = 1;
 				}
 				if (my_gg_s.curr_cemetery==2&&transform.parent.gameObject.name=="wall_set8") {
-					UnityEngine.Object.Instantiate(boss2, new Vector3(70.37085f, 1.675833f, 113.2241f), Quaternion.Euler(0, 0, 0));
+					Instantiate(boss2, new Vector3(70.37085f, 1.675833f, 113.2241f), Quaternion.Euler(0, 0, 0));
 				}
 				if (my_gg_s.curr_cemetery==3&&transform.parent.gameObject.name=="wall_set6") {
-					UnityEngine.Object.Instantiate(boss3, boss3.transform.position, boss3.transform.rotation);
+					Instantiate(boss3, boss3.transform.position, boss3.transform.rotation);
 				}
 			}
 		}
@@ -177,7 +177,7 @@ public class control_point_s : MonoBehaviour {
 				// frame, so the delay keeps the old room's res_point objects out of the list.
 				one_destroy++;
 				if (one_destroy==1) {
-					UnityEngine.Object.Destroy(GameObject.Find(pre_room));
+					Destroy(GameObject.Find(pre_room));
 				}
 				if (one_destroy==5) {
 					all_res_points = GameObject.FindGameObjectsWithTag("res_point");
@@ -200,7 +200,7 @@ public class control_point_s : MonoBehaviour {
 					// Spawns only while this type has quota left (created < need) and fewer than
 					// enemy_max are alive.
 					if (enemy_created[enemy_number_choice]<enemy_need[enemy_number_choice]&&enemy_number[enemy_number_choice]<enemy_max[enemy_number_choice]) {
-						GameObject enemy = (GameObject) UnityEngine.Object.Instantiate(enemy_prefabs[enemy_number_choice], all_res_points[curr_point].transform.position, all_res_points[curr_point].transform.rotation);
+						GameObject enemy = (GameObject) Instantiate(enemy_prefabs[enemy_number_choice], all_res_points[curr_point].transform.position, all_res_points[curr_point].transform.rotation);
 						GameObject[] bridges = null;
 						bridges = GameObject.FindGameObjectsWithTag("bridge");
 						for (i = 0; i<bridges.Length; i++) {
@@ -208,15 +208,15 @@ public class control_point_s : MonoBehaviour {
 							Physics.IgnoreCollision(enemy.collider, bridges[i].collider);
 						}
 						if (my_gg_s.sound_volume>0) {
-							sound = (GameObject) UnityEngine.Object.Instantiate(sound_create, transform.position, transform.rotation);
+							sound = (GameObject) Instantiate(sound_create, transform.position, transform.rotation);
 							sound.audio.volume = my_gg_s.sound_volume;
-							UnityEngine.Object.Destroy(sound, 1);
+							Destroy(sound, 1);
 						}
 						// The spawn effect is shown only when the point is within viewport x -0.2
 						// to 1.2, which is on screen or just past an edge.
 						float vp_x = my_camera.camera.WorldToViewportPoint(all_res_points[curr_point].transform.position).x;
 						if (!(vp_x<=-0.2f)&&!(vp_x>=1.2f)) {
-							UnityEngine.Object.Instantiate(create_ef, all_res_points[curr_point].transform.position, Quaternion.Euler(0, 0, 0));
+							Instantiate(create_ef, all_res_points[curr_point].transform.position, Quaternion.Euler(0, 0, 0));
 						}
 						// enemy_number is the live count and must fall back to 0 for the room to
 						// clear; enemy_created only grows.
@@ -247,7 +247,7 @@ public class control_point_s : MonoBehaviour {
 					if (clear==0) {
 						clear = 1;
 						my_gui_drawer_s.show_text("ROOM CLEAR");
-						UnityEngine.Object.Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
+						Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
 					}
 				}
 				if (my_gg_s.curr_cemetery==2&&transform.parent.gameObject.name!="wall_set8"&&killed_all_enemies_per_level==monster_active_max-monster_active_min+1) {
@@ -257,7 +257,7 @@ public class control_point_s : MonoBehaviour {
 					if (clear==0) {
 						clear = 1;
 						my_gui_drawer_s.show_text("ROOM CLEAR");
-						UnityEngine.Object.Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
+						Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
 					}
 				}
 				if (my_gg_s.curr_cemetery==3&&transform.parent.gameObject.name!="wall_set6"&&killed_all_enemies_per_level==monster_active_max-monster_active_min+1) {
@@ -267,7 +267,7 @@ public class control_point_s : MonoBehaviour {
 					if (clear==0) {
 						clear = 1;
 						my_gui_drawer_s.show_text("ROOM CLEAR");
-						UnityEngine.Object.Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
+						Instantiate(next_room, next_room.transform.position, next_room.transform.rotation);
 					}
 				}
 			}

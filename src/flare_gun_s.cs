@@ -27,7 +27,7 @@ public class flare_gun_s : MonoBehaviour {
 		// Counts fixed steps and destroys the flash on the third one.
 		step++;
 		if (step>2) {
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

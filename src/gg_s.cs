@@ -139,11 +139,11 @@ public class gg_s : MonoBehaviour
 		my_camera=GameObject.Find("camera");
 		my_camera2=GameObject.Find("camera2");
 		
-		weapon1_parts=((GameObject)GameObject.Find("weapon1")).gameObject.GetComponentsInChildren(typeof(Renderer));
-		weapon2_parts=((GameObject)GameObject.Find("weapon2")).gameObject.GetComponentsInChildren(typeof(Renderer));
-		weapon3_parts=((GameObject)GameObject.Find("weapon3")).gameObject.GetComponentsInChildren(typeof(Renderer));
-		weapon4_parts=((GameObject)GameObject.Find("weapon4")).gameObject.GetComponentsInChildren(typeof(Renderer));
-		weapon_box=((GameObject)GameObject.Find("weapon_box"));
+		weapon1_parts=GameObject.Find("weapon1").GetComponentsInChildren(typeof(Renderer));
+		weapon2_parts=GameObject.Find("weapon2").GetComponentsInChildren(typeof(Renderer));
+		weapon3_parts=GameObject.Find("weapon3").GetComponentsInChildren(typeof(Renderer));
+		weapon4_parts=GameObject.Find("weapon4").GetComponentsInChildren(typeof(Renderer));
+		weapon_box=GameObject.Find("weapon_box");
 		weapon_anim_s=GameObject.Find("weapon_box").GetComponent("weapon_anim_s") as weapon_anim_s;
 		
 		gui_s=GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;

@@ -74,19 +74,19 @@ public class gui_drawer_s : MonoBehaviour
         heart_panel_height = heart_panel_width;
         bullet_width = Screen.width / 25;
         bullet_height = Screen.height / 7;
-        bullet_x = ((float)Screen.width) - bullet_width;
-        bullet_y = ((float)Screen.height) - bullet_height;
+        bullet_x = Screen.width - bullet_width;
+        bullet_y = Screen.height - bullet_height;
         heart_x = heart_width / 4;
         // The heart sits 1.6 heart heights above the bottom edge, so the whole heart stays on
         // screen.
-        heart_y = ((float)Screen.height) - heart_height * 1.6f;
+        heart_y = Screen.height - heart_height * 1.6f;
         sight_width = 40;
         sight_height = 40;
         sight_scale = 1;
         pre_hp = 100;
         weapon_ico_width = Screen.width / 5;
         weapon_ico_height = weapon_ico_width / 2;
-        weapon_ico_x = ((float)Screen.width) - weapon_ico_width;
+        weapon_ico_x = Screen.width - weapon_ico_width;
         weapon_ico_alpha = 1f;
         text_time = 1f;
         black_alpha_start = 1f;

@@ -65,8 +65,8 @@ public class mouse_slider_s : MonoBehaviour {
 	
 	public virtual void Update () {
 		for (int ii = 0; ii < Input.touchCount; ii++) {	
-			touch_x = (float)(Input.GetTouch(ii).position.x );
-			touch_y = (float)Screen.height - Input.GetTouch(ii).position.y;
+			touch_x = Input.GetTouch(ii).position.x;
+			touch_y = Screen.height - Input.GetTouch(ii).position.y;
 			// The hit area reaches to max_x + width, a knob's width past the track end.
 			if (touch_x > min_x  &&  touch_x < max_x + width  &&  
 				touch_y > mask_y  &&  touch_y < mask_y + mask_height ) {

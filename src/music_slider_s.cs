@@ -67,8 +67,8 @@ public class music_slider_s : MonoBehaviour {
 	
 	public virtual void Update () {
 		for (int ii = 0; ii < Input.touchCount; ii++) {	
-			touch_x = (float)(Input.GetTouch(ii).position.x );
-			touch_y = (float)Screen.height - Input.GetTouch(ii).position.y;
+			touch_x = Input.GetTouch(ii).position.x;
+			touch_y = Screen.height - Input.GetTouch(ii).position.y;
 			// Touch drags only move the knob in the Moved phase, and it is clamped to the track on
 			// every move.
 			if (touch_x > min_x  &&  touch_x < max_x + width  &&  

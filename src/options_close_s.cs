@@ -51,8 +51,8 @@ public class options_close_s : MonoBehaviour {
 	public virtual void Update () {
 		// The hit-testing and scaling follow the options button.
 		for (int ii = 0; ii < Input.touchCount; ii++) {	
-			touch_x = (float)(Input.GetTouch(ii).position.x );
-			touch_y = (float)Screen.height - Input.GetTouch(ii).position.y;
+			touch_x = Input.GetTouch(ii).position.x;
+			touch_y = Screen.height - Input.GetTouch(ii).position.y;
 
 			if (touch_x > mask_x  &&  touch_x < mask_x + mask_width  &&  
 				touch_y > mask_y  &&  touch_y < mask_y + mask_height ) {
@@ -69,10 +69,10 @@ public class options_close_s : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.WindowsEditor ||
 			Application.platform == RuntimePlatform.OSXEditor) {
 	
-			if (((float)Screen.height - Input.mousePosition.y) > y    && 
-				((float)Screen.height - Input.mousePosition.y) < y+height &&
-				(float)Input.mousePosition.x > x    && 
-				(float)Input.mousePosition.x < x+width ) {
+			if ((Screen.height - Input.mousePosition.y) > y    && 
+				(Screen.height - Input.mousePosition.y) < y+height &&
+				Input.mousePosition.x > x    && 
+				Input.mousePosition.x < x+width ) {
 				scale = 1.05f;
 				if (Input.GetMouseButton(0)) scale = 1.1f;
 				if (Input.GetMouseButtonDown(0)) press();

@@ -33,8 +33,8 @@ public class options_s : MonoBehaviour {
 		// 1920-wide screen, width = 1920 * .362 / 1.5 ≈ 463 px.
 		x = Screen.width * .4f;
 		y = Screen.height* .67200f;
-		width  = ((float)Screen.width  * .36200f) / 1.5f;
-		height = ((float)Screen.height * .09800f) / 1.5f;
+		width  = (Screen.width  * .36200f) / 1.5f;
+		height = (Screen.height * .09800f) / 1.5f;
 		
 		mask_width  = width;
 		mask_height = height;
@@ -56,7 +56,7 @@ public class options_s : MonoBehaviour {
 			touch_x = Input.GetTouch(ii).position.x;
 			// Touch and mouse positions count y up from the bottom, while GUI rects count down
 			// from the top, so y is flipped before hit-testing.
-			touch_y = (float)Screen.height - Input.GetTouch(ii).position.y;
+			touch_y = Screen.height - Input.GetTouch(ii).position.y;
 		
 			if (touch_x > mask_x  &&  touch_x < mask_x + mask_width  &&  
 				touch_y > mask_y  &&  touch_y < mask_y + mask_height ) {
@@ -77,10 +77,10 @@ public class options_s : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.WindowsEditor ||
 			Application.platform == RuntimePlatform.OSXEditor) {
 	
-			if (((float)Screen.height - Input.mousePosition.y) > y    && 
-				((float)Screen.height - Input.mousePosition.y) < y+height &&
-				(float)Input.mousePosition.x > x    && 
-				(float)Input.mousePosition.x < x+width ) {
+			if ((Screen.height - Input.mousePosition.y) > y    && 
+				(Screen.height - Input.mousePosition.y) < y+height &&
+				Input.mousePosition.x > x    && 
+				Input.mousePosition.x < x+width ) {
 				scale = 1.05f;
 				if (Input.GetMouseButton(0)) scale = 1.1f;
 				if (Input.GetMouseButtonDown(0)) press();

@@ -8,7 +8,7 @@ public class res_point_s : MonoBehaviour {
 
 	public virtual void Start() {
 		// Removes the arrow as soon as the point starts, so it never shows in play.
-		UnityEngine.Object.Destroy(arrow);
+		Destroy(arrow);
 	}
 
 	public virtual void FixedUpdate() {

@@ -26,7 +26,7 @@ public class wall_set_s : MonoBehaviour {
 	public virtual void FixedUpdate() {
 		// Removes every wall set except wall_set2 while game_time is strictly between 2 and 10.
 		if (gameObject.name!="wall_set2"&&my_gg_s.game_time>2&&my_gg_s.game_time<10) {
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -35,7 +35,7 @@ public class worm_rock_s : MonoBehaviour
         // Rocks below y = -2 remove themselves; nothing else cleans them up.
         if (!(transform.position.y >= -2))
         {
-            GameObject.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
     }

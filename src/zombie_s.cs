@@ -46,7 +46,7 @@ public class zombie_s : MonoBehaviour
         mesh.animation.AddClip(anim_run, "anim_run");
         mesh.animation.AddClip(anim_attack, "anim_attack");
         mesh.animation.AddClip(anim_idle, "anim_idle");
-        (gameObject as GameObject).name = "zombie";
+        gameObject.name = "zombie";
         my_control_point_s = GameObject.Find("control_point").GetComponent("control_point_s") as control_point_s;
         audio.volume = gg_s.sound_volume - 0.3f;
     }
