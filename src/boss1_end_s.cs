@@ -43,10 +43,9 @@ public class boss1_end_s : MonoBehaviour
         // After 300 ticks (6 s at the default 0.02 s step) the GUI drawer is told to load scene 2.
         if (next_level == 300)
         {
-            gui_drawer_s gui_drawer_l=null;
-            gui_drawer_l = GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
-            gui_drawer_l.to_scene = 2;
-            gui_drawer_l.level_complete = 1;
+            gui_drawer_s gui_drawer = GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
+            gui_drawer.to_scene = 2;
+            gui_drawer.level_complete = 1;
         }
 
     }

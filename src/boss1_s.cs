@@ -71,9 +71,8 @@ public class boss1_s : MonoBehaviour
                     // 0.3, shaking the camera while it moves.
                     if (!(platform.transform.localPosition.y >= 0.3F))
                     {
-                        var new_y=platform.transform.localPosition.y + 0.004F;
                         var local_pos=platform.transform.localPosition;
-                      local_pos.y = new_y;
+                      local_pos.y += 0.004F;
                       platform.transform.localPosition = local_pos;
                         gg_s.shake = 0.3F;
                     }
@@ -113,8 +112,7 @@ public class boss1_s : MonoBehaviour
                 // Exact float comparison works because the clamp above assigns this same constant.
                 if (hp == 0.01F)
                 {
-                    GameObject end_obj;
-                    end_obj = Instantiate(end, end.transform.position, platform.transform.rotation) as GameObject;
+                    GameObject end_obj = Instantiate(end, end.transform.position, platform.transform.rotation) as GameObject;
                     end_obj.transform.Rotate(90, 0, 0);
                     Destroy(platform.gameObject);
                     GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");

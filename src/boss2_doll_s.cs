@@ -35,10 +35,9 @@ public class boss2_doll_s : MonoBehaviour
         // counter keeps rising, so this fires only once.
         if (next_level == 500)
         {
-            gui_drawer_s gui_drawer_l=null;
-            gui_drawer_l = GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
-            gui_drawer_l.to_scene = 3;
-            gui_drawer_l.level_complete = 1;
+            gui_drawer_s gui_drawer = GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
+            gui_drawer.to_scene = 3;
+            gui_drawer.level_complete = 1;
         }
 
     }

@@ -197,13 +197,12 @@ public class boss2_s : MonoBehaviour {
 						gg_s.hp -= 1;
 						gg_s.shake = 1;
 					}
-					GameObject[] char_enemy = null;
-					char_enemy = GameObject.FindGameObjectsWithTag("enemy");
-					for(i=0;i<char_enemy.Length;i++) {
-						if(Vector3.Distance(char_enemy[i].transform.transform.position,transform.position) < 10) {
+					GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+					for(i=0;i<enemies.Length;i++) {
+						if(Vector3.Distance(enemies[i].transform.position,transform.position) < 10) {
 							// Nearby enemies are hurt through a message, so any tagged object with
 							// hp_down takes it.
-							char_enemy[i].SendMessage("hp_down",100);
+							enemies[i].SendMessage("hp_down",100);
 						}
 					}
 				}

@@ -66,9 +66,8 @@ public class boss3_s : MonoBehaviour
 		
 		
 		// The boss starts buried at y = -17 and rises in FixedUpdate until it passes -6.2.
-		int a=-17;
 		var pos = transform.position;
-		pos.y = a;
+		pos.y = -17;
 		transform.position = pos;
 		
 		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>();
@@ -113,8 +112,8 @@ public class boss3_s : MonoBehaviour
 				if(bullet_rel>200)
 				{
 					bullet_rel=0;
-					GameObject x=(GameObject)Instantiate(bullet, new Vector3(point.transform.position.x, point.transform.position.y, point.transform.position.z), Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
-					x.transform.Rotate(0, 180, 180);
+					GameObject shot=(GameObject)Instantiate(bullet, point.transform.position, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
+					shot.transform.Rotate(0, 180, 180);
 				}
 			}
 			transform.rotation=Quaternion.Euler(346, 270+rot, -180);
@@ -126,16 +125,16 @@ public class boss3_s : MonoBehaviour
 				if(bullet_rel>200)
 				{
 					bullet_rel=0;
-					GameObject y=(GameObject)Instantiate(bullet, new Vector3(point.transform.position.x, point.transform.position.y, point.transform.position.z), Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
+					GameObject shot1=(GameObject)Instantiate(bullet, point.transform.position, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
 					// The three bullets fan out at 130, 180 and 230 degrees, 50 degrees either
 					// side of the centre shot.
-					y.transform.Rotate(0, 130, 180);
+					shot1.transform.Rotate(0, 130, 180);
 					
-					GameObject z=(GameObject)Instantiate(bullet, new Vector3(point.transform.position.x, point.transform.position.y, point.transform.position.z), Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
-					z.transform.Rotate(0, 180, 180);
+					GameObject shot2=(GameObject)Instantiate(bullet, point.transform.position, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
+					shot2.transform.Rotate(0, 180, 180);
 					
-					GameObject e=(GameObject)Instantiate(bullet, new Vector3(point.transform.position.x, point.transform.position.y, point.transform.position.z), Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
-					e.transform.Rotate(0, 230, 180);
+					GameObject shot3=(GameObject)Instantiate(bullet, point.transform.position, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0));
+					shot3.transform.Rotate(0, 230, 180);
 				}
 			}
 			
@@ -158,12 +157,10 @@ public class boss3_s : MonoBehaviour
 			{
 				hp=0.01f;
 				dead++;
-				GameObject[] array;
- 				array = null;
- 				array = GameObject.FindGameObjectsWithTag("enemy");
- 				for(int i = 0; i < array.Length; i++)
+				GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+ 				for(int i = 0; i < enemies.Length; i++)
 				{ 
- 					Destroy(array[i]);
+ 					Destroy(enemies[i]);
  				}
  				
  				Destroy(GameObject.Find("control_point"));
@@ -185,7 +182,7 @@ public class boss3_s : MonoBehaviour
 			this.gg_s.shake=1;
 			// Random.value*12 rounded up gives 1..12, or 0 in the rare case Random.value returns
 			// exactly 0.
-			var q=Instantiate(exp, GameObject.Find("exp_point"+Mathf.Ceil(Random.value*12)).transform.position, Quaternion.Euler(0, 0, 0));
+			Instantiate(exp, GameObject.Find("exp_point"+Mathf.Ceil(Random.value*12)).transform.position, Quaternion.Euler(0, 0, 0));
 			var pos = transform.position;
 			// Each of the twelve explosions also sinks the boss 0.3, 3.6 in total.
 			pos.y=transform.position.y-0.3f;
@@ -228,10 +225,9 @@ public class boss3_s : MonoBehaviour
 		if(dead==340)
 		{
 			Destroy(GameObject.Find("earth_ef"));
-			gui_drawer_s gr = null;
- 			gr = GameObject.Find ("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
- 			gr.to_scene=4;
- 			gr.level_complete=1;
+			gui_drawer_s gui_drawer = GameObject.Find ("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
+ 			gui_drawer.to_scene=4;
+ 			gui_drawer.level_complete=1;
 		}
 	}
 	

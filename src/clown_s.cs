@@ -270,16 +270,14 @@ public class clown_s : MonoBehaviour
 		{
 			if(grave_ray.collider.gameObject.name=="Plane")
 			{
-				float a=transform.position.y+0.1f;
 				var pos = transform.position;
-				pos.y=a;
+				pos.y+=0.1f;
 				transform.position=pos;
 			}
 			
 			
-			float s=grave_ray.point.y+0.76f;
 			var pos2 = transform.position;
-			pos2.y=s;
+			pos2.y=grave_ray.point.y+0.76f;
 			transform.position=pos2;
 			
 			grave=0;
@@ -297,8 +295,8 @@ public class clown_s : MonoBehaviour
 			// object.
 			my_control_point_s.enemy_number[0]=my_control_point_s.enemy_number[0]-1;
 				
-			GameObject x=(GameObject)Instantiate(doll, transform.position, transform.rotation);
-			x.transform.Rotate(-90, 90, 0);
+			GameObject doll_copy=(GameObject)Instantiate(doll, transform.position, transform.rotation);
+			doll_copy.transform.Rotate(-90, 90, 0);
 			
 			// Destroy is deferred to the end of the frame, so the sound below still uses this
 			// position; disabled, the clown gets no more physics steps of this frame to die again in.

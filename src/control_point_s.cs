@@ -150,8 +150,7 @@ public class control_point_s : MonoBehaviour {
 				// A boss starts only at the matching room of each cemetery: 1 with wall_set7, 2
 				// with wall_set8, 3 with wall_set6.
 				if (my_gg_s.curr_cemetery==1&&transform.parent.gameObject.name=="wall_set7") {
-					boss1_s boss1 = null;
-					boss1 = (boss1_s) GameObject.Find("boss1_platform").GetComponent("boss1_s");
+					boss1_s boss1 = (boss1_s) GameObject.Find("boss1_platform").GetComponent("boss1_s");
 					boss1.activate = 1;
 				}
 				if (my_gg_s.curr_cemetery==2&&transform.parent.gameObject.name=="wall_set8") {
@@ -190,19 +189,17 @@ public class control_point_s : MonoBehaviour {
 				rel++;
 				if (rel>need_rel) {
 					rel = 0;
-					int enemy_number_choice;
 					// Picks a zero-based type from monster_active_min-1 to monster_active_max-1.
 					// For example, with min 2 and max 4, Ceil(value*3) gives 1 to 3, which is also
 					// the resulting index.
-					enemy_number_choice = (int) (monster_active_min-1+Mathf.Ceil(UnityEngine.Random.value*(monster_active_max+1-monster_active_min))-1);
+					int enemy_number_choice = (int) (monster_active_min-1+Mathf.Ceil(UnityEngine.Random.value*(monster_active_max+1-monster_active_min))-1);
 					// Picks a spawn point index from 0 to Length-1.
 					int curr_point = (int) (Mathf.Ceil(UnityEngine.Random.value*all_res_points.Length)-1);
 					// Spawns only while this type has quota left (created < need) and fewer than
 					// enemy_max are alive.
 					if (enemy_created[enemy_number_choice]<enemy_need[enemy_number_choice]&&enemy_number[enemy_number_choice]<enemy_max[enemy_number_choice]) {
 						GameObject enemy = (GameObject) Instantiate(enemy_prefabs[enemy_number_choice], all_res_points[curr_point].transform.position, all_res_points[curr_point].transform.rotation);
-						GameObject[] bridges = null;
-						bridges = GameObject.FindGameObjectsWithTag("bridge");
+						GameObject[] bridges = GameObject.FindGameObjectsWithTag("bridge");
 						for (i = 0; i<bridges.Length; i++) {
 							// Spawned enemies pass through every object tagged "bridge".
 							Physics.IgnoreCollision(enemy.collider, bridges[i].collider);

@@ -62,7 +62,6 @@ public class fat_doll_s : MonoBehaviour
 			// The push here is weaker than the clown doll's (0.7 per unit of shock) and adds no
 			// lift.
 			dir+=this.gg_s.transform.forward*(in_shock*0.7f);
-			dir+=new Vector3(0, 0, 0);
 			
 			my_centr.rigidbody.velocity=dir;
 		}

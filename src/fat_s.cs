@@ -64,10 +64,10 @@ public class fat_s : MonoBehaviour {
 	
 	gameObject.name="fat";
 	
-	Component[] transform=gameObject.GetComponentsInChildren(typeof(Transform));
+	Component[] parts=gameObject.GetComponentsInChildren(typeof(Transform));
 	
-	for (int i=0; i<transform.Length; i++)
-	if (transform[i].transform.gameObject.name=="shot_point") shot_point=transform[i].transform.gameObject;
+	for (int i=0; i<parts.Length; i++)
+	if (parts[i].gameObject.name=="shot_point") shot_point=parts[i].gameObject;
 
 	control_point=(control_point_s)GameObject.Find("control_point").GetComponent("control_point_s");
 	
@@ -238,9 +238,8 @@ if ((size>0.4f) && (size<0.5f))
 		grave+=0.1f;
 		else
 		{
-		float y=grave_ray.point.y+0.76f;
 		Vector3 pos=transform.position;
-		pos.y=y;
+		pos.y=grave_ray.point.y+0.76f;
 		transform.position=pos;
 		grave=0;
 		}
@@ -255,8 +254,8 @@ if ((size>0.4f) && (size<0.5f))
 
 		// Slot 6 of the control point's enemy count belongs to this enemy type.
 		control_point.enemy_number[6]--;
-		GameObject doll_=(GameObject)Instantiate(doll,transform.position+new Vector3(0,0,0),transform.rotation);
-		doll_.transform.Rotate(-45,0,0);
+		GameObject doll_copy=(GameObject)Instantiate(doll,transform.position,transform.rotation);
+		doll_copy.transform.Rotate(-45,0,0);
 
 		Destroy(gameObject);
 		// Disabled, it gets no more physics steps of this frame to die again in.

@@ -22,28 +22,24 @@ public class fat_shell_exp_s : MonoBehaviour {
 	
 	void FixedUpdate () {
 	
-	float x=transform.position.x+Mathf.Cos(angle)*sp;
 	Vector3 pos=transform.position;
-	pos.x=x;
+	pos.x+=Mathf.Cos(angle)*sp;
 	transform.position=pos;
 	
-	float z=transform.position.z+Mathf.Sin(angle)*sp;
 	pos=transform.position;
-	pos.z=z;
+	pos.z+=Mathf.Sin(angle)*sp;
 	transform.position=pos;
 	
 	grave+=0.01f;
 	
 	// Net rise is up minus the accumulated fall, so each fragment arcs up and then falls until it
 	// drops below y=-1.
-	float y=transform.position.y-grave;
 	pos=transform.position;
-	pos.y=y;
+	pos.y-=grave;
 	transform.position=pos;
 	
-	float up_y=transform.position.y+up;
 	pos=transform.position;
-	pos.y=up_y;
+	pos.y+=up;
 	transform.position=pos;
 	
 	// Copying the camera rotation keeps the fragment facing the view.

@@ -384,10 +384,7 @@ public class gg_s : MonoBehaviour
 				
 			gui_s.sight_scale=gui_s.sight_scale+0.3f;
 			
-			GameObject flare;
-			flare=null;
-			 
-			flare=(GameObject)Instantiate(flare_gun,shotgun_point.transform.position,my_camera.transform.rotation);		
+			GameObject flare=(GameObject)Instantiate(flare_gun,shotgun_point.transform.position,my_camera.transform.rotation);		
 			flare.transform.parent=my_camera.transform;
 			
 			flare.SendMessage("grow");
@@ -436,8 +433,6 @@ public class gg_s : MonoBehaviour
 			weapon_anim_s.shot_anim_start=1;
 			
 			GameObject smoke;
-			
-			smoke=null;
 			
 			for (i=0; i<10; i++)
 			{
@@ -736,14 +731,12 @@ public class gg_s : MonoBehaviour
 	
 	public virtual Vector3  get_bullet_pos ()
 	{
-		Vector3 pos=new Vector3();
-		
 		// The random angle is passed to Cos and Sin as radians, although it is drawn from 0..360.
 		float dir=Random.value*360;
 		
 		float dist=bullet_ray.distance/5*Random.value;
 		
-		pos=my_camera.transform.position;
+		Vector3 pos=my_camera.transform.position;
 		
 		pos+=dist*(transform.right*Mathf.Cos(dir)*(gui_s.sight_scale-1));
 		pos+=dist*(transform.up*Mathf.Sin(dir)*(gui_s.sight_scale-1));
@@ -753,15 +746,13 @@ public class gg_s : MonoBehaviour
 	
 	public virtual Vector3  get_bullet_pos2 ()
 	{
-		Vector3 pos=new Vector3();
-		
 		float dir=Random.value*360;
 		
 		// Shotgun spread uses a fifth of the bullet distance divided by 2 rather than by 5, so it
 		// is 2.5 times wider than machine-gun spread at the same sight scale.
 		float dist=bullet_ray.distance/2*Random.value;
 		
-		pos=my_camera.transform.position;
+		Vector3 pos=my_camera.transform.position;
 		
 		pos+=dist*(transform.right*Mathf.Cos(dir)*(gui_s.sight_scale-1));
 		pos+=dist*(transform.up*Mathf.Sin(dir)*(gui_s.sight_scale-1));

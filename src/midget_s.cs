@@ -218,9 +218,8 @@ public class midget_s : MonoBehaviour
 		grave += 0.4f;
 		else
 		{
-		float grave_my_y = grave_ray.point.y + 0.7f;
 		Vector3 grave_position = transform.position;
-		grave_position.y = grave_my_y;
+		grave_position.y = grave_ray.point.y + 0.7f;
 		transform.position = grave_position;
 		grave = 0;
 		// The leap ends on landing only after the attack clip has run past 0.1 s, so the take-off
@@ -233,8 +232,6 @@ public class midget_s : MonoBehaviour
 		// view by up to ±10 degrees on each axis.
 		if (jump_power > 0)
 		{
-		float t = (mesh.animation["anim_attack"].time / mesh.animation["anim_attack"].length) % 1;
-		
 		   if (dist_from_gg < 1.8f)
 		    {
 			     gg_s.hp = gg_s.hp - 1;

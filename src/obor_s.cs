@@ -254,9 +254,8 @@ public class obor_s : MonoBehaviour
 		grave += 0.05f;
 		else
 		{
-		float grave_my_y = grave_ray.point.y + 0.76f;
 		Vector3 grave_position = transform.position;
-		grave_position.y = grave_my_y;
+		grave_position.y = grave_ray.point.y + 0.76f;
 		transform.position = grave_position;
 		grave = 0;
 		}

@@ -96,43 +96,39 @@ public class options_close_s : MonoBehaviour {
 		Destroy(GameObject.Find("options_set(Clone)"));
 		
 		
-		music_slider_s musich;
 		// Each slider is found by its exact scene name; a missing object stops press with an
 		// exception before the remaining saves.
-		musich = GameObject.Find("music_slider").GetComponent("music_slider_s") as music_slider_s;
+		music_slider_s music_slider = GameObject.Find("music_slider").GetComponent("music_slider_s") as music_slider_s;
 		// Values are stored as strings, which the sliders parse back with parseFloat.
-		PlayerPrefs.SetString("music",""+musich.value);
-		sound_slider_s soundh;
-		soundh = GameObject.Find("sound_slider").GetComponent("sound_slider_s") as sound_slider_s;
-		PlayerPrefs.SetString("sound",""+soundh.value);
-		mouse_slider_s mouseh;
-		mouseh = GameObject.Find("mouse_slider").GetComponent("mouse_slider_s") as mouse_slider_s;
-		PlayerPrefs.SetString("mouse",""+mouseh.value);
+		PlayerPrefs.SetString("music",""+music_slider.value);
+		sound_slider_s sound_slider = GameObject.Find("sound_slider").GetComponent("sound_slider_s") as sound_slider_s;
+		PlayerPrefs.SetString("sound",""+sound_slider.value);
+		mouse_slider_s mouse_slider = GameObject.Find("mouse_slider").GetComponent("mouse_slider_s") as mouse_slider_s;
+		PlayerPrefs.SetString("mouse",""+mouse_slider.value);
 		
 		// The old resolution step must be read before the new value overwrites the preference, or
 		// no change would be seen.
-		var at = Mathf.Ceil(UnityBuiltins.parseFloat(PlayerPrefs.GetString("resolution")) * 10);
+		var old_step = Mathf.Ceil(UnityBuiltins.parseFloat(PlayerPrefs.GetString("resolution")) * 10);
 		
-		resolution_slider_s resolutionh;
-		resolutionh = GameObject.Find("resolution_slider").GetComponent("resolution_slider_s") as resolution_slider_s;
-		PlayerPrefs.SetString("resolution",""+resolutionh.value);
+		resolution_slider_s resolution_slider = GameObject.Find("resolution_slider").GetComponent("resolution_slider_s") as resolution_slider_s;
+		PlayerPrefs.SetString("resolution",""+resolution_slider.value);
 		
 		// The resolution is only set when the step, rounded up from value * 10, differs from
 		// before. Example: 0.45 gives step 5, which is 1280x720 in fullscreen.
-		if (at != Mathf.Ceil(resolutionh.value * 10)) {
+		if (old_step != Mathf.Ceil(resolution_slider.value * 10)) {
 			// The steps 0 to 10 each map to one mode; any other step changes nothing.
-			var amr = (int)Mathf.Ceil(resolutionh.value * 10);
-			if (amr == 0) Screen.SetResolution(640,480,true);
-			if (amr == 1) Screen.SetResolution(720,480,true);
-			if (amr == 2) Screen.SetResolution(800,600,true);
-			if (amr == 3) Screen.SetResolution(1024,768,true);
-			if (amr == 4) Screen.SetResolution(1152,864,true);
-			if (amr == 5) Screen.SetResolution(1280,720,true);
-			if (amr == 6) Screen.SetResolution(1280,768,true);
-			if (amr == 7) Screen.SetResolution(1280,800,true);
-			if (amr == 8) Screen.SetResolution(1360,768,true);
-			if (amr == 9) Screen.SetResolution(1366,768,true);
-			if (amr == 10) Screen.SetResolution(1600,900,true);
+			var new_step = (int)Mathf.Ceil(resolution_slider.value * 10);
+			if (new_step == 0) Screen.SetResolution(640,480,true);
+			if (new_step == 1) Screen.SetResolution(720,480,true);
+			if (new_step == 2) Screen.SetResolution(800,600,true);
+			if (new_step == 3) Screen.SetResolution(1024,768,true);
+			if (new_step == 4) Screen.SetResolution(1152,864,true);
+			if (new_step == 5) Screen.SetResolution(1280,720,true);
+			if (new_step == 6) Screen.SetResolution(1280,768,true);
+			if (new_step == 7) Screen.SetResolution(1280,800,true);
+			if (new_step == 8) Screen.SetResolution(1360,768,true);
+			if (new_step == 9) Screen.SetResolution(1366,768,true);
+			if (new_step == 10) Screen.SetResolution(1600,900,true);
 			
 			}
 		

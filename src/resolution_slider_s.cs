@@ -61,14 +61,14 @@ public class resolution_slider_s : MonoBehaviour
         mask_y = y;
         if (mask_width != width)
         {
-            float dif1 = mask_width - width;
-            mask_x -= dif1 / 2;
+            float difference = mask_width - width;
+            mask_x -= difference / 2;
         }
 
         if (mask_height != height)
         {
-            float dif1 = mask_height - height;
-            mask_y -= dif1 / 2;
+            float difference = mask_height - height;
+            mask_y -= difference / 2;
         }
 
         // Write a halfway default so float.Parse below has text on first run.
@@ -97,7 +97,7 @@ public class resolution_slider_s : MonoBehaviour
                 {
                     x = touch_x - width / 2;
 
-                    if (x < min_x + 0)
+                    if (x < min_x)
                         x = min_x;
                     if (x > max_x - width)
                         x = max_x - width;
@@ -116,7 +116,7 @@ public class resolution_slider_s : MonoBehaviour
             {
                 x = Input.mousePosition.x - width / 2;
 
-                if (x < min_x + 0)
+                if (x < min_x)
                     x = min_x;
                 if (x > max_x - width)
                     x = max_x - width;
@@ -127,29 +127,28 @@ public class resolution_slider_s : MonoBehaviour
                 me_enabled = 0;
         }
 
-        string str1 = "";
         // "#.##" prints zero as an empty string, hence the "0" fallback. Other values round to two
         // places.
-        str1 = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
+        string text = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
 
-        if (str1 == string.Empty)
-            str1 = "0";
+        if (text == string.Empty)
+            text = "0";
 
-        value = float.Parse(str1);
+        value = float.Parse(text);
         // Buckets 0..10: 0.5 gives 5 ("1280 x 720"), while 0.51 rounds up to 6.
-        float c = Mathf.Ceil(float.Parse(str1) * 10);
+        float step = Mathf.Ceil(float.Parse(text) * 10);
 
-        if (c == 0) res = "640 x 480";
-        if (c == 1) res = "720 x 480";
-        if (c == 2) res = "800 x 600"; 
-        if (c == 3) res = "1024 x 768";
-        if (c == 4) res = "1152 x 864";
-        if (c == 5) res = "1280 x 720";
-        if (c == 6) res = "1280 x 768"; 
-        if (c == 7) res = "1280 x 800"; 
-        if (c == 8) res = "1360 x 768";
-        if (c == 9) res = "1366 x 768";
-        if (c == 10) res = "1600 x 900";
+        if (step == 0) res = "640 x 480";
+        if (step == 1) res = "720 x 480";
+        if (step == 2) res = "800 x 600"; 
+        if (step == 3) res = "1024 x 768";
+        if (step == 4) res = "1152 x 864";
+        if (step == 5) res = "1280 x 720";
+        if (step == 6) res = "1280 x 768"; 
+        if (step == 7) res = "1280 x 800"; 
+        if (step == 8) res = "1360 x 768";
+        if (step == 9) res = "1366 x 768";
+        if (step == 10) res = "1600 x 900";
     }
 
     

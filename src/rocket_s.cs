@@ -13,8 +13,8 @@ private int step;
 private GameObject sound;
 
 public void Start () {
-GameObject rf=(GameObject)Instantiate(rocket_flare,transform.position,transform.rotation);
-rf.transform.parent=transform;
+GameObject flare=(GameObject)Instantiate(rocket_flare,transform.position,transform.rotation);
+flare.transform.parent=transform;
 my_gg_s=GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 }
 
@@ -34,15 +34,13 @@ ray=my_ray(transform.position-transform.forward*0.5f,transform.forward,1);
 
 if(ray.collider!=null&&ray.collider.gameObject.name!="gg"){
 
-GameObject[] my_ar;
+GameObject[] enemies=GameObject.FindGameObjectsWithTag("enemy");
 
-my_ar=GameObject.FindGameObjectsWithTag("enemy");
-
-for(int i=0;i<my_ar.Length;i++){
+for(int i=0;i<enemies.Length;i++){
 // Enemies within 5 units take 50. boss2 within 20 and boss3 within 10 of a point 9 above its
 // origin take 10.
-if(Vector3.Distance(transform.position,my_ar[i].transform.position)<5){
-my_ar[i].SendMessage("hp_down_launcher",50);
+if(Vector3.Distance(transform.position,enemies[i].transform.position)<5){
+enemies[i].SendMessage("hp_down_launcher",50);
 }
 }
 
@@ -58,18 +56,14 @@ sound=(GameObject)Instantiate(sound_exp,transform.position,transform.rotation);
 sound.audio.volume=my_gg_s.sound_volume;
 Destroy(sound,1);
 }
-GameObject boss2;
-boss2=null;
-boss2=GameObject.Find("boss2");
+GameObject boss2=GameObject.Find("boss2");
 if(boss2!=null){
 if(Vector3.Distance(transform.position,boss2.transform.position)<20){
 boss2.SendMessage("hp_down_launcher",10);
 }
 }
 
-GameObject boss3;
-boss3=null;
-boss3=GameObject.Find("boss3");
+GameObject boss3=GameObject.Find("boss3");
 if(boss3!=null){
 if(Vector3.Distance(transform.position,boss3.transform.position+new Vector3(0,9,0))<10){
 boss3.SendMessage("hp_down_launcher",10);
@@ -91,14 +85,14 @@ public void pause(){
     }
  public RaycastHit my_ray(Vector3 start_pos,Vector3 dir,float dist){
     
-    RaycastHit ray2;
+    RaycastHit hit;
 // The mask has every layer except 10.
 int layerMask = 1 << (10);
     layerMask = ~layerMask;
     
-    Physics.Raycast(start_pos, (start_pos+dir-start_pos).normalized,out ray2,dist,layerMask);
+    Physics.Raycast(start_pos, (start_pos+dir-start_pos).normalized,out hit,dist,layerMask);
        
-       return ray2;
+       return hit;
     
     }
 }

@@ -56,14 +56,14 @@ public class slider_s : MonoBehaviour
         mask_y = y;
         if (mask_width != width)
         {
-            float dif1 = mask_width - width;
-            mask_x -= dif1 / 2;
+            float difference = mask_width - width;
+            mask_x -= difference / 2;
         }
 
         if (mask_height != height)
         {
-            float dif1 = mask_height - height;
-            mask_y -= dif1 / 2;
+            float difference = mask_height - height;
+            mask_y -= difference / 2;
         }
         
         // The saved fraction places the knob between min_x and max_x - width.
@@ -89,7 +89,7 @@ public class slider_s : MonoBehaviour
                 {
                     x = touch_x - width / 2;
 
-                    if (x < min_x + 0)
+                    if (x < min_x)
                         x = min_x;
                     if (x > max_x - width)
                         x = max_x - width;
@@ -111,7 +111,7 @@ public class slider_s : MonoBehaviour
             {
                 x = Input.mousePosition.x - width / 2;
 
-                if (x < min_x + 0)
+                if (x < min_x)
                     x = min_x;
                 if (x > max_x - width)
                     x = max_x - width;
@@ -121,14 +121,13 @@ public class slider_s : MonoBehaviour
                 me_enabled = 0;
         }
 
-        string str1 = "";
         // "#.##" prints zero as an empty string, hence the "0" fallback.
-        str1 = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
+        string text = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
 
-        if (str1 == string.Empty)
-            str1 = "0";
+        if (text == string.Empty)
+            text = "0";
 
-        value = float.Parse(str1);
+        value = float.Parse(text);
         print(value);
     }
 

@@ -57,14 +57,14 @@ public class sound_slider_s : MonoBehaviour
         mask_y = y;
         if (mask_width != width)
         {
-            float dif1 = mask_width - width;
-            mask_x -= dif1 / 2;
+            float difference = mask_width - width;
+            mask_x -= difference / 2;
         }
 
         if (mask_height != height)
         {
-            float dif1 = mask_height - height;
-            mask_y -= dif1 / 2;
+            float difference = mask_height - height;
+            mask_y -= difference / 2;
         }
 
         // First run defaults to 0.7. On a 1280-wide screen that puts x at 490 + 270 * 0.7 = 679.
@@ -92,7 +92,7 @@ public class sound_slider_s : MonoBehaviour
                 {
                     x = touch_x - width / 2;
 
-                    if (x < min_x + 0)
+                    if (x < min_x)
                         x = min_x;
                     if (x > max_x - width)
                         x = max_x - width;
@@ -112,7 +112,7 @@ public class sound_slider_s : MonoBehaviour
                 // Keeps following the cursor until release, even outside the band.
                 x = Input.mousePosition.x - width / 2;
 
-                if (x < min_x + 0)
+                if (x < min_x)
                     x = min_x;
                 if (x > max_x - width)
                     x = max_x - width;
@@ -122,14 +122,13 @@ public class sound_slider_s : MonoBehaviour
                 me_enabled = 0;
         }
 
-        string str1 = "";
         // "#.##" prints zero as an empty string, hence the "0" fallback.
-        str1 = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
+        string text = ((x - min_x) / (max_x - width - min_x)).ToString("#.##");
         
-        if (str1 == string.Empty)
-            str1 = "0";
+        if (text == string.Empty)
+            text = "0";
 
-        value = float.Parse(str1);
+        value = float.Parse(text);
     }
 
     public virtual void OnGUI()

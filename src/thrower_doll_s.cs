@@ -55,7 +55,6 @@ public class thrower_doll_s : MonoBehaviour{
 		if(in_shock>0){
 			dir = new Vector3(0,0,0);
 			dir+=gg_s.transform.forward*(in_shock*0.7f);
-			dir+=new Vector3(0,0,0);
 			my_centr.rigidbody.velocity=dir;
 		}
 	 }

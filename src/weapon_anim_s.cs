@@ -53,7 +53,7 @@ public class weapon_anim_s : MonoBehaviour {
 
 	// Use this for initialization
 	public virtual void Start () {
-		start_pos = new Vector3(transform.localPosition.x,transform.localPosition.y,transform.localPosition.z);
+		start_pos = transform.localPosition;
 		y_lower = start_pos.y-0.5f;
 		//img_part
 		//hand_part
@@ -298,12 +298,6 @@ public class weapon_anim_s : MonoBehaviour {
 		float distance3 = Mathf.Abs(obj.transform.localPosition.z - smooth_move_vars[2]);
 		float distance2 = Mathf.Abs(obj.transform.localPosition.y - smooth_move_vars[1]);
 		float distance1 = Mathf.Abs(obj.transform.localPosition.x - smooth_move_vars[0]);
-		
-		float speed = smooth_move_vars[7];
-		
-		// This scaled speed is not used below; only the stored acceleration in slot 7 changes the
-		// speed.
-		if (mode == "walk") speed *= 3;
 		
 		// Each axis speeds up by the acceleration until half its distance is covered and then
 		// slows by the same amount, so the motion eases in and out.

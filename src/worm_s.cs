@@ -40,10 +40,9 @@ public class worm_s : MonoBehaviour{
 		// Clamps at low_y and resets the jump; this is the only place a finished jump returns to
 		// the burrowing state.
 		if(transform.position.y<low_y){
-			var y1 = low_y;
-			var cc = transform.position;
-			cc.y=y1;
-			transform.position=cc;
+			var low_pos = transform.position;
+			low_pos.y=low_y;
+			transform.position=low_pos;
 			grave=0;
 			jump_power=0;
 			jump_time=3;
@@ -55,10 +54,9 @@ public class worm_s : MonoBehaviour{
 			if(my_ef==null){
 				my_ef = (GameObject)Instantiate(ef,transform.position,transform.rotation);
 				
-				var y = 0;
-				var cc = my_ef.transform.position;
-				cc.y=y;
-				my_ef.transform.position=cc;
+				var ground_pos = my_ef.transform.position;
+				ground_pos.y=0;
+				my_ef.transform.position=ground_pos;
 				
 				Instantiate(worm_ef2,transform.position,transform.rotation);
 				for(i=0;i<10;i++)Instantiate(rock,transform.position+new Vector3(0,1,0),transform.rotation);
@@ -73,15 +71,13 @@ public class worm_s : MonoBehaviour{
 				}
 			}
 			
-			var x = transform.position.x;
-			var cc2 = my_ef.transform.position;
-			cc2.x=x;
-			my_ef.transform.position=cc2;
+			var ef_pos = my_ef.transform.position;
+			ef_pos.x=transform.position.x;
+			my_ef.transform.position=ef_pos;
 			
-			var z = transform.position.z;
-			var cc3 = my_ef.transform.position;
-			cc3.z=z;
-			my_ef.transform.position=cc3;
+			ef_pos = my_ef.transform.position;
+			ef_pos.z=transform.position.z;
+			my_ef.transform.position=ef_pos;
 			
 			transform.rotation =Quaternion.Slerp(transform.rotation,Quaternion.LookRotation( new Vector3(to_x,transform.position.y,to_z)-transform.position),0.05f);
 			transform.Translate(Vector3.forward*speed);
@@ -90,16 +86,16 @@ public class worm_s : MonoBehaviour{
 			if(coords_rel>coords_need_rel){
 				coords_rel=0;
 				// Retarget every 51 to 150 ticks to a point offset from the player by the same
-				// random d in [-2.5, 2.5] on both x and z, so the offset lies on a diagonal.
+				// random amount in [-2.5, 2.5] on both x and z, so the offset lies on a diagonal.
 				coords_need_rel=(int)(50+Mathf.Ceil(Random.value*100));
-				float c = 5;
-				var d = Random.value*c;
+				float spread = 5;
+				var offset = Random.value*spread;
 				to_x=my_gg_s.transform.position.x;
 				to_z=my_gg_s.transform.position.z;
-				to_x=to_x-c/2;
-				to_x=to_x+d;
-				to_z=to_z-c/2;
-				to_z=to_z+d;
+				to_x=to_x-spread/2;
+				to_x=to_x+offset;
+				to_z=to_z-spread/2;
+				to_z=to_z+offset;
 				my_ray(new Vector3(to_x,0,to_z),new Vector3(0,1,0),1);
 			}
 			jump_rel++;
@@ -138,14 +134,12 @@ public class worm_s : MonoBehaviour{
 		if(grave_ray.collider==null){
 			grave=grave+0.01f;
 		}
-		var x2 = transform.position.y-grave;
-		var cc4 = transform.position;
-		cc4.y=x2;
-		transform.position=cc4;
-		var x3 = transform.position.y+jump_power;
-		var cc5 = transform.position;
-		cc5.y=x3;
-		transform.position=cc5;
+		var pos = transform.position;
+		pos.y-=grave;
+		transform.position=pos;
+		pos = transform.position;
+		pos.y+=jump_power;
+		transform.position=pos;
 		if(jump_power>0){
 			// jump_time falls from 3 by 0.017 per tick, so the arc turns quickly at first and
 			// slows; the angle caps at 180 (pointing down).

@@ -172,9 +172,9 @@ public class zombie_s : MonoBehaviour
                 // Normalised attack progress in the range 0 to 1. Damage lands only in the 0.35 to
                 // 0.4 window, and only after more than 30 increments of attack_rel, which limits
                 // how often one swing can hit.
-                float local = (mesh.animation["anim_attack"].time / mesh.animation["anim_attack"].length) % 1;
+                float progress = (mesh.animation["anim_attack"].time / mesh.animation["anim_attack"].length) % 1;
                 attack_rel++;
-                if (mesh.animation.IsPlaying("anim_attack") && !(local <= 0.35f) && !(local >= 0.4f) && attack_rel > 30)
+                if (mesh.animation.IsPlaying("anim_attack") && !(progress <= 0.35f) && !(progress >= 0.4f) && attack_rel > 30)
                 {
                     // Each hit takes 5 hp from the player, starts a shake and jolts the aim by up
                     // to ±20 on both axes.
@@ -206,8 +206,8 @@ public class zombie_s : MonoBehaviour
         else
         {
             if (grave_ray.collider.gameObject.name == "Plane")
-                transform.position = transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
-            transform.position = transform.position = new Vector3(transform.position.x, grave_ray.point.y + 0.76f, transform.position.z);
+                transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
+            transform.position = new Vector3(transform.position.x, grave_ray.point.y + 0.76f, transform.position.z);
             grave = 0;
         }
         dir -= new Vector3(0, grave, 0);
@@ -217,7 +217,7 @@ public class zombie_s : MonoBehaviour
         if (hp <= 0)
         {
             my_control_point_s.enemy_number[5] = my_control_point_s.enemy_number[5] - 1;
-            GameObject a = Instantiate(doll, transform.position - new Vector3(0, 1, 0), transform.rotation) as GameObject;
+            Instantiate(doll, transform.position - new Vector3(0, 1, 0), transform.rotation);
             Destroy(gameObject);
             // Disabled, it gets no more physics steps of this frame to die again in.
             enabled = false;
@@ -264,18 +264,18 @@ public class zombie_s : MonoBehaviour
         dist = dist / 3;
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * dist, Color.white);
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * 0.1f, Color.blue);
-        RaycastHit info_1 = new RaycastHit();
-        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out info_1, dist);
-        return info_1;
+        RaycastHit hit = new RaycastHit();
+        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out hit, dist);
+        return hit;
     }
 
     public virtual RaycastHit my_ray2(Vector3 start_pos, Vector3 dir, float dist)
     {
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * dist, Color.white);
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * 0.1f, Color.blue);
-        RaycastHit info_1 = new RaycastHit();
-        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out info_1, dist);
-        return info_1;
+        RaycastHit hit = new RaycastHit();
+        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out hit, dist);
+        return hit;
     }
 
     public virtual void pause()
