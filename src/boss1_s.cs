@@ -177,46 +177,46 @@ public class boss1_s : MonoBehaviour
     /// </summary>
     public virtual float smooth_rotate(Vector2 pos1, Vector2 pos2, float rot_speed)
     {
-        float rot1;
-        Vector2 rr1 = new Vector2();
-        Vector2 rr2 = new Vector2();
-        rr1.x = pos1.x;
-        rr1.y = pos1.y;
-        rr2.x = pos1.x;
-        rr2.y = pos1.y;
+        float rad;
+        Vector2 left_probe = new Vector2();
+        Vector2 right_probe = new Vector2();
+        left_probe.x = pos1.x;
+        left_probe.y = pos1.y;
+        right_probe.x = pos1.x;
+        right_probe.y = pos1.y;
         // Converts to degrees, adds a 90° offset, then converts back to radians.
-        float look = (Mathf.Atan2(pos2.x - pos1.x, pos2.y - pos1.y) * 57.29578F + 90) * 0.017453292F;
-        Vector2 look2 =  new Vector2();
-        look2.x = pos1.x;
-        look2.y = pos1.y;
-        look2.x = look2.x - Mathf.Cos(look) * 30;
-        look2.y = look2.y + Mathf.Sin(look) * 30;
-        rot1 = (rot + 10) * 0.017453292F;
-        rr1.x = rr1.x - Mathf.Cos(rot1) * 10;
-        rr1.y = rr1.y + Mathf.Sin(rot1) * 10;
-        rot1 = (rot - 10) * 0.017453292F;
-        rr2.x = rr2.x - Mathf.Cos(rot1) * 10;
-        rr2.y = rr2.y + Mathf.Sin(rot1) * 10;
-        Vector2 look1 =  new Vector2();
-        look1.x = pos1.x;
-        look1.y = pos1.y;
-        rot1 = (rot + 180) * 0.017453292F;
-        look1.x = look1.x - Mathf.Cos(rot1) * 30;
-        look1.y = look1.y + Mathf.Sin(rot1) * 30;
+        float angle = (Mathf.Atan2(pos2.x - pos1.x, pos2.y - pos1.y) * Mathf.Rad2Deg + 90) * Mathf.Deg2Rad;
+        Vector2 nose =  new Vector2();
+        nose.x = pos1.x;
+        nose.y = pos1.y;
+        nose.x = nose.x - Mathf.Cos(angle) * 30;
+        nose.y = nose.y + Mathf.Sin(angle) * 30;
+        rad = (rot + 10) * Mathf.Deg2Rad;
+        left_probe.x = left_probe.x - Mathf.Cos(rad) * 10;
+        left_probe.y = left_probe.y + Mathf.Sin(rad) * 10;
+        rad = (rot - 10) * Mathf.Deg2Rad;
+        right_probe.x = right_probe.x - Mathf.Cos(rad) * 10;
+        right_probe.y = right_probe.y + Mathf.Sin(rad) * 10;
+        Vector2 tail =  new Vector2();
+        tail.x = pos1.x;
+        tail.y = pos1.y;
+        rad = (rot + 180) * Mathf.Deg2Rad;
+        tail.x = tail.x - Mathf.Cos(rad) * 30;
+        tail.y = tail.y + Mathf.Sin(rad) * 30;
         // If the distances are equal, neither branch runs and rot stays the same.
-        float ret1 = Vector2.Distance(rr1, new Vector2(pos2.x, pos2.y));
-        float ret2 = Vector2.Distance(rr2, new Vector2(pos2.x, pos2.y));
-        if (!(ret1 <= ret2))
+        float dist1 = Vector2.Distance(left_probe, new Vector2(pos2.x, pos2.y));
+        float dist2 = Vector2.Distance(right_probe, new Vector2(pos2.x, pos2.y));
+        if (!(dist1 <= dist2))
         {
             // The step is the chord between the target direction and the reversed facing, each 30
             // units out, divided by rot_speed. Large errors turn faster; with rot_speed 16 the
             // step can reach 60/16 = 3.75.
-            rot = rot + Vector2.Distance(look2, look1) / rot_speed;
+            rot = rot + Vector2.Distance(nose, tail) / rot_speed;
         }
 
-        if (!(ret1 >= ret2))
+        if (!(dist1 >= dist2))
         {
-            rot = rot - Vector2.Distance(look2, look1) / rot_speed;
+            rot = rot - Vector2.Distance(nose, tail) / rot_speed;
         }
 
         return rot;

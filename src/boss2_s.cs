@@ -105,10 +105,10 @@ public class boss2_s : MonoBehaviour {
 					if(first_ray.collider != null && first_ray.collider.gameObject.name != "gg" && first_ray.collider.gameObject.name != "Plane") {
 						Vector3 vec = new Vector3();
 						Vector3 forward_vec = new Vector3(0,0,0);
+						Vector3 forward_vec_2 = new Vector3(0,0,0);
 						Vector3 right_vec = new Vector3(0,0,0);
 						Vector3 left_vec = new Vector3(0,0,0);
 						Vector3 back_vec = new Vector3(0,0,0);
-						Vector3 behind_vec = new Vector3(0,0,0);
 						RaycastHit forward_ray = my_ray(transform.position,transform.forward-transform.right/2,3);
 						RaycastHit forward_ray_2 = my_ray(transform.position,transform.forward+transform.right/2,3);
 						RaycastHit right_ray = my_ray(transform.position,transform.right,3);
@@ -117,38 +117,38 @@ public class boss2_s : MonoBehaviour {
 						// A zero vector marks a blocked direction, so each candidate stays zero
 						// unless its ray found nothing.
 						if(forward_ray.collider == null) forward_vec = transform.position+(transform.forward-transform.right/2).normalized*3;
-						if(forward_ray_2.collider == null) right_vec = transform.position+(transform.forward+transform.right/2).normalized*3;
-						if(right_ray.collider == null) left_vec = transform.position+transform.right.normalized*3;
-						if(left_ray.collider == null) back_vec = transform.position - transform.right.normalized*3;
-						if(back_ray.collider == null) behind_vec = transform.position - transform.forward.normalized*1.3f;
-						if(forward_vec == Vector3.zero && right_vec == Vector3.zero) {
-							if(left_vec != Vector3.zero && back_vec != Vector3.zero ) {
+						if(forward_ray_2.collider == null) forward_vec_2 = transform.position+(transform.forward+transform.right/2).normalized*3;
+						if(right_ray.collider == null) right_vec = transform.position+transform.right.normalized*3;
+						if(left_ray.collider == null) left_vec = transform.position - transform.right.normalized*3;
+						if(back_ray.collider == null) back_vec = transform.position - transform.forward.normalized*1.3f;
+						if(forward_vec == Vector3.zero && forward_vec_2 == Vector3.zero) {
+							if(right_vec != Vector3.zero && left_vec != Vector3.zero ) {
 								if(UnityEngine.Random.value > 0.5f) 
-									vec = left_vec;
+									vec = right_vec;
 								else
-									vec = back_vec;
+									vec = left_vec;
 							} else {
-								if(left_vec != Vector3.zero) vec = left_vec;
-								if(back_vec != Vector3.zero) vec = back_vec; }
+								if(right_vec != Vector3.zero) vec = right_vec;
+								if(left_vec != Vector3.zero) vec = left_vec; }
 							
-						}else if(forward_vec != Vector3.zero && right_vec != Vector3.zero) {
+						}else if(forward_vec != Vector3.zero && forward_vec_2 != Vector3.zero) {
 							if(UnityEngine.Random.value > 0.5f)
 								vec = forward_vec;
 							else
-								vec = right_vec;
+								vec = forward_vec_2;
 						} else {
 							if(forward_vec != Vector3.zero ) vec = forward_vec;
-							if(right_vec != Vector3.zero ) vec = right_vec;
+							if(forward_vec_2 != Vector3.zero ) vec = forward_vec_2;
 						}
 						// Every side is blocked, so back off a short step instead.
-						if(forward_vec == Vector3.zero && right_vec == Vector3.zero && left_vec==Vector3.zero && back_vec ==Vector3.zero) vec = behind_vec;
+						if(forward_vec == Vector3.zero && forward_vec_2 == Vector3.zero && right_vec==Vector3.zero && left_vec ==Vector3.zero) vec = back_vec;
 						// A "clown" ahead always takes a forward diagonal even if blocked; a zero
 						// result falls back to chasing.
 						if(first_ray.collider.gameObject.name == "clown") {
 							if(UnityEngine.Random.value > 0.5f)
 								vec = forward_vec;
 							else 
-								vec = right_vec;
+								vec = forward_vec_2;
 						}
 						to_free_x = vec.x;
 						to_free_z = vec.z;

@@ -251,59 +251,59 @@ public class boss3_s : MonoBehaviour
 		
 	float rad;
 	
-	Vector2 a = new Vector2();
-       a.x=pos1.x;
-       a.y=pos1.y;
+	Vector2 left_probe = new Vector2();
+       left_probe.x=pos1.x;
+       left_probe.y=pos1.y;
      
-       Vector2 b = new Vector2();
-       b.x=pos1.x;
-       b.y=pos1.y;
+       Vector2 right_probe = new Vector2();
+       right_probe.x=pos1.x;
+       right_probe.y=pos1.y;
        
        
        
        float angle;  
        // Atan2 is given (dx, dy) so 0 degrees points along +y, then offset by 90 to match the
        // cos/sin layout used below.
-       angle=(Mathf.Atan2((pos2.x-pos1.x), (pos2.y-pos1.y))*57.29578f+90)*Mathf.Deg2Rad;
+       angle=(Mathf.Atan2((pos2.x-pos1.x), (pos2.y-pos1.y))*Mathf.Rad2Deg+90)*Mathf.Deg2Rad;
        
        // расчет "носа"
-       Vector2 point = new Vector2();
-       point.x=pos1.x;
-       point.y=pos1.y;
-       point.x-=Mathf.Cos(angle)*30;
-       point.y+=Mathf.Sin(angle)*30;
+       Vector2 nose = new Vector2();
+       nose.x=pos1.x;
+       nose.y=pos1.y;
+       nose.x-=Mathf.Cos(angle)*30;
+       nose.y+=Mathf.Sin(angle)*30;
        
        //левый упор
        rad=(rot+10)*Mathf.Deg2Rad;
-       a.x-=Mathf.Cos(rad)*10;
-       a.y+=Mathf.Sin(rad)*10;
+       left_probe.x-=Mathf.Cos(rad)*10;
+       left_probe.y+=Mathf.Sin(rad)*10;
        
        //правый упор
        rad=(rot-10)*Mathf.Deg2Rad;
-       b.x-=Mathf.Cos(rad)*10;
-       b.y+=Mathf.Sin(rad)*10;
+       right_probe.x-=Mathf.Cos(rad)*10;
+       right_probe.y+=Mathf.Sin(rad)*10;
        
        //расчет хвоста
-       Vector2 point2 = new Vector2();
-       point2.x=pos1.x;
-       point2.y=pos1.y;
+       Vector2 tail = new Vector2();
+       tail.x=pos1.x;
+       tail.y=pos1.y;
        rad=(rot+180)*Mathf.Deg2Rad;
-       point2.x-=Mathf.Cos(rad)*30;
-       point2.y+=Mathf.Sin(rad)*30;
+       tail.x-=Mathf.Cos(rad)*30;
+       tail.y+=Mathf.Sin(rad)*30;
        
        
        
        
-       float dist1 = Vector2.Distance(a, new Vector2(pos2.x, pos2.y));
-       float dist2 = Vector2.Distance(b, new Vector2(pos2.x, pos2.y));
+       float dist1 = Vector2.Distance(left_probe, new Vector2(pos2.x, pos2.y));
+       float dist2 = Vector2.Distance(right_probe, new Vector2(pos2.x, pos2.y));
        
        if(dist1>dist2) {
        		// The step is the nose-to-tail distance divided by rot_speed; with radius 30 that span
        		// is at most 60, so at speed 16 the heading moves under 3.75 degrees per call.
-       		rot+=Vector2.Distance(point, point2)/rot_speed;
+       		rot+=Vector2.Distance(nose, tail)/rot_speed;
        }
         if(dist1<dist2) { //в противоположную от носа сторону
-        	rot-=Vector2.Distance(point, point2)/rot_speed;
+        	rot-=Vector2.Distance(nose, tail)/rot_speed;
         }
         
 		return rot;

@@ -3,19 +3,19 @@ using UnityEngine;
 public class fat_shell_exp_s : MonoBehaviour {
 	
 	public GameObject my_camera;
-	float r;
+	float extra_scale;
 	float grave;
 	float up;
 	float angle;
-	float sp;
+	float speed;
 
 	void Start () {
-	r=Random.value;
+	extra_scale=Random.value;
 	// Adds the same random 0..1 to each axis, so the shape stays uniform only when the base scale
 	// is uniform.
-	transform.localScale=transform.localScale+new Vector3(r,r,r);
+	transform.localScale=transform.localScale+new Vector3(extra_scale,extra_scale,extra_scale);
 	up=0.1f+Random.value*0.1f;
-	sp=0.02f+Random.value*0.01f;
+	speed=0.02f+Random.value*0.01f;
 	// Mathf.Cos/Sin take radians, so this 0..360 value is used as radians.
 	angle=Random.value*360;
 	}
@@ -23,11 +23,11 @@ public class fat_shell_exp_s : MonoBehaviour {
 	void FixedUpdate () {
 	
 	Vector3 pos=transform.position;
-	pos.x+=Mathf.Cos(angle)*sp;
+	pos.x+=Mathf.Cos(angle)*speed;
 	transform.position=pos;
 	
 	pos=transform.position;
-	pos.z+=Mathf.Sin(angle)*sp;
+	pos.z+=Mathf.Sin(angle)*speed;
 	transform.position=pos;
 	
 	grave+=0.01f;

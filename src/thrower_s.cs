@@ -76,64 +76,64 @@ public class thrower_s : MonoBehaviour{
 				first_ray = my_ray(transform.position,transform.forward,3);
 				if(first_ray.collider!=null){
 					if(first_ray.collider.gameObject.name!="gg"){
-						var free_cord =new Vector3(0,0,0);
-						var l_r =new Vector3(0,0,0);
-						var r_r =new Vector3(0,0,0);
-						var l_r2 =new Vector3(0,0,0);
-						var r_r2 =new Vector3(0,0,0);
-						var min_r =new Vector3(0,0,0);
+						var free_point =new Vector3(0,0,0);
+						var forward_left_point =new Vector3(0,0,0);
+						var forward_right_point =new Vector3(0,0,0);
+						var left_point =new Vector3(0,0,0);
+						var right_point =new Vector3(0,0,0);
+						var back_point =new Vector3(0,0,0);
 						
 						// Four side rays and one back ray; a clear ray gives a candidate point 3
 						// units (1.3 behind) along it, and Vector3.zero means blocked.
-						var ray_left_right = my_ray(transform.position,transform.forward-transform.right/2,3);
-						var ray_right_right = my_ray(transform.position,transform.forward+transform.right/2,3);
+						var ray_forward_left = my_ray(transform.position,transform.forward-transform.right/2,3);
+						var ray_forward_right = my_ray(transform.position,transform.forward+transform.right/2,3);
 						var ray_right = my_ray(transform.position,transform.right,3);
 						var ray_left = my_ray(transform.position,-transform.right,3);
-						var ray_min = my_ray(transform.position,-transform.forward,2);
+						var ray_back = my_ray(transform.position,-transform.forward,2);
 						
-						if(ray_left_right.collider==null)l_r=transform.position+(transform.forward-transform.right/2).normalized*3;
-						if(ray_right_right.collider==null)r_r=transform.position+(transform.forward+transform.right/2).normalized*3;
-						if(ray_right.collider==null)r_r2=transform.position+transform.right.normalized*3;
-						if(ray_left.collider==null)l_r2=transform.position-transform.right.normalized*3;
-						if(ray_min.collider==null)min_r=transform.position-transform.forward.normalized*1.3f;
+						if(ray_forward_left.collider==null)forward_left_point=transform.position+(transform.forward-transform.right/2).normalized*3;
+						if(ray_forward_right.collider==null)forward_right_point=transform.position+(transform.forward+transform.right/2).normalized*3;
+						if(ray_right.collider==null)right_point=transform.position+transform.right.normalized*3;
+						if(ray_left.collider==null)left_point=transform.position-transform.right.normalized*3;
+						if(ray_back.collider==null)back_point=transform.position-transform.forward.normalized*1.3f;
 						
 						// Prefer a diagonal ahead, then a pure side, choosing at random when both
 						// sides are open; back off only when all four are blocked.
-						if(l_r==Vector3.zero && r_r==Vector3.zero){
-							if(r_r2!=Vector3.zero && l_r2!=Vector3.zero){
+						if(forward_left_point==Vector3.zero && forward_right_point==Vector3.zero){
+							if(right_point!=Vector3.zero && left_point!=Vector3.zero){
 								if(Random.value<=0.5f){
-									free_cord=l_r2;
+									free_point=left_point;
 								} else{
-									free_cord=r_r2;
+									free_point=right_point;
 								}
 							} else{
-								if(r_r2!=Vector3.zero)free_cord=r_r2;
-								if(l_r2!=Vector3.zero)free_cord=l_r2;
+								if(right_point!=Vector3.zero)free_point=right_point;
+								if(left_point!=Vector3.zero)free_point=left_point;
 							}
-						} else if(l_r!=Vector3.zero && r_r!=Vector3.zero){
+						} else if(forward_left_point!=Vector3.zero && forward_right_point!=Vector3.zero){
 							if(Random.value<=0.5f){
-								free_cord=r_r;
+								free_point=forward_right_point;
 							} else{
-								free_cord=l_r;
+								free_point=forward_left_point;
 							}
 						} else{
-							if(l_r!=Vector3.zero)free_cord=l_r;
-							if(r_r!=Vector3.zero)free_cord=r_r;
+							if(forward_left_point!=Vector3.zero)free_point=forward_left_point;
+							if(forward_right_point!=Vector3.zero)free_point=forward_right_point;
 						}
-						if(l_r==Vector3.zero && r_r==Vector3.zero && r_r2==Vector3.zero && l_r2==Vector3.zero){
-							free_cord=min_r;
+						if(forward_left_point==Vector3.zero && forward_right_point==Vector3.zero && right_point==Vector3.zero && left_point==Vector3.zero){
+							free_point=back_point;
 						}
 						// Another thrower ahead forces a random diagonal even if blocked, which
 						// may be zero and so fall back to chasing the player.
 						if(first_ray.collider.gameObject.name=="thrower"){
 							if(Random.value<=0.5f){
-								free_cord=r_r;
+								free_point=forward_right_point;
 							} else{
-								free_cord=l_r;
+								free_point=forward_left_point;
 							}
 						}
-						to_free_x=free_cord.x;
-						to_free_z=free_cord.z;
+						to_free_x=free_point.x;
+						to_free_z=free_point.z;
 					}
 				}
 				// A detour target of (0,0) means none, so a real point exactly at world x=0, z=0
@@ -188,10 +188,9 @@ public class thrower_s : MonoBehaviour{
 		if(grave_ray.collider==null){
 			grave+=0.1f;
 		} else{
-			var y = grave_ray.point.y+0.76f;
-			var cc = transform.position;
-			cc.y=y;
-			transform.position=cc;
+			var pos = transform.position;
+			pos.y=grave_ray.point.y+0.76f;
+			transform.position=pos;
 			grave=0;
 		}
 		dir=dir-new Vector3(0,grave,0);
@@ -199,8 +198,8 @@ public class thrower_s : MonoBehaviour{
 		if(hp<=0){
 			// Slot 4 of the control point's enemy count belongs to throwers.
 			my_control_point_s.enemy_number[4]=my_control_point_s.enemy_number[4]-1;
-			GameObject prefab_copy1 = (GameObject)Instantiate(doll,transform.position,transform.rotation);
-			prefab_copy1.transform.Rotate(0,0,-90);
+			GameObject doll_copy = (GameObject)Instantiate(doll,transform.position,transform.rotation);
+			doll_copy.transform.Rotate(0,0,-90);
 			Destroy(this.gameObject);
 			// Disabled, it gets no more physics steps of this frame to die again in.
 			enabled=false;

@@ -216,45 +216,45 @@ smooth_move_vars[7]=speed;
 
 public bool smooth_move_process(GameObject obj){
 
-bool stop_flag=false;
-int z=0;
-int y=0;
-int x=0;
+bool arrived=false;
+int z_done=0;
+int y_done=0;
+int x_done=0;
 Vector3 pos;
 
-float len1=Mathf.Abs(obj.transform.localPosition.z-smooth_move_vars[2]);
-float len2=Mathf.Abs(obj.transform.localPosition.y-smooth_move_vars[1]);
-float len3=Mathf.Abs(obj.transform.localPosition.x-smooth_move_vars[0]);
+float distance_z=Mathf.Abs(obj.transform.localPosition.z-smooth_move_vars[2]);
+float distance_y=Mathf.Abs(obj.transform.localPosition.y-smooth_move_vars[1]);
+float distance_x=Mathf.Abs(obj.transform.localPosition.x-smooth_move_vars[0]);
 
 
 
 // Each axis speeds up by [7] until it is within half its starting distance, then slows down.
 // Reaching zero speed flags that axis as done.
-if(len1<=smooth_move_vars[4]/2){
+if(distance_z<=smooth_move_vars[4]/2){
 smooth_move_vars[6]=smooth_move_vars[6]-smooth_move_vars[7];
 if(smooth_move_vars[6]<=0){
 smooth_move_vars[6]=0;
-y=1;
+z_done=1;
 }
 }
 else smooth_move_vars[6]=smooth_move_vars[6]+smooth_move_vars[7];
 
 
-if(len2<=smooth_move_vars[3]/2){
+if(distance_y<=smooth_move_vars[3]/2){
 smooth_move_vars[5]=smooth_move_vars[5]-smooth_move_vars[7];
 if(smooth_move_vars[5]<=0){
 smooth_move_vars[5]=0;
-z=1;
+y_done=1;
 }
 }
 else smooth_move_vars[5]=smooth_move_vars[5]+smooth_move_vars[7];
 
 
-if(len3<=smooth_move_vars[8]/2){
+if(distance_x<=smooth_move_vars[8]/2){
 smooth_move_vars[9]=smooth_move_vars[9]-smooth_move_vars[7];
 if(smooth_move_vars[9]<=0){
 smooth_move_vars[9]=0;
-x=1;
+x_done=1;
 }
 }
 else smooth_move_vars[9]=smooth_move_vars[9]+smooth_move_vars[7];
@@ -298,16 +298,16 @@ obj.transform.localPosition=pos;
 
 
 
-if(z==1&&y==1&&x==1)stop_flag=true;
+if(z_done==1&&y_done==1&&x_done==1)arrived=true;
 
 // Zero acceleration counts as finished, which is also the state before any target is set.
-if(smooth_move_vars[7]==0)stop_flag=true;
+if(smooth_move_vars[7]==0)arrived=true;
 
 
 
 
 
-return stop_flag;
+return arrived;
 
 }
 }

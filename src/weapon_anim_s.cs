@@ -194,9 +194,9 @@ public class weapon_anim_s : MonoBehaviour {
 			if (shot_anim=="machinegun"){
 				machinegun_step++;
 				// Adds 60 degrees per tick, so four ticks trace two thirds of a small circle of
-				// radius 0.016 in the x-z plane; 0.017453292 converts degrees to radians.
+				// radius 0.016 in the x-z plane.
 				machinegun_var.x+=60;
-				machinegun_mesh.transform.localPosition =  new Vector3(machinegun_mesh.transform.localPosition.x + Mathf.Cos(machinegun_var.x*0.017453292f)*0.016f,machinegun_mesh.transform.localPosition.y,machinegun_mesh.transform.localPosition.z+ Mathf.Sin(machinegun_var.x*0.017453292f)*0.016f);
+				machinegun_mesh.transform.localPosition =  new Vector3(machinegun_mesh.transform.localPosition.x + Mathf.Cos(machinegun_var.x*Mathf.Deg2Rad)*0.016f,machinegun_mesh.transform.localPosition.y,machinegun_mesh.transform.localPosition.z+ Mathf.Sin(machinegun_var.x*Mathf.Deg2Rad)*0.016f);
 				if (machinegun_step==4){machinegun_step=0;shot_anim_start = 0;}
 			}
 		//emd_machinegun
@@ -290,42 +290,42 @@ public class weapon_anim_s : MonoBehaviour {
 	/// to zero near the target.
 	/// </summary>
 	public virtual bool smooth_move_process (GameObject obj) {
-		bool exit = false;
-		int ok3 = 0;
-		int ok2 = 0;
-		int ok1 = 0;
+		bool arrived = false;
+		int y_done = 0;
+		int z_done = 0;
+		int x_done = 0;
 
-		float distance3 = Mathf.Abs(obj.transform.localPosition.z - smooth_move_vars[2]);
-		float distance2 = Mathf.Abs(obj.transform.localPosition.y - smooth_move_vars[1]);
-		float distance1 = Mathf.Abs(obj.transform.localPosition.x - smooth_move_vars[0]);
+		float distance_z = Mathf.Abs(obj.transform.localPosition.z - smooth_move_vars[2]);
+		float distance_y = Mathf.Abs(obj.transform.localPosition.y - smooth_move_vars[1]);
+		float distance_x = Mathf.Abs(obj.transform.localPosition.x - smooth_move_vars[0]);
 		
 		// Each axis speeds up by the acceleration until half its distance is covered and then
 		// slows by the same amount, so the motion eases in and out.
-		if (distance3 <= smooth_move_vars[4] / 2){
+		if (distance_z <= smooth_move_vars[4] / 2){
 			smooth_move_vars[6] = smooth_move_vars[6] - smooth_move_vars[7];
 			// An axis counts as arrived when its speed hits zero in the slowing half; an axis with
 			// zero distance arrives on the first tick.
 			if (smooth_move_vars[6]<=0){
 				smooth_move_vars[6]=0;
-				ok2=1;
+				z_done=1;
 			}
 		}
 		else smooth_move_vars[6] = smooth_move_vars[6] + smooth_move_vars[7];
 		
-		if (distance2 <= smooth_move_vars[3] / 2){
+		if (distance_y <= smooth_move_vars[3] / 2){
 			smooth_move_vars[5] = smooth_move_vars[5] - smooth_move_vars[7];
 			if (smooth_move_vars[5]<=0){
 				smooth_move_vars[5]=0;
-				ok3=1;
+				y_done=1;
 			}
 		}
 		else smooth_move_vars[5] = smooth_move_vars[5] + smooth_move_vars[7];
 		
-		if (distance1 <= smooth_move_vars[8] / 2){
+		if (distance_x <= smooth_move_vars[8] / 2){
 			smooth_move_vars[9] = smooth_move_vars[9] - smooth_move_vars[7];
 			if (smooth_move_vars[9]<=0){
 				smooth_move_vars[9]=0;
-				ok1=1;
+				x_done=1;
 			}
 		}
 		else smooth_move_vars[9] = smooth_move_vars[9] + smooth_move_vars[7];
@@ -342,11 +342,11 @@ public class weapon_anim_s : MonoBehaviour {
 			obj.transform.localPosition = new Vector3(obj.transform.localPosition.x + smooth_move_vars[9],obj.transform.localPosition.y,obj.transform.localPosition.z);
 		if (obj.transform.localPosition.x > smooth_move_vars[0])
 			obj.transform.localPosition = new Vector3(obj.transform.localPosition.x - smooth_move_vars[9],obj.transform.localPosition.y,obj.transform.localPosition.z);
-		if (ok2==1 && ok3==1 && ok1==1) exit = true;
+		if (z_done==1 && y_done==1 && x_done==1) arrived = true;
 		// A zero acceleration never moves the object, so it reports arrival at once rather than
 		// hanging.
-		if (smooth_move_vars[7] == 0) exit = true;
-		return exit;
+		if (smooth_move_vars[7] == 0) arrived = true;
+		return arrived;
 	}
 	public virtual void start_move_hand () {
 		hand.transform.localPosition = hand_start_coord;
