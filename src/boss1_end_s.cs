@@ -23,7 +23,7 @@ public class boss1_end_s : MonoBehaviour
         // Forward push falls from 20 by 0.2 per tick and reaches zero after 100 ticks, leaving
         // only the constant downward 6.
         step = step - 0.2F;
-        if (!(step >= 0))
+        if (step < 0)
         {
             step = 0;
         }

@@ -69,7 +69,7 @@ public class boss1_s : MonoBehaviour
                 {
                     // The platform rises 0.004 per tick from tick 101 until its local y reaches
                     // 0.3, shaking the camera while it moves.
-                    if (!(platform.transform.localPosition.y >= 0.3F))
+                    if (platform.transform.localPosition.y < 0.3F)
                     {
                         var local_pos=platform.transform.localPosition;
                       local_pos.y += 0.004F;
@@ -80,7 +80,7 @@ public class boss1_s : MonoBehaviour
                 }
 
                 // hp is clamped at 0.01, so this exact value is the death signal checked below.
-                if (!(hp >= 0.01F))
+                if (hp < 0.01F)
                 {
                     hp = 0.01F;
                 }
@@ -94,7 +94,7 @@ public class boss1_s : MonoBehaviour
                         rel = 0;
                         // 90% of volleys are one shell aimed at the player. Otherwise two shells
                         // fan out at ±15°.
-                        if (!(UnityEngine.Random.value <= 0.1F))
+                        if (UnityEngine.Random.value > 0.1F)
                         {
                             Instantiate(shell, head.transform.position, Quaternion.LookRotation(gg_s.transform.position - head.transform.position));
                         }
@@ -118,9 +118,10 @@ public class boss1_s : MonoBehaviour
                     GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
                     // The loop also destroys one "control_point" object per enemy, after each
                     // enemy.
-                    for (i = 0; i < enemies.Length; Destroy(GameObject.Find("control_point")), i++)
+                    for (i = 0; i < enemies.Length; i++)
                     {
                         Destroy(enemies[i]);
+                        Destroy(GameObject.Find("control_point"));
                     }
 
                     // Setting dead stops every later tick, so the death sequence runs once.
@@ -128,7 +129,7 @@ public class boss1_s : MonoBehaviour
                     gg_s.shake = 1;
                     // The explosion sound is only made for positive volume and is removed after 1
                     // second.
-                    if (!(gg_s.sound_volume <= 0))
+                    if (gg_s.sound_volume > 0)
                     {
                         sound = Instantiate(sound_exp, transform.position, transform.rotation) as GameObject;
                         sound.audio.volume = gg_s.sound_volume;
@@ -206,7 +207,7 @@ public class boss1_s : MonoBehaviour
         // If the distances are equal, neither branch runs and rot stays the same.
         float dist1 = Vector2.Distance(left_probe, new Vector2(pos2.x, pos2.y));
         float dist2 = Vector2.Distance(right_probe, new Vector2(pos2.x, pos2.y));
-        if (!(dist1 <= dist2))
+        if (dist1 > dist2)
         {
             // The step is the chord between the target direction and the reversed facing, each 30
             // units out, divided by rot_speed. Large errors turn faster; with rot_speed 16 the
@@ -214,7 +215,7 @@ public class boss1_s : MonoBehaviour
             rot = rot + Vector2.Distance(nose, tail) / rot_speed;
         }
 
-        if (!(dist1 >= dist2))
+        if (dist1 < dist2)
         {
             rot = rot - Vector2.Distance(nose, tail) / rot_speed;
         }

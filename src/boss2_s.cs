@@ -192,7 +192,7 @@ public class boss2_s : MonoBehaviour {
 					if(boss_rot <=  0 ) whirl_rel = 0;
 				}
 				// From tick 1100 the spin hits on about 10% of ticks.
-				if(whirl_rel > 1100 && !(UnityEngine.Random.value <= 0.9f)) {
+				if(whirl_rel > 1100 && UnityEngine.Random.value > 0.9f) {
 					if(Vector3.Distance(transform.position,gg_s.transform.position) < 10) {
 						gg_s.hp -= 1;
 						gg_s.shake = 1;

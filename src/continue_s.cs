@@ -60,7 +60,7 @@ public class continue_s : MonoBehaviour
             // Touch positions count y from the bottom. They are flipped to match the GUI's
             // top-left origin.
             touch_y = Screen.height - Input.GetTouch(i).position.y;
-            if (!(touch_x <= mask_x) && !(touch_x >= mask_x + mask_width) && !(touch_y <= mask_y) && !(touch_y >= mask_y + mask_height))
+            if (touch_x > mask_x && touch_x < mask_x + mask_width && touch_y > mask_y && touch_y < mask_y + mask_height)
             {
                 scale = 1.1f;
                 if (Input.GetTouch(i).phase == TouchPhase.Began)
@@ -77,7 +77,7 @@ public class continue_s : MonoBehaviour
         }
         if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
         {
-            if (!(Screen.height - Input.mousePosition.y <= y) && !(Screen.height - Input.mousePosition.y >= y + height) && !(Input.mousePosition.x <= x) && !(Input.mousePosition.x >= x + width))
+            if (Screen.height - Input.mousePosition.y > y && Screen.height - Input.mousePosition.y < y + height && Input.mousePosition.x > x && Input.mousePosition.x < x + width)
             {
                 scale = 1.05f;
                 if (Input.GetMouseButton(0))

@@ -212,7 +212,7 @@ public class control_point_s : MonoBehaviour {
 						// The spawn effect is shown only when the point is within viewport x -0.2
 						// to 1.2, which is on screen or just past an edge.
 						float vp_x = my_camera.camera.WorldToViewportPoint(all_res_points[curr_point].transform.position).x;
-						if (!(vp_x<=-0.2f)&&!(vp_x>=1.2f)) {
+						if (vp_x>-0.2f&&vp_x<1.2f) {
 							Instantiate(create_ef, all_res_points[curr_point].transform.position, Quaternion.Euler(0, 0, 0));
 						}
 						// enemy_number is the live count and must fall back to 0 for the room to

@@ -131,7 +131,7 @@ public class fat_s : MonoBehaviour {
 		if ((point1==Vector3.zero) && (point2==Vector3.zero))
 	if ((point3!=Vector3.zero) &&
 	 (point4!=Vector3.zero))
-	 {if (!(Random.value<=0.5)) collided_to=point3; else collided_to=point4;}
+	 {if (Random.value>0.5) collided_to=point3; else collided_to=point4;}
 	else
 	{
 	if (point3!=Vector3.zero) collided_to=point3;
@@ -139,7 +139,7 @@ public class fat_s : MonoBehaviour {
 	}
 		else
 		if ((point1!=Vector3.zero) && (point2!=Vector3.zero))
-	 {if (!(Random.value<=0.5)) collided_to=point1; else collided_to=point2;}
+	 {if (Random.value>0.5) collided_to=point1; else collided_to=point2;}
 	else
 	{
 	if (point1!=Vector3.zero) collided_to=point1;
@@ -158,7 +158,7 @@ public class fat_s : MonoBehaviour {
 	// "no detour".
 	if (first_ray.collider.gameObject.name=="thrower")
 	{
-	if (!(Random.value<=0.5)) collided_to=point1; else collided_to=point2;
+	if (Random.value>0.5) collided_to=point1; else collided_to=point2;
 	}
 
 	

@@ -105,43 +105,43 @@ public class gui_drawer_s : MonoBehaviour
     {
         // The crosshair eases back toward 1 by a fifteenth of the gap each step. For example 3
         // becomes 2.867, then 2.742. It stops once within 1.01.
-        if (!(sight_scale <= 1.01f))
+        if (sight_scale > 1.01f)
         {
             sight_scale = sight_scale + (1 - sight_scale) / 15;
         }
         // Above 30 hp the damage flash fades fully at 0.01 per step. At 30 hp or below it only
         // fades down to 0.5, so a red tint stays on screen.
-        if (!(my_gg_s.hp <= 30))
+        if (my_gg_s.hp > 30)
         {
-            if (!(blood_screen_time <= 0))
+            if (blood_screen_time > 0)
             {
                 blood_screen_time = blood_screen_time - 0.01f;
             }
         }
         else
         {
-            if (!(blood_screen_time <= 0.5f))
+            if (blood_screen_time > 0.5f)
             {
                 blood_screen_time = blood_screen_time - 0.005f;
             }
         }
-        if (!(my_gg_s.hp > 0))
+        if (my_gg_s.hp <= 0)
         {
             blood_screen_time = 1f;
         }
         // Any drop in hp since the last step restarts the flash at full strength.
-        if (!(pre_hp <= my_gg_s.hp))
+        if (pre_hp > my_gg_s.hp)
         {
             blood_screen_time = 1f;
         }
         // This must run after the comparison above, or the drop would never be seen.
         pre_hp = my_gg_s.hp;
-        if (!(my_gg_s.hp <= 0))
+        if (my_gg_s.hp > 0)
         {
             // The heart pulse grows faster as hp falls. It snaps back to 1 once past 1.2, which
             // makes a repeating beat.
             heart_scale = heart_scale + 0.005f + (100 - my_gg_s.hp) / 7000;
-            if (!(heart_scale <= 1.2f))
+            if (heart_scale > 1.2f)
             {
                 heart_scale = 1f;
             }
@@ -153,7 +153,7 @@ public class gui_drawer_s : MonoBehaviour
             weapon_ico_alpha = 0.8f;
         }
         pre_weapon = my_gg_s.to_weapon;
-        if (!(weapon_ico_alpha <= 0))
+        if (weapon_ico_alpha > 0)
         {
             weapon_ico_alpha = weapon_ico_alpha - 0.01f;
         }
@@ -218,12 +218,12 @@ public class gui_drawer_s : MonoBehaviour
                 }
                 audio.clip = my_clip;
                 // A music setting of 0 assigns the clip but never plays it.
-                if (!(music_volume <= 0))
+                if (music_volume > 0)
                 {
                     audio.Play();
                 }
             }
-            if (!(audio.volume >= music_volume))
+            if (audio.volume < music_volume)
             {
                 audio.volume = audio.volume + 0.01f;
             }
@@ -233,25 +233,25 @@ public class gui_drawer_s : MonoBehaviour
         if (my_text == "ROOM CLEAR")
         {
             mus_enabled = 0;
-            if (!(audio.volume <= 0))
+            if (audio.volume > 0)
             {
                 audio.volume = audio.volume - 0.01f;
             }
         }
         // The background track cross-fades against the level track. It rises while no level track
         // is enabled and falls while one is.
-        if (!(music_volume <= 0))
+        if (music_volume > 0)
         {
             if (mus_enabled == 0)
             {
-                if (!(background_music.audio.volume >= music_volume))
+                if (background_music.audio.volume < music_volume)
                 {
                     background_music.audio.volume = background_music.audio.volume + 0.01f;
                 }
             }
             else
             {
-                if (!(background_music.audio.volume <= 0))
+                if (background_music.audio.volume > 0)
                 {
                     background_music.audio.volume = background_music.audio.volume - 0.01f;
                 }
@@ -265,7 +265,7 @@ public class gui_drawer_s : MonoBehaviour
             if (complete_time > 200)
             {
                 black_alpha_end = black_alpha_end + 0.01f;
-                if (!(black_alpha_end <= 1))
+                if (black_alpha_end > 1)
                 {
                     if (to_scene == 4)
                         Application.LoadLevel("end_scene");
@@ -281,7 +281,7 @@ public class gui_drawer_s : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (!(my_gg_s.hp <= 0))
+        if (my_gg_s.hp > 0)
         {
             if (Input.GetKeyDown("escape"))
             {
@@ -334,7 +334,7 @@ public class gui_drawer_s : MonoBehaviour
     public virtual void OnGUI()
     {
         // The crosshair scale is clamped to 3 before drawing, however large it was pushed.
-        if (!(sight_scale <= 3))
+        if (sight_scale > 3)
         {
             sight_scale = 3;
         }
@@ -346,7 +346,7 @@ public class gui_drawer_s : MonoBehaviour
         // The GUI matrix is reset so the crosshair scale and rotation do not carry into the
         // drawing below.
         GUI.matrix = Matrix4x4.identity;
-        if (!(blood_screen_time <= 0))
+        if (blood_screen_time > 0)
         {
             GUI.color = new Color(1, 1, 1, blood_screen_time);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), blood_screen);
@@ -372,17 +372,17 @@ public class gui_drawer_s : MonoBehaviour
         // outline or shadow under the second.
         GUI.Label(new Rect(0, 0, Screen.width * 0.96f, Screen.height), my_gg_s.all_ammo[my_gg_s.to_weapon].ToString(), font2);
         GUI.Label(new Rect(0, 0, Screen.width * 0.96f, Screen.height), my_gg_s.all_ammo[my_gg_s.to_weapon].ToString(), font);
-        if (!(my_gg_s.hp <= 0))
+        if (my_gg_s.hp > 0)
         {
             GUI.Label(new Rect(0, 0, Screen.width * 0.09f, Screen.height), my_gg_s.hp.ToString(), font2);
             GUI.Label(new Rect(0, 0, Screen.width * 0.09f, Screen.height), my_gg_s.hp.ToString(), font);
         }
-        if (!(my_gg_s.hp > 0))
+        if (my_gg_s.hp <= 0)
         {
             GUI.Label(new Rect(0, 0, Screen.width * 0.11f, Screen.height), "dead", font2);
             GUI.Label(new Rect(0, 0, Screen.width * 0.11f, Screen.height), "dead", font);
         }
-        if (!(weapon_ico_alpha <= 0))
+        if (weapon_ico_alpha > 0)
         {
             GUI.color = new Color(1, 1, 1, weapon_ico_alpha);
             if (my_gg_s.to_weapon == 1)
@@ -411,7 +411,7 @@ public class gui_drawer_s : MonoBehaviour
             GUI.Label(new Rect(-5 + Random.value * 10, -5 + Random.value * 10, Screen.width, Screen.height), text, font3);
             GUI.Label(new Rect(0, 0, Screen.width, Screen.height), text, font4);
         }
-        if (!(text_time <= 0))
+        if (text_time > 0)
         {
             // The fade is counted per OnGUI call. Alpha stays above 1 until text_time drops below
             // 1, so new text shows fully at first.

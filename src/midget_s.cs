@@ -65,10 +65,8 @@ public class midget_s : MonoBehaviour
 		dir = new Vector3(0, 0, 0);
 		dist_from_gg = Vector3.Distance (transform.position, gg_s.transform.position);
 
-		// Any damage below 100 hp clears idle for good; idle is never set to 1 in the shown code.
-		if (hp >= 100)
-		{}
-		else
+		// Any damage below 100 hp clears idle for good; nothing sets idle to 1.
+		if (hp < 100)
 		{idle = 0;}
 		
 		if (idle == 1)

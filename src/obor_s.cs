@@ -75,9 +75,7 @@ public class obor_s : MonoBehaviour
 	
 	// Any damage below 100 hp clears idle for good; with a starting hp of 50, idle is never 1
 	// after the first step.
-	if (hp >= 100)
-	{}
-	else
+	if (hp < 100)
 	{idle = 0;}
 	
 	if (idle == 1)

@@ -44,7 +44,7 @@ public class thrower_doll_s : MonoBehaviour{
 			comp[a].gameObject.renderer.material.SetColor ("_Color", new Color(1,1,1,alpha));
 			}
 			alpha=alpha-0.1f;
-			if(!(alpha>0)){
+			if(alpha<=0){
 				Destroy(this.gameObject);
 			}
 		}

@@ -33,7 +33,7 @@ public class worm_rock_s : MonoBehaviour
         transform.Translate(Vector3.forward * 0.1F);
         mesh.transform.Rotate(10, 10, 10);
         // Rocks below y = -2 remove themselves; nothing else cleans them up.
-        if (!(transform.position.y >= -2))
+        if (transform.position.y < -2)
         {
             Destroy(gameObject);
         }

@@ -61,13 +61,13 @@ public class zombie_doll_s : MonoBehaviour
             alpha -= 0.1f;
             // Fades from step 301 on, losing 0.1 alpha per fixed step, so the ragdoll is destroyed
             // after about ten more steps (alpha 1.0 down to about 0).
-            if (!(alpha > 0))
+            if (alpha <= 0)
                 Destroy(gameObject);
         }
         in_shock -= 1;
         // While in_shock is above zero the centre bone is pushed along the player's facing. The
         // push shrinks by one per step, so a larger starting in_shock throws the body farther.
-        if (!(in_shock <= 0))
+        if (in_shock > 0)
         {
             dir = Vector3.zero;
             dir += gg_s.transform.forward * (in_shock + 2);

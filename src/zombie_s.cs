@@ -58,13 +58,13 @@ public class zombie_s : MonoBehaviour
         // steering comes only from this turn.
         transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(new Vector3(to_x, transform.position.y, to_z) - transform.position), 0.08f);
         dist_from_gg = Vector3.Distance(transform.position, gg_s.transform.position);
-        // Any damage cancels idle for good, because nothing shown sets idle back to 1.
-        if (!(hp >= 100))
+        // Any damage cancels idle for good, because nothing sets idle back to 1.
+        if (hp < 100)
             idle = 0;
         if (idle == 1)
             mesh.animation.CrossFade("anim_idle");
         else if (in_shock == 0)
-            if (!(dist_from_gg <= 1) && start_attack == 0)
+            if (dist_from_gg > 1 && start_attack == 0)
             {
                 if (pain_time == 0)
                     mesh.animation.CrossFade("anim_run");
@@ -99,7 +99,7 @@ public class zombie_s : MonoBehaviour
                     {
                         if ((to_free_3 != Vector3.zero) && (to_free_4 != Vector3.zero))
                         {
-                            if (!(UnityEngine.Random.value <= 0.5f))
+                            if (UnityEngine.Random.value > 0.5f)
                                 to_free = to_free_3;
                             else
                                 to_free = to_free_4;
@@ -113,7 +113,7 @@ public class zombie_s : MonoBehaviour
                         }
                     }
                     else if (to_free_1 != Vector3.zero && to_free_2 != Vector3.zero)
-                        if (!(UnityEngine.Random.value <= 0.5f))
+                        if (UnityEngine.Random.value > 0.5f)
                             to_free = to_free_1;
                         else
                             to_free = to_free_2;
@@ -129,7 +129,7 @@ public class zombie_s : MonoBehaviour
                     // A "clown" in front always makes the zombie pick a forward diagonal, even if
                     // that side is blocked (a zero target).
                     if (first_ray.collider.gameObject.name == "clown")
-                        if (!(UnityEngine.Random.value <= 0.5f))
+                        if (UnityEngine.Random.value > 0.5f)
                             to_free = to_free_1;
                         else
                             to_free = to_free_2;
@@ -144,7 +144,7 @@ public class zombie_s : MonoBehaviour
                     to_x = gg_s.transform.position.x;
                     to_z = gg_s.transform.position.z;
                 }
-                else if (!(Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(to_free_x, to_free_z)) >= 1))
+                else if (Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(to_free_x, to_free_z)) < 1)
                 {
                     to_free_x = 0;
                     to_free_z = 0;
@@ -174,7 +174,7 @@ public class zombie_s : MonoBehaviour
                 // how often one swing can hit.
                 float progress = (mesh.animation["anim_attack"].time / mesh.animation["anim_attack"].length) % 1;
                 attack_rel++;
-                if (mesh.animation.IsPlaying("anim_attack") && !(progress <= 0.35f) && !(progress >= 0.4f) && attack_rel > 30)
+                if (mesh.animation.IsPlaying("anim_attack") && progress > 0.35f && progress < 0.4f && attack_rel > 30)
                 {
                     // Each hit takes 5 hp from the player, starts a shake and jolts the aim by up
                     // to ±20 on both axes.
@@ -188,7 +188,7 @@ public class zombie_s : MonoBehaviour
                 }
                 // The attack ends 0.2 s before the clip finishes. That lets the chase branch take
                 // over again on the next step.
-                if (!(mesh.animation["anim_attack"].time <= mesh.animation["anim_attack"].length - 0.2f))
+                if (mesh.animation["anim_attack"].time > mesh.animation["anim_attack"].length - 0.2f)
                     start_attack = 0;
             }
         else
@@ -221,9 +221,9 @@ public class zombie_s : MonoBehaviour
             Destroy(gameObject);
             // Disabled, it gets no more physics steps of this frame to die again in.
             enabled = false;
-            if (!(UnityEngine.Random.value <= 0.5f))
+            if (UnityEngine.Random.value > 0.5f)
             {
-                if (!(gg_s.sound_volume <= 0))
+                if (gg_s.sound_volume > 0)
                 {
                     sound = Instantiate(sound_end1, transform.position, transform.rotation) as GameObject;
                     sound.audio.volume = gg_s.sound_volume + 0.4f;
@@ -232,7 +232,7 @@ public class zombie_s : MonoBehaviour
             }
             else
             {
-                if (!(gg_s.sound_volume <= 0))
+                if (gg_s.sound_volume > 0)
                 {
                     sound = Instantiate(sound_end2, transform.position, transform.rotation) as GameObject;
                     sound.audio.volume = gg_s.sound_volume + 0.4f;
@@ -243,7 +243,7 @@ public class zombie_s : MonoBehaviour
         // A change in hp starts a 10-step pain reaction using the attack clip. While pain_time is
         // above zero the run clip is not forced.
         if (pre_hp != hp)
-            if (!(pain_time > 0))
+            if (pain_time <= 0)
                 if (!mesh.animation.IsPlaying("anim_attack"))
                 {
                     pain_time = 10;
@@ -290,8 +290,8 @@ public class zombie_s : MonoBehaviour
 
     public virtual void hp_down(int value)
     {
-        // Weapon 3 doubles gun damage (value*4 against value*2). doll_power is set here but not
-        // read in the code shown.
+        // Weapon 3 doubles gun damage (value*4 against value*2). doll_power is set here but
+        // never read.
         if (gg_s.draw_weapon != 3)
             hp -= value * 2;
         else
