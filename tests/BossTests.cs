@@ -26,7 +26,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J27_boss1_rises_fires_takes_damage_through_its_colliders_and_falls()
+	public void boss1_rises_fires_takes_damage_through_its_colliders_and_falls()
 	{
 		gg_s player = AtBoss(1);
 		boss1_s boss = Play.Script<boss1_s>("boss1_platform");
@@ -63,7 +63,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J28_boss2_appears_strikes_whirls_and_leaves_its_doll()
+	public void boss2_appears_strikes_whirls_and_leaves_its_doll()
 	{
 		gg_s player = AtBoss(2);
 		Play.Frames(1);
@@ -89,7 +89,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J28_a_rocket_breaks_boss2s_whirl()
+	public void a_rocket_breaks_boss2s_whirl()
 	{
 		AtBoss(2);
 		Play.Frames(1);
@@ -106,7 +106,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J29_boss3_rises_fires_single_then_triple_volleys_drains_and_dies_in_fire()
+	public void boss3_rises_fires_single_then_triple_volleys_drains_and_dies_in_fire()
 	{
 		gg_s player = AtBoss(3);
 		Play.Frames(1);
@@ -153,7 +153,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J32_the_earth_effect_keeps_its_height()
+	public void the_earth_effect_keeps_its_height()
 	{
 		AtBoss(3);
 		GameObject earth = GameObject.Find("earth_ef");

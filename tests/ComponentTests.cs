@@ -5,7 +5,7 @@ using Xunit;
 public class ComponentTests
 {
 	[Fact]
-	public void J33_pause_stops_a_script_and_play_starts_it_again()
+	public void pause_stops_a_script_and_play_starts_it_again()
 	{
 		Play.Fresh();
 		GameObject fire = new GameObject("fire");
@@ -23,7 +23,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J34_triangles_builds_meshes_of_three_vertices_a_triangle_and_reuses_them()
+	public void triangles_builds_meshes_of_three_vertices_a_triangle_and_reuses_them()
 	{
 		Triangles.Cleanup();
 		Mesh[] meshes = Triangles.GetMeshes(250, 200);
@@ -53,7 +53,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void J35_arrows_move_and_ctrl_arrows_resize_the_button_and_space_prints_its_layout()
+	public void arrows_move_and_ctrl_arrows_resize_the_button_and_space_prints_its_layout()
 	{
 		Play.Fresh();
 		GameObject g = new GameObject("button");
@@ -76,7 +76,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void J36_anim_test_crossfades_on_1_and_2_and_ani_s_plays_its_clip()
+	public void anim_test_crossfades_on_1_and_2_and_ani_s_plays_its_clip()
 	{
 		Play.Fresh();
 		GameObject g = new GameObject("model");
@@ -94,7 +94,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void J37_the_tilt_slider_starts_from_the_save_follows_a_drag_and_prints_its_value()
+	public void the_tilt_slider_starts_from_the_save_follows_a_drag_and_prints_its_value()
 	{
 		Play.Fresh();
 		slider_s first = Scenes.Add<slider_s>(new GameObject("slider"));
@@ -113,7 +113,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void J38_the_spike_hurts_a_clown_carries_a_doll_part_and_pins_it_to_a_wall()
+	public void the_spike_hurts_a_clown_carries_a_doll_part_and_pins_it_to_a_wall()
 	{
 		Play.Level(1);
 		Play.Frames(10);
@@ -143,7 +143,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void J39_the_older_weapon_box_lowers_raises_and_sways_the_hand()
+	public void the_older_weapon_box_lowers_raises_and_sways_the_hand()
 	{
 		Play.Fresh();
 		GameObject box = new GameObject("box");

@@ -35,7 +35,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J20_the_clown_chases_swipes_for_5_and_leaves_a_doll()
+	public void the_clown_chases_swipes_for_5_and_leaves_a_doll()
 	{
 		gg_s player = InRoom(1);
 		GameObject clown = Spawn(0, 70, 75);
@@ -84,7 +84,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J20_the_clown_steps_around_a_wall_ahead()
+	public void the_clown_steps_around_a_wall_ahead()
 	{
 		gg_s player = InRoom(1);
 		Scenes.Block("stone", null, 70, 1, 66, 2, 2, 0.5f).tag = "wall";
@@ -99,7 +99,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J9_J10_J11_J12_each_weapon_hurts_a_clown_ahead()
+	public void each_weapon_hurts_a_clown_ahead()
 	{
 		int[] weapons = { 1, 2, 3, 4 };
 		float[] lost = new float[5];

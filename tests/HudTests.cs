@@ -10,7 +10,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J15_the_hud_fades_in_and_shows_hp_ammo_heart_sight_icon_and_fps()
+	public void the_hud_fades_in_and_shows_hp_ammo_heart_sight_icon_and_fps()
 	{
 		gg_s player = Play.Level(1);
 		gui_drawer_s gui = Play.Script<gui_drawer_s>("gui_drawer");
@@ -38,7 +38,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void J15_damage_flashes_blood_which_stays_red_at_30_hp_or_less()
+	public void damage_flashes_blood_which_stays_red_at_30_hp_or_less()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -64,7 +64,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J32_flares_go_after_three_steps_and_holes_after_200_frames()
+	public void flares_go_after_three_steps_and_holes_after_200_frames()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -94,7 +94,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J32_flare_grows_on_grow_and_a_timed_destructor_can_detach_children()
+	public void flare_grows_on_grow_and_a_timed_destructor_can_detach_children()
 	{
 		Play.Fresh();
 		GameObject flare = new GameObject("flare");
@@ -118,7 +118,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J32_torches_flicker_by_cemetery_and_ignore_collider_lets_the_player_through()
+	public void torches_flicker_by_cemetery_and_ignore_collider_lets_the_player_through()
 	{
 		Play.Level(1);
 		GameObject grass = GameObject.Find("grass"), box = GameObject.Find("box");
@@ -138,7 +138,7 @@ public class EffectTests
 	}
 
 	[Fact]
-	public void J32_fat_shell_fragments_and_worm_rocks_arc_up_then_fall_away()
+	public void fat_shell_fragments_and_worm_rocks_arc_up_then_fall_away()
 	{
 		Play.Level(1);
 		Play.Frames(1);

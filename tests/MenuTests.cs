@@ -30,7 +30,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J1_menu_start_writes_defaults_plays_music_and_shows_credits()
+	public void menu_start_writes_defaults_plays_music_and_shows_credits()
 	{
 		Play.Load("menu");
 		Screen.lockCursor = true;
@@ -50,7 +50,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J1_saved_settings_are_kept_and_each_resolution_step_sets_its_mode()
+	public void saved_settings_are_kept_and_each_resolution_step_sets_its_mode()
 	{
 		string[] modes = { "640x480", "720x480", "800x600", "1024x768", "1152x864", "1280x720", "1280x768", "1280x800", "1360x768", "1366x768", "1600x900" };
 		for (int step = 0; step <= 10; step++)
@@ -66,7 +66,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_ten_k_presses_or_f12_with_d_wipe_the_saves()
+	public void ten_k_presses_or_f12_with_d_wipe_the_saves()
 	{
 		Play.Load("menu");
 		Play.Frames(2);
@@ -85,7 +85,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_new_game_loads_scene1()
+	public void new_game_loads_scene1()
 	{
 		Play.Load("menu");
 		Play.Frames(2);
@@ -96,7 +96,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_continue_loads_the_saved_cemetery_and_does_nothing_without_a_save()
+	public void continue_loads_the_saved_cemetery_and_does_nothing_without_a_save()
 	{
 		Play.Load("menu");
 		Play.Frames(2);
@@ -125,7 +125,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_options_sliders_follow_the_mouse_and_close_saves_them()
+	public void options_sliders_follow_the_mouse_and_close_saves_them()
 	{
 		OpenOptions();
 		Play.Frames(1);
@@ -158,7 +158,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_close_keeps_the_resolution_when_its_step_is_unchanged()
+	public void close_keeps_the_resolution_when_its_step_is_unchanged()
 	{
 		OpenOptions();
 		Play.Frames(1);
@@ -173,7 +173,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_a_touch_drag_moves_a_slider_and_a_touch_closes_the_panel()
+	public void a_touch_drag_moves_a_slider_and_a_touch_closes_the_panel()
 	{
 		OpenOptions();
 		Play.Frames(1);
@@ -193,7 +193,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_exit_quits()
+	public void exit_quits()
 	{
 		Play.Load("menu");
 		Play.Frames(2);
@@ -203,7 +203,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J31_end_screen_plays_shows_its_texts_and_escape_quits()
+	public void end_screen_plays_shows_its_texts_and_escape_quits()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetString("music", "0.6");

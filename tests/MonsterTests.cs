@@ -30,14 +30,14 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J21_the_obor_swings_for_2()
+	public void the_obor_swings_for_2()
 	{
 		Assert.Equal(2, FirstBlow(1, 68, 300));
 		Kill(1, "obor", "obor_doll");
 	}
 
 	[Fact]
-	public void J22_the_midget_leaps_and_bites_1()
+	public void the_midget_leaps_and_bites_1()
 	{
 		Assert.Equal(1, FirstBlow(3, 68, 300));
 		// It comes down from its leaps onto the floor.
@@ -48,14 +48,14 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J23_the_thrower_throws_shells_for_10()
+	public void the_thrower_throws_shells_for_10()
 	{
 		Assert.Equal(10, FirstBlow(4, 72, 300));
 		Kill(4, "thrower", "thrower_doll");
 	}
 
 	[Fact]
-	public void J24_the_worm_burrows_jumps_with_rocks_and_leaves_its_end()
+	public void the_worm_burrows_jumps_with_rocks_and_leaves_its_end()
 	{
 		Assert.Equal(10, FirstBlow(2, 61, 600));
 		Assert.True(Play.Count("rock(Clone)") >= 10);
@@ -63,14 +63,14 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J25_the_zombie_swipes_for_5()
+	public void the_zombie_swipes_for_5()
 	{
 		Assert.Equal(5, FirstBlow(5, 64, 400));
 		Kill(5, "zombie", "zombie_doll");
 	}
 
 	[Fact]
-	public void J26_the_fat_one_lobs_shells_for_16_that_burst_again_and_again()
+	public void the_fat_one_lobs_shells_for_16_that_burst_again_and_again()
 	{
 		Assert.Equal(16, FirstBlow(6, 72, 400));
 		Assert.True(Play.Count("fat_shell_exp(Clone)") >= 20);
@@ -82,7 +82,7 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J23_the_thrower_throws_only_after_30_steps_in_sight()
+	public void the_thrower_throws_only_after_30_steps_in_sight()
 	{
 		EnemyTests.InRoom(1);
 		Scenes.Block("stone", null, 70, 2, 64, 10, 4, 0.5f);
@@ -102,7 +102,7 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void J24_the_worm_jumps_only_where_no_wall_lies_below_ahead()
+	public void the_worm_jumps_only_where_no_wall_lies_below_ahead()
 	{
 		for (int walled = 0; walled < 2; walled++)
 		{

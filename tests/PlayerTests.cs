@@ -4,7 +4,7 @@ using Xunit;
 public class PlayerTests
 {
 	[Fact]
-	public void J7_keys_walk_the_player_stops_at_walls_and_after_letting_go_and_lands_after_a_jump()
+	public void keys_walk_the_player_stops_at_walls_and_after_letting_go_and_lands_after_a_jump()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -48,7 +48,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J7_pitch_stays_within_60_and_the_player_is_put_back_below_5()
+	public void pitch_stays_within_60_and_the_player_is_put_back_below_5()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -64,7 +64,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J7_J17_without_ground_the_player_falls_and_below_minus_1_loses_5_hp_a_step()
+	public void without_ground_the_player_falls_and_below_minus_1_loses_5_hp_a_step()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -80,7 +80,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J13_walking_over_pickups_earns_weapons_and_ammo()
+	public void walking_over_pickups_earns_weapons_and_ammo()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -103,7 +103,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J14_eleven_j_presses_give_god_mode()
+	public void eleven_j_presses_give_god_mode()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -118,7 +118,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J16_escape_pauses_and_asks_n_goes_on_y_goes_to_the_menu()
+	public void escape_pauses_and_asks_n_goes_on_y_goes_to_the_menu()
 	{
 		Play.Level(1);
 		Play.Frames(2);
@@ -138,7 +138,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J17_death_shows_dead_then_the_prompt_and_r_restarts()
+	public void death_shows_dead_then_the_prompt_and_r_restarts()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -157,7 +157,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J17_escape_when_dead_goes_to_the_menu()
+	public void escape_when_dead_goes_to_the_menu()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -168,7 +168,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J30_the_portal_freezes_the_player_and_completes_the_level()
+	public void the_portal_freezes_the_player_and_completes_the_level()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);

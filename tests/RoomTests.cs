@@ -23,7 +23,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J18_the_control_point_saves_closes_spawns_and_clears_the_room()
+	public void the_control_point_saves_closes_spawns_and_clears_the_room()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(5);
@@ -68,7 +68,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J18_a_failed_pick_retries_11_steps_later()
+	public void a_failed_pick_retries_11_steps_later()
 	{
 		gg_s player = Play.Level(1);
 		control_point_s point = Cross(player);
@@ -85,7 +85,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J18_the_room_clears_only_when_every_active_kind_is_spawned_and_dead()
+	public void the_room_clears_only_when_every_active_kind_is_spawned_and_dead()
 	{
 		gg_s player = Play.Level(1);
 		control_point_s point = Cross(player);
@@ -102,7 +102,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J18_the_boss_room_is_left_out_of_room_clear_and_saves_its_own_name()
+	public void the_boss_room_is_left_out_of_room_clear_and_saves_its_own_name()
 	{
 		gg_s player = Play.Level(2);
 		Play.Frames(10);
@@ -121,7 +121,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J4_J17_enter_after_death_loads_the_save_and_removes_the_rooms_passed()
+	public void enter_after_death_loads_the_save_and_removes_the_rooms_passed()
 	{
 		gg_s player = Play.Level(1);
 		Cross(player);
@@ -143,7 +143,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J19_rooms_lose_their_clone_suffix_and_all_but_the_first_go_in_steps_3_to_9()
+	public void rooms_lose_their_clone_suffix_and_all_but_the_first_go_in_steps_3_to_9()
 	{
 		Play.Level(1);
 		GameObject copy = (GameObject)Object.Instantiate(Play.Script<control_point_s>("control_point").next_room);

@@ -24,7 +24,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J8_keys_switch_to_earned_weapons_through_the_lowered_box()
+	public void keys_switch_to_earned_weapons_through_the_lowered_box()
 	{
 		gg_s player = Play.Level(1);
 		weapon_anim_s box = Play.Script<weapon_anim_s>("weapon_box");
@@ -52,7 +52,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J8_the_scroll_wheel_skips_unearned_weapons_both_ways()
+	public void the_scroll_wheel_skips_unearned_weapons_both_ways()
 	{
 		gg_s player = Play.Level(1);
 		Play.Frames(2);
@@ -75,7 +75,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J9_the_whip_swings_once_per_cooldown()
+	public void the_whip_swings_once_per_cooldown()
 	{
 		gg_s player = Play.Level(1);
 		weapon_anim_s box = Play.Script<weapon_anim_s>("weapon_box");
@@ -91,7 +91,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J10_the_machine_gun_spins_up_spends_ammo_and_holes_the_wall()
+	public void the_machine_gun_spins_up_spends_ammo_and_holes_the_wall()
 	{
 		gg_s player = Armed(2, 100);
 		gui_drawer_s gui = Play.Script<gui_drawer_s>("gui_drawer");
@@ -118,7 +118,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J10_J11_J12_no_shot_without_ammo()
+	public void no_shot_without_ammo()
 	{
 		for (int weapon = 2; weapon <= 4; weapon++)
 		{
@@ -131,7 +131,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J11_the_shotgun_fires_ten_pellets_every_46_steps()
+	public void the_shotgun_fires_ten_pellets_every_46_steps()
 	{
 		gg_s player = Armed(3, 5);
 		Input.SetMouseButton(0, true);
@@ -146,7 +146,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J12_the_rocket_speeds_up_and_explodes_at_the_wall()
+	public void the_rocket_speeds_up_and_explodes_at_the_wall()
 	{
 		gg_s player = Armed(4, 3);
 		Play.Click();
