@@ -6,8 +6,8 @@ public class boss2_s : MonoBehaviour {
 	float to_z;
 	float to_free_x;
 	float to_free_z;
-	float grave;
-	RaycastHit grave_ray;
+	float fall_speed;
+	RaycastHit ground_ray;
 	public AnimationClip anim_run;
 	public AnimationClip anim_attack;
 	public AnimationClip anim_attack2;
@@ -208,18 +208,18 @@ public class boss2_s : MonoBehaviour {
 				}
 			}
 		}
-		grave_ray = my_ray2(transform.position,new Vector3(0,-1,0),5);
+		ground_ray = my_ray2(transform.position,new Vector3(0,-1,0),5);
 		// No ground within 5 units: fall speed grows by 0.1 each tick.
-		if(grave_ray.collider == null) grave += 0.1f;
+		if(ground_ray.collider == null) fall_speed += 0.1f;
 		else {
-			if(grave_ray.collider.gameObject.name == "Plane") {
+			if(ground_ray.collider.gameObject.name == "Plane") {
 				transform.position = new Vector3(transform.position.x,transform.position.y+0.1f,transform.position.z);
 			}
 			// Snap to 0.76 above the hit point so the body rests on the ground.
-			transform.position = new Vector3(transform.position.x,grave_ray.point.y+0.76f,transform.position.z);
-			grave = 0;
+			transform.position = new Vector3(transform.position.x,ground_ray.point.y+0.76f,transform.position.z);
+			fall_speed = 0;
 		}
-		dir -= new Vector3(0,grave,0);
+		dir -= new Vector3(0,fall_speed,0);
 		rigidbody.velocity = dir;
 		if(hp <= 0) {
 			// The body is fixed at a set height regardless of where the boss died.

@@ -12,8 +12,8 @@ public class clown_s : MonoBehaviour
 	private float to_free_x=0;
 	private float to_free_z=0;
 	
-	private float grave=0;
-	private RaycastHit grave_ray;
+	private float fall_speed=0;
+	private RaycastHit ground_ray;
 	private Vector3 dir;
 	private float speed=3;
 	
@@ -259,16 +259,16 @@ public class clown_s : MonoBehaviour
 		
 		// A ground ray 0.8 long snaps the body to 0.76 above the hit point; with no ground,
 		// downward speed grows by 0.1 per step.
-		grave_ray=my_ray2(transform.position, new Vector3(0, -1, 0), 0.8f);
+		ground_ray=my_ray2(transform.position, new Vector3(0, -1, 0), 0.8f);
 		
 		
-		if(grave_ray.collider==null)
+		if(ground_ray.collider==null)
 		{
-			grave+=0.1f;
+			fall_speed+=0.1f;
 		}
 		else
 		{
-			if(grave_ray.collider.gameObject.name=="Plane")
+			if(ground_ray.collider.gameObject.name=="Plane")
 			{
 				var pos = transform.position;
 				pos.y+=0.1f;
@@ -277,13 +277,13 @@ public class clown_s : MonoBehaviour
 			
 			
 			var pos2 = transform.position;
-			pos2.y=grave_ray.point.y+0.76f;
+			pos2.y=ground_ray.point.y+0.76f;
 			transform.position=pos2;
 			
-			grave=0;
+			fall_speed=0;
 		}
 		
-		dir-=new Vector3(0, grave, 0);
+		dir-=new Vector3(0, fall_speed, 0);
 	
 		rigidbody.velocity=dir;
 		

@@ -10,8 +10,8 @@ public class fat_s : MonoBehaviour {
 	float to_z;
 	float to_free_x;
 	float to_free_z;
-	float grave;
-	RaycastHit	grave_ray;
+	float fall_speed;
+	RaycastHit	ground_ray;
 
 	Vector3 dir;
 	float speed=1;
@@ -232,18 +232,18 @@ if ((size>0.4f) && (size<0.5f))
 		if (attack_rel>0) attack_rel--;
 		
 		// Ground check: snap 0.76 above the hit point, otherwise fall faster by 0.1 per step.
-		grave_ray=my_ray(transform.position,new Vector3(0,-1,0),0.9f);
+		ground_ray=my_ray(transform.position,new Vector3(0,-1,0),0.9f);
 		
-		if (grave_ray.collider==null)
-		grave+=0.1f;
+		if (ground_ray.collider==null)
+		fall_speed+=0.1f;
 		else
 		{
 		Vector3 pos=transform.position;
-		pos.y=grave_ray.point.y+0.76f;
+		pos.y=ground_ray.point.y+0.76f;
 		transform.position=pos;
-		grave=0;
+		fall_speed=0;
 		}
-		dir-=new Vector3(0,grave,0);
+		dir-=new Vector3(0,fall_speed,0);
 
 
 		rigidbody.velocity=dir;

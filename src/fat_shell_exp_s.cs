@@ -4,7 +4,7 @@ public class fat_shell_exp_s : MonoBehaviour {
 	
 	public GameObject my_camera;
 	float extra_scale;
-	float grave;
+	float fall_speed;
 	float up;
 	float angle;
 	float speed;
@@ -30,12 +30,12 @@ public class fat_shell_exp_s : MonoBehaviour {
 	pos.z+=Mathf.Sin(angle)*speed;
 	transform.position=pos;
 	
-	grave+=0.01f;
+	fall_speed+=0.01f;
 	
 	// Net rise is up minus the accumulated fall, so each fragment arcs up and then falls until it
 	// drops below y=-1.
 	pos=transform.position;
-	pos.y-=grave;
+	pos.y-=fall_speed;
 	transform.position=pos;
 	
 	pos=transform.position;

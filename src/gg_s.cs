@@ -30,9 +30,9 @@ public class gg_s : MonoBehaviour
 	
 	Vector3 move_dir;
 	
-	RaycastHit grave_ray;
+	RaycastHit ground_ray;
 	RaycastHit up_ray;
-	float grave;
+	float fall_speed;
 	float jump_power;
 	
 	[HideInInspector]
@@ -613,7 +613,7 @@ public class gg_s : MonoBehaviour
 		
 		// Ground is probed 0.6 below the player's origin and the ceiling 3 above. Any hit overhead
 		// cancels the jump.
-		grave_ray=my_ray(transform.position,new Vector3(0,-1,0),0.6f);
+		ground_ray=my_ray(transform.position,new Vector3(0,-1,0),0.6f);
 		up_ray=my_ray(transform.position,new Vector3(0,1,0),3);
 		
 		if (up_ray.collider!=null)
@@ -623,14 +623,14 @@ public class gg_s : MonoBehaviour
 		
 		// In the air, the fall speed grows by 0.2 per step and is added to the movement. On ground
 		// it resets, and holding space keeps jump_power.
-		if (grave_ray.collider==null) //do gravitation
+		if (ground_ray.collider==null) //do gravitation
 		{
-		grave+=0.2f;
-		move_dir+=new Vector3(0,-grave,0);
+		fall_speed+=0.2f;
+		move_dir+=new Vector3(0,-fall_speed,0);
 		}
 		else
 		{
-		grave=0;
+		fall_speed=0;
 		if (Input.GetKey("space")==false) jump_power=0; //stop jump
 		}
 		

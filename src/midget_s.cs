@@ -8,8 +8,8 @@ public class midget_s : MonoBehaviour
 	private float to_z;
 	private float to_free_x;
 	private float to_free_z;
-	private float grave;
-	private RaycastHit grave_ray;
+	private float fall_speed;
+	private RaycastHit ground_ray;
 	private Vector3 dir;
 	private float speed = 3;
 	private float run_speed;
@@ -196,9 +196,9 @@ public class midget_s : MonoBehaviour
 		else
 		{
 		// attack_rel counts fixed steps in range; a leap needs more than 60 of them, and only
-		// while grounded (grave == 0).
+		// while grounded (fall_speed == 0).
 		attack_rel++;
-		if (attack_rel > 60 && grave == 0)
+		if (attack_rel > 60 && fall_speed == 0)
 		{
 		jump_power = 10;
 		
@@ -211,15 +211,15 @@ public class midget_s : MonoBehaviour
 
 		// Ground probe 0.8 units down; on a hit the body is snapped 0.7 above the ground and fall
 		// speed resets.
-		grave_ray = my_ray(transform.position, new Vector3 (0, -1, 0), 0.8f);
-		if (grave_ray.collider == null)
-		grave += 0.4f;
+		ground_ray = my_ray(transform.position, new Vector3 (0, -1, 0), 0.8f);
+		if (ground_ray.collider == null)
+		fall_speed += 0.4f;
 		else
 		{
-		Vector3 grave_position = transform.position;
-		grave_position.y = grave_ray.point.y + 0.7f;
-		transform.position = grave_position;
-		grave = 0;
+		Vector3 ground_position = transform.position;
+		ground_position.y = ground_ray.point.y + 0.7f;
+		transform.position = ground_position;
+		fall_speed = 0;
 		// The leap ends on landing only after the attack clip has run past 0.1 s, so the take-off
 		// step itself is not cancelled.
 		if (mesh.animation["anim_attack"].time > 0.1f)
@@ -249,7 +249,7 @@ public class midget_s : MonoBehaviour
 		else
 		speed = run_speed;
 
-		dir -= new Vector3(0, grave, 0);
+		dir -= new Vector3(0, fall_speed, 0);
 		// Vertical velocity is jump_power minus accumulated fall, so a leap of 10 is cancelled
 		// after 25 airborne steps.
 		dir += new Vector3(0, jump_power, 0);

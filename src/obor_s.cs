@@ -8,8 +8,8 @@ public class obor_s : MonoBehaviour
 	private float to_z;
 	private float to_free_x;
 	private float to_free_z;
-	private float grave;
-	private RaycastHit grave_ray;
+	private float fall_speed;
+	private RaycastHit ground_ray;
 	private Vector3 dir;
 	private float speed = 4;
 	public AnimationClip anim_run; 
@@ -246,19 +246,19 @@ public class obor_s : MonoBehaviour
 		}
 
 		// Ground probe 0.9 down; on a hit the body snaps 0.76 above ground and fall speed resets.
-		grave_ray = my_ray2(transform.position, new Vector3 (0, -1, 0), 0.9f);
+		ground_ray = my_ray2(transform.position, new Vector3 (0, -1, 0), 0.9f);
 		// Falling here grows only 0.05 per step, far gentler than the leaping enemy.
-		if (grave_ray.collider == null)
-		grave += 0.05f;
+		if (ground_ray.collider == null)
+		fall_speed += 0.05f;
 		else
 		{
-		Vector3 grave_position = transform.position;
-		grave_position.y = grave_ray.point.y + 0.76f;
-		transform.position = grave_position;
-		grave = 0;
+		Vector3 ground_position = transform.position;
+		ground_position.y = ground_ray.point.y + 0.76f;
+		transform.position = ground_position;
+		fall_speed = 0;
 		}
 
-		dir -= new Vector3(0, grave, 0);
+		dir -= new Vector3(0, fall_speed, 0);
 		
 		rigidbody.velocity = dir;
 		

@@ -10,10 +10,10 @@ public class thrower_s : MonoBehaviour{
 	public AnimationClip anim_attack;
 	public AnimationClip anim_idle;
 	public GameObject mesh;
-	float grave;
+	float fall_speed;
 	float pre_x;
 	float pre_z;
-	RaycastHit grave_ray;
+	RaycastHit ground_ray;
 	int pre_time;
 	public virtual void  Start (){
 		// Each thrower gets a speed between 3 and 5 so a group spreads out.
@@ -184,16 +184,16 @@ public class thrower_s : MonoBehaviour{
 		if(attack_rel>0)attack_rel--;
 		// Snaps to 0.76 above ground found within 0.9 units; otherwise fall speed grows by 0.1 per
 		// tick.
-		grave_ray = my_ray(transform.position,new Vector3(0,-1,0),0.9f);
-		if(grave_ray.collider==null){
-			grave+=0.1f;
+		ground_ray = my_ray(transform.position,new Vector3(0,-1,0),0.9f);
+		if(ground_ray.collider==null){
+			fall_speed+=0.1f;
 		} else{
 			var pos = transform.position;
-			pos.y=grave_ray.point.y+0.76f;
+			pos.y=ground_ray.point.y+0.76f;
 			transform.position=pos;
-			grave=0;
+			fall_speed=0;
 		}
-		dir=dir-new Vector3(0,grave,0);
+		dir=dir-new Vector3(0,fall_speed,0);
 		rigidbody.velocity=dir;
 		if(hp<=0){
 			// Slot 4 of the control point's enemy count belongs to throwers.

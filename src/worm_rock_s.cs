@@ -5,7 +5,7 @@ using UnityEngine;
 public class worm_rock_s : MonoBehaviour
 {
     public GameObject mesh;
-    float grave;
+    float fall_speed;
     float jump_power = 0.12F;
     float scale;
 
@@ -22,9 +22,9 @@ public class worm_rock_s : MonoBehaviour
     {
         // Gravity grows by 0.005 per physics tick, so after 24 ticks the net rise of 0.12 per tick
         // is gone and the rock starts falling.
-        grave = grave + 0.005F;
+        fall_speed = fall_speed + 0.005F;
         Vector3 pos = transform.position;
-        pos.y = pos.y - grave;
+        pos.y = pos.y - fall_speed;
         transform.position = pos;
         pos = transform.position;
         pos.y = pos.y + jump_power;

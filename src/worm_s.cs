@@ -17,9 +17,9 @@ public class worm_s : MonoBehaviour{
 	gg_s my_gg_s;
 	float speed=0.1f;
 	int jump_rel;
-	float grave;
+	float fall_speed;
 	float jump_power;
-	RaycastHit grave_ray;
+	RaycastHit ground_ray;
 	float low_y=-1.2f;
 	public GameObject mesh;
 	float jump_time;
@@ -43,7 +43,7 @@ public class worm_s : MonoBehaviour{
 			var low_pos = transform.position;
 			low_pos.y=low_y;
 			transform.position=low_pos;
-			grave=0;
+			fall_speed=0;
 			jump_power=0;
 			jump_time=3;
 			jump_angle=0;
@@ -130,12 +130,12 @@ public class worm_s : MonoBehaviour{
 			}
 			
 		}
-		grave_ray = my_ray(transform.position,new Vector3(0,-1,0),0.3f);
-		if(grave_ray.collider==null){
-			grave=grave+0.01f;
+		ground_ray = my_ray(transform.position,new Vector3(0,-1,0),0.3f);
+		if(ground_ray.collider==null){
+			fall_speed=fall_speed+0.01f;
 		}
 		var pos = transform.position;
-		pos.y-=grave;
+		pos.y-=fall_speed;
 		transform.position=pos;
 		pos = transform.position;
 		pos.y+=jump_power;

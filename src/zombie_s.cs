@@ -9,8 +9,8 @@ public class zombie_s : MonoBehaviour
     private float to_z;
     private float to_free_x;
     private float to_free_z;
-    private float grave;
-    private RaycastHit grave_ray;
+    private float fall_speed;
+    private RaycastHit ground_ray;
     private Vector3 dir;
     private float speed = 1;
     public AnimationClip anim_run;
@@ -200,17 +200,17 @@ public class zombie_s : MonoBehaviour
         }
         // Ground probe 0.8 down. With no hit, gravity builds by 0.1 per step. With a hit, the body
         // is snapped to 0.76 above the hit point and the fall speed is reset.
-        grave_ray = my_ray2(transform.position, new Vector3(0, -1, 0), 0.8f);
-        if (grave_ray.collider == null)
-            grave += 0.1f;
+        ground_ray = my_ray2(transform.position, new Vector3(0, -1, 0), 0.8f);
+        if (ground_ray.collider == null)
+            fall_speed += 0.1f;
         else
         {
-            if (grave_ray.collider.gameObject.name == "Plane")
+            if (ground_ray.collider.gameObject.name == "Plane")
                 transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
-            transform.position = new Vector3(transform.position.x, grave_ray.point.y + 0.76f, transform.position.z);
-            grave = 0;
+            transform.position = new Vector3(transform.position.x, ground_ray.point.y + 0.76f, transform.position.z);
+            fall_speed = 0;
         }
-        dir -= new Vector3(0, grave, 0);
+        dir -= new Vector3(0, fall_speed, 0);
         rigidbody.velocity = dir;
         // Death takes one from enemy_number[5], spawns the ragdoll 1 unit lower and plays one of
         // two death sounds at random, each removed after 3 s. No sound is made at zero volume.
