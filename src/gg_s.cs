@@ -67,9 +67,9 @@ public class gg_s : MonoBehaviour
 	
 	public GameObject flare_gun;
 	
-	GameObject weapon1_muzzle;
+	GameObject machinegun_muzzle;
 	
-	float weapon1_rot=0;
+	float machinegun_spin=0;
 	
 	public float shake;
 	
@@ -148,7 +148,7 @@ public class gg_s : MonoBehaviour
 		
 		gui_s=GameObject.Find("gui_drawer").GetComponent("gui_drawer_s") as gui_drawer_s;
 		
-		weapon1_muzzle=GameObject.Find("muzzle");
+		machinegun_muzzle=GameObject.Find("muzzle");
 		
 		machinegun_point=GameObject.Find("machinegun_point");
 		
@@ -284,7 +284,7 @@ public class gg_s : MonoBehaviour
 			{
 			if (draw_weapon==1)
 			{
-			weapon1_rot=0;
+			machinegun_spin=0;
 				
 			// The whip needs more than 4 steps since the last swing and an idle whip animation;
 			// the hit itself is resolved later, through chain_step.
@@ -313,21 +313,21 @@ public class gg_s : MonoBehaviour
 	    if (draw_weapon==2 && all_ammo[2]>0)
 		{
 			
-			// weapon1_rot is the machine-gun spin-up, growing 0.3 per firing step up to 20. The
+			// machinegun_spin is the machine-gun spin-up, growing 0.3 per firing step up to 20. The
 			// table below turns it into the step delay: 7 below 5, down to 3 above 18. Values of
 			// exactly 5 leave delay at 0.
-			if (weapon1_rot<20) weapon1_rot+=0.3f;
+			if (machinegun_spin<20) machinegun_spin+=0.3f;
 		
 		int delay=0;
 		
-		if (weapon1_rot<5) delay=7;
-		if (weapon1_rot>5) delay=6;
-		if (weapon1_rot>8) delay=6;
-		if (weapon1_rot>10) delay=5;
-		if (weapon1_rot>12) delay=5;
-		if (weapon1_rot>14) delay=4;
-		if (weapon1_rot>16) delay=4;
-		if (weapon1_rot>18) delay=3;
+		if (machinegun_spin<5) delay=7;
+		if (machinegun_spin>5) delay=6;
+		if (machinegun_spin>8) delay=6;
+		if (machinegun_spin>10) delay=5;
+		if (machinegun_spin>12) delay=5;
+		if (machinegun_spin>14) delay=4;
+		if (machinegun_spin>16) delay=4;
+		if (machinegun_spin>18) delay=3;
 		
 		if (rel>delay)
 		{
@@ -367,7 +367,7 @@ public class gg_s : MonoBehaviour
 		if (draw_weapon==3 && all_ammo[3]>0)
 		{
 			
-			weapon1_rot=0;
+			machinegun_spin=0;
 				
 			// The shotgun needs more than 45 steps between shots. Each shot casts 10 pellets, each
 			// with its own random offset and damage call.
@@ -425,7 +425,7 @@ public class gg_s : MonoBehaviour
 		// been cleared back to 0.
 		if (weapon_anim_s.shot_anim_start==0)
 		{
-			weapon1_rot=0;
+			machinegun_spin=0;
 				
 			
 			
@@ -465,16 +465,16 @@ public class gg_s : MonoBehaviour
 		else
 		{
 			// With the button released, the spin-up decays 0.5 per step and is clamped at 0.
-			if (weapon1_rot>0)
+			if (machinegun_spin>0)
 			{
-			weapon1_rot-=0.5f;
+			machinegun_spin-=0.5f;
 			
-			if (weapon1_rot<0) weapon1_rot=0;
+			if (machinegun_spin<0) machinegun_spin=0;
 			}
 		}
 		
 		
-		weapon1_muzzle.transform.Rotate(0,0,weapon1_rot);
+		machinegun_muzzle.transform.Rotate(0,0,machinegun_spin);
 		
 		
 		////////////////////////////////////////////////////////////////////////////
